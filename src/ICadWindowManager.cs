@@ -1,0 +1,11 @@
+using System;
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Services
+{
+    interface ICadWindowManager
+    {
+        [UsedImplicitly]
+        IntPtr GetCadWindowHandler();
+    }
+}

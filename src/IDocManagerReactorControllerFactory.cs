@@ -1,0 +1,10 @@
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Reactors.ApplicationReactors
+{
+    interface IDocManagerReactorControllerFactory
+    {
+        [NotNull]
+        IDocManagerReactorControllerInternal Create();
+    }
+}

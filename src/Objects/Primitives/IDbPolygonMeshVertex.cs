@@ -1,0 +1,11 @@
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Objects.Primitives;
+
+[PublicAPI]
+public interface IDbPolygonMeshVertex : IDbVertex
+{
+    Vertex3DType VertexType();
+
+    CadPoint3D Position { get; set; }
+}

@@ -1,0 +1,38 @@
+using Prisarix.CadInterop.Objects.Primitives.Entries;
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Objects.Primitives;
+
+[PublicAPI]
+public interface IDb3DPolyline :
+    IDbCurve
+
+{
+    Poly2DType PolyType { get; set; }
+
+    void ConvertToPolyType(Poly2DType newValue);
+
+    void MakeClosed();
+
+    void MakeOpen();
+
+    void Straighten();
+
+    void SplineFit();
+
+    void SplineFit(Poly2DType splineType, short splineSegments);
+
+    [MustUseReturnValue]
+    [NotNull]
+    CadDbEntryBase<T> NewEntry<T>()
+        where T : class, IDb3DPolylineVertex;
+
+    /// <summary>
+    /// Opens the Db3dPolyline's end sequence object for output.
+    /// </summary>
+    [NotNull]
+    IDbSequenceEnd OpenSequenceEnd(OpenMode openMode);
+
+    [NotNull]
+    IDbObjectEnumerable VertexIterator();
+}

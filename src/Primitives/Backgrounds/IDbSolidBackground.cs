@@ -1,0 +1,13 @@
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
+using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Backgrounds
+{
+    [PublicAPI]
+    public interface IDbSolidBackground : IDbBackground
+    {
+        Color ColorSolid { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
+using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Dgn
+{
+    [PublicAPI]
+    public interface IDbDgnUnderlayItem : IDbUnderlayItem
+    {
+        bool UseMasterUnits { get; set; }
+
+        bool ShowRasterRef { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
+using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
+{
+    [PublicAPI]
+    public interface IDbAlignedDimension : IDbDimension
+    {
+        CadPoint3D XLine1Point { get; set; }
+
+        CadPoint3D XLine2Point { get; set; }
+
+        CadPoint3D DimLinePoint { get; set; }
+
+        double Oblique { get; set; }
+
+        bool JogSymbolOn { get; set; }
+
+        CadPoint3D JogSymbolPosition { get; set; }
+    }
+}

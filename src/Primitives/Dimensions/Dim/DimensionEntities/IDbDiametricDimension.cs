@@ -1,0 +1,21 @@
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
+using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
+{
+    [PublicAPI]
+    public interface IDbDiametricDimension : IDbDimension
+    {
+        double LeaderLength { get; set; }
+
+        CadPoint3D ChordPoint { get; set; }
+
+        CadPoint3D FarChordPoint { get; set; }
+
+        double ExtArcStartAngle { get; set; }
+
+        double ExtArcEndAngle { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
+using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
+{
+    [PublicAPI]
+    public interface IDbOrdinateDimension : IDbDimension
+    {
+        bool IsUsingXAxis { get; }
+
+        bool IsUsingYAxis { get; }
+
+        CadPoint3D Origin { get; set; }
+
+        CadPoint3D DefiningPoint { get; set; }
+
+        CadPoint3D LeaderEndPoint { get; set; }
+
+        void UseXAxis();
+
+        void UseYAxis();
+    }
+}

@@ -1,0 +1,21 @@
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
+using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
+{
+    [PublicAPI]
+    public interface IDbRadialDimension : IDbDimension
+    {
+        double LeaderLength { get; set; }
+
+        CadPoint3D Center { get; set; }
+
+        CadPoint3D ChordPoint { get; set; }
+
+        double ExtArcStartAngle { get; set; }
+
+        double ExtArcEndAngle { get; set; }
+    }
+}

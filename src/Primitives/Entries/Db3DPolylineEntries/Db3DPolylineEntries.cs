@@ -1,0 +1,13 @@
+using Prisarix.Common.CodeConventions.Attributes;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Entries.Db3DPolylineEntries
+{
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDb3DPolylineEntryFactoryProvider
+    {
+        [NotNull]
+        Db3DPolylineEntryFactory Provide();
+    }
+}

@@ -1,0 +1,13 @@
+using Prisarix.Common.CodeConventions.Attributes;
+using Prisarix.CadInterop.Objects.Primitives.Runtime;
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Objects.Primitives.Entries.DbSymbolTableEntries
+{
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDbSymbolTableEntryFactoryProvider
+    {
+        [NotNull]
+        DbSymbolTableEntryFactory Provide();
+    }
+}

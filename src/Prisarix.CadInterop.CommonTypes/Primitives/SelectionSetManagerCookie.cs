@@ -1,0 +1,188 @@
+using System;
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Diagnostics;
+using Prisarix.CadInterop.Reactors.SelectionSetReactor;
+using Prisarix.Common.Guard;
+
+namespace Prisarix.CadInterop.Objects.Primitives
+{
+    [PublicAPI]
+    public sealed class SelectionSetManagerCookie
+    {
+        #region Fields
+        [NotNull]
+        private readonly ISelectionSetManager _selectionSet;
+
+        private readonly bool _isCadContext;
+
+        private bool _disposed;
+        #endregion
+
+        #region Ctors
+        internal SelectionSetManagerCookie([NotNull] ISelectionSetManager selectionSet, bool isCadContext)
+        {
+            Guard.ThrowIf.Argument.IsNull(selectionSet, nameof(selectionSet));
+            _selectionSet = selectionSet;
+            _isCadContext = isCadContext;
+        }
+        #endregion
+
+        #region Public Methods
+        private void ThrowIfDisposed()
+        {
+            if (_disposed)
+            {
+                throw new ObjectDisposedException(GetType().FullName);
+            }
+        }
+
+        internal void Dispose()
+        {
+            _disposed = true;
+        }
+
+        public void GetSelectionSet(out SelectionSet selectionSet)
+        {
+            ThrowIfDisposed();
+            _selectionSet.GetSelectionSet(out selectionSet);
+        }
+
+        public void SetSelectionSet(SelectionSet selectionSet)
+        {
+            ThrowIfDisposed();
+            _selectionSet.SetSelectionSet(selectionSet);
+        }
+
+        [MustUseReturnValue]
+        public bool SelectOneAnyLevelEntity([NotNull] string prompt, out SelectionItem selectionItem)
+        {
+            Guard.ThrowIf.Argument.IsNull(prompt, nameof(prompt));
+            ThrowIfDisposed();
+            using (ClientCodeObservation.WaitForUserInput())
+            {
+                return _selectionSet.SelectOne(prompt, _isCadContext, true, out selectionItem);
+            }
+        }
+
+        [MustUseReturnValue]
+        public bool SelectOneTopLevelEntity([NotNull] string prompt, out ObjectId objectId)
+        {
+            Guard.ThrowIf.Argument.IsNull(prompt, nameof(prompt));
+            ThrowIfDisposed();
+            bool flag;
+            SelectionItem item;
+            using (ClientCodeObservation.WaitForUserInput())
+            {
+                flag = _selectionSet.SelectOne(prompt, _isCadContext, false, out item);
+            }
+
+            if (!flag)
+            {
+                objectId = default;
+                return false;
+            }
+
+            objectId = item.Id;
+            return true;
+        }
+
+        [MustUseReturnValue]
+        public bool SelectManyAnyLevelEntities([NotNull] string prompt, bool allowEmpty, out SelectionSet selectionSet)
+        {
+            Guard.ThrowIf.Argument.IsNull(prompt, nameof(prompt));
+            ThrowIfDisposed();
+            using (ClientCodeObservation.WaitForUserInput())
+            {
+                return _selectionSet.SelectMany(prompt, allowEmpty, _isCadContext, true, out selectionSet);
+            }
+        }
+
+        [MustUseReturnValue]
+        public bool SelectManyTopLevelEntities([NotNull] string          prompt,
+                                               bool                      allowEmpty,
+                                               out SelectedObjectIdsCollection objectIds)
+        {
+            Guard.ThrowIf.Argument.IsNull(prompt, nameof(prompt));
+            ThrowIfDisposed();
+            bool                flag;
+            SelectionSet        selectionSet;
+            using (ClientCodeObservation.WaitForUserInput())
+            {
+                flag = _selectionSet.SelectMany(prompt, allowEmpty, _isCadContext, false, out selectionSet);
+            }
+
+            if (!flag)
+            {
+                objectIds = SelectedObjectIdsCollection.Empty;
+                return false;
+            }
+
+            objectIds = selectionSet.Ids;
+            return true;
+        }
+
+        [MustUseReturnValue]
+        public bool InBoxSelection([NotNull] string prompt, bool allowEmpty, out SelectionSet selectionSet)
+        {
+            Guard.ThrowIf.Argument.IsNull(prompt, nameof(prompt));
+            ThrowIfDisposed();
+            using (ClientCodeObservation.WaitForUserInput())
+            {
+                return _selectionSet.InBoxSelection(prompt, allowEmpty, _isCadContext, out selectionSet);
+            }
+        }
+
+        [MustUseReturnValue]
+        public bool InWindowSelection(CadPoint3D min, CadPoint3D max, out SelectionSet selectionSet)
+        {
+            ThrowIfDisposed();
+            return _selectionSet.InWindowSelection(min, max, _isCadContext, out selectionSet);
+        }
+
+        [MustUseReturnValue]
+        public bool InWindowPolygonSelection(CadPoint3D[] polygon, out SelectionSet selectionSet)
+        {
+            Guard.ThrowIf.Argument.IsNull(polygon, nameof(polygon));
+            ThrowIfDisposed();
+            return _selectionSet.InWindowPolygonSelection(polygon, _isCadContext, out selectionSet);
+        }
+
+        [MustUseReturnValue]
+        public bool InFenceSelection([NotNull] CadPoint3D[] fence, out SelectionSet selectionSet)
+        {
+            Guard.ThrowIf.Argument.IsNull(fence, nameof(fence));
+            ThrowIfDisposed();
+            return _selectionSet.InFenceSelection(fence, _isCadContext, out selectionSet);
+        }
+
+        [MustUseReturnValue]
+        public bool CrossingSelection(CadPoint3D min, CadPoint3D max, out SelectionSet selectionSet)
+        {
+            ThrowIfDisposed();
+            return _selectionSet.CrossingSelection(min, max, _isCadContext, out selectionSet);
+        }
+
+        [MustUseReturnValue]
+        public bool CrossingPolygonSelection([NotNull] CadPoint3D[] polygon, out SelectionSet selectionSet)
+        {
+            Guard.ThrowIf.Argument.IsNull(polygon, nameof(polygon));
+            ThrowIfDisposed();
+            return _selectionSet.CrossingPolygonSelection(polygon, _isCadContext, out selectionSet);
+        }
+
+        internal void AddReactor([NotNull] ISelectionSetReactor selectionSetReactor)
+        {
+            Guard.ThrowIf.Argument.IsNull(selectionSetReactor, nameof(selectionSetReactor));
+            ThrowIfDisposed();
+            _selectionSet.AddReactor(selectionSetReactor);
+        }
+
+        internal void RemoveReactor([NotNull] ISelectionSetReactor selectionSetReactor)
+        {
+            Guard.ThrowIf.Argument.IsNull(selectionSetReactor, nameof(selectionSetReactor));
+            ThrowIfDisposed();
+            _selectionSet.RemoveReactor(selectionSetReactor);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,134 @@
+namespace Prisarix.CadInterop.Objects.Primitives.Table;
+
+using JetBrains.Annotations;
+
+/// <summary>
+/// Неизменяемый срез состояния таблицы MC для чтения и записи между разными таблицами в пределах одного процесса.
+/// Строки сгруппированы в разделы по типу секции; строки и объединения ячеек раздела нумеруются от его первой строки,
+/// поэтому снимок не зависит от того, где раздел окажется в таблице.
+/// Относительные формы цвета (по слою, по блоку) при чтении запекаются в разрешённый цвет таблицы, если он собственный;
+/// заливка «Нет» сохраняется как есть.
+/// </summary>
+[PublicAPI]
+public sealed record McTableSnapshot
+{
+    private readonly System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> eo;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> ep;
+    private readonly McTableDefaultsSnapshot eq;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> er;
+
+    /// <summary>
+    /// Инициализирует значение состояния таблицы MC.
+    /// </summary>
+    /// <param name="Columns">Столбцы таблицы слева направо.</param>
+    /// <param name="Sections">Секции таблицы по порядку строк сверху вниз, не пустые.</param>
+    /// <param name="Defaults">Умолчания таблицы.</param>
+    /// <param name="TextStyles">Стили текста, на которые ссылается таблица; записываются до таблицы.</param>
+    public McTableSnapshot([NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> Columns, [NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> Sections, [NotNull] McTableDefaultsSnapshot Defaults, [NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> TextStyles)
+    {
+        eo = Columns;
+        ep = Sections;
+        eq = Defaults;
+        er = TextStyles;
+    }
+
+    private System.Type EqualityContract => typeof(McTableSnapshot);
+
+    /// <summary>Возвращает столбцы таблицы слева направо.</summary>
+    public System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> Columns
+    {
+        get => eo;
+        init => eo = value;
+    }
+
+    /// <summary>Возвращает секции таблицы по порядку строк сверху вниз, не пустые.</summary>
+    public System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> Sections
+    {
+        get => ep;
+        init => ep = value;
+    }
+
+    /// <summary>Возвращает умолчания таблицы.</summary>
+    public McTableDefaultsSnapshot Defaults
+    {
+        get => eq;
+        init => eq = value;
+    }
+
+    /// <summary>Возвращает стили текста, на которые ссылается таблица; записываются до таблицы.</summary>
+    public System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> TextStyles
+    {
+        get => er;
+        init => er = value;
+    }
+
+    /// <inheritdoc />
+    public override string ToString()
+    {
+        System.Text.StringBuilder builder = new System.Text.StringBuilder();
+        builder.Append("McTableSnapshot");
+        builder.Append(" { ");
+        if (PrintMembers(builder))
+        {
+            builder.Append(" ");
+        }
+
+        builder.Append("}");
+        return builder.ToString();
+    }
+
+    private bool PrintMembers(System.Text.StringBuilder builder)
+    {
+        builder.Append("Columns");
+        builder.Append(" = ");
+        builder.Append((object?)Columns);
+        builder.Append(", ");
+        builder.Append("Sections");
+        builder.Append(" = ");
+        builder.Append((object?)Sections);
+        builder.Append(", ");
+        builder.Append("Defaults");
+        builder.Append(" = ");
+        builder.Append((object?)Defaults);
+        builder.Append(", ");
+        builder.Append("TextStyles");
+        builder.Append(" = ");
+        builder.Append((object?)TextStyles);
+        return true;
+    }
+
+    /// <inheritdoc />
+    public override int GetHashCode()
+    {
+        return (((((System.Collections.Generic.EqualityComparer<System.Type>.Default.GetHashCode(EqualityContract) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot>>.Default.GetHashCode(eo)) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot>>.Default.GetHashCode(ep)) * -1521134295 + System.Collections.Generic.EqualityComparer<McTableDefaultsSnapshot>.Default.GetHashCode(eq)) * -1521134295 + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot>>.Default.GetHashCode(er);
+    }
+
+    /// <inheritdoc />
+    public bool Equals(McTableSnapshot? other)
+    {
+        return ((object)this == other) || (!(other is null) && EqualityContract == other.EqualityContract && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot>>.Default.Equals(eo, other.eo) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot>>.Default.Equals(ep, other.ep) && System.Collections.Generic.EqualityComparer<McTableDefaultsSnapshot>.Default.Equals(eq, other.eq) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot>>.Default.Equals(er, other.er));
+    }
+
+    private McTableSnapshot(McTableSnapshot original)
+    {
+        eo = original.eo;
+        ep = original.ep;
+        eq = original.eq;
+        er = original.er;
+    }
+
+    /// <summary>
+    /// Выполняет распаковку записи (деконструкцию) в переданные переменные.
+    /// </summary>
+    /// <param name="Columns">Столбцы таблицы слева направо.</param>
+    /// <param name="Sections">Секции таблицы по порядку строк сверху вниз, не пустые.</param>
+    /// <param name="Defaults">Умолчания таблицы.</param>
+    /// <param name="TextStyles">Стили текста, на которые ссылается таблица; записываются до таблицы.</param>
+    public void Deconstruct(out System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> Columns, out System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> Sections, out McTableDefaultsSnapshot Defaults, out System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> TextStyles)
+    {
+        Columns = this.Columns;
+        Sections = this.Sections;
+        Defaults = this.Defaults;
+        TextStyles = this.TextStyles;
+    }
+}

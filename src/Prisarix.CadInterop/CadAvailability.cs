@@ -1,0 +1,10 @@
+namespace Prisarix.CadInterop;
+
+internal enum CadAvailability
+{
+    Available,
+
+    Restricted,
+
+    Unavailable
+}

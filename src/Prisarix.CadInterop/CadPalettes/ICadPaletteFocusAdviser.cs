@@ -1,0 +1,6 @@
+namespace Prisarix.CadInterop.CadPalettes;
+
+public interface ICadPaletteFocusAdviser
+{
+    event EventHandler<bool> KeepFocusAdvised;
+}

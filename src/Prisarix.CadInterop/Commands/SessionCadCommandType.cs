@@ -1,0 +1,10 @@
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Commands;
+
+[PublicAPI]
+public enum SessionCadCommandType
+{
+    Session,
+    SessionPickset
+}

@@ -1,0 +1,7 @@
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Context;
+
+[PublicAPI]
+public delegate void ActionFailedEventHandler(
+    [NotNull] ActionFailedEventArgs eventArgs);

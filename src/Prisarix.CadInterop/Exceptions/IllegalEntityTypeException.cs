@@ -1,0 +1,16 @@
+using System;
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Exceptions;
+
+/// <summary>
+/// Unused
+/// </summary>
+[Serializable]
+[PublicAPI]
+public sealed class IllegalEntityTypeException : Exception
+{
+    public IllegalEntityTypeException()
+    {
+    }
+}

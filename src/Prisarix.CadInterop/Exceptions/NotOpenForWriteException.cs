@@ -1,0 +1,17 @@
+using System;
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Exceptions;
+
+/// <summary>
+/// Thrown when an object is in <see cref="CadOpenMode.KForRead" /> mode and attempting to
+/// write to that object
+/// </summary>
+[Serializable]
+[PublicAPI]
+public sealed class NotOpenForWriteException : Exception
+{
+    public NotOpenForWriteException()
+    {
+    }
+}

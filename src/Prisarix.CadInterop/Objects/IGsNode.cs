@@ -1,0 +1,10 @@
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Objects;
+
+[PublicAPI]
+public interface IGsNode
+{
+    IGiDrawable Drawable { get; }
+    void SetDrawableNull();
+}

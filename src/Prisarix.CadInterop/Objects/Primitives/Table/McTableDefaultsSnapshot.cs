@@ -1,0 +1,24 @@
+using Raster = JetBrains.Annotations;
+
+
+
+namespace Prisarix.CadInterop.Objects.Primitives.Table;
+
+
+/// <summary>
+///   A copy of the document-level defaults a table is created with.
+/// </summary>
+[Raster::PublicAPI]
+
+public sealed record McTableDefaultsSnapshot( bool UpToDown
+                                            , McTableHorizontalAlignment HorizontalAlignment
+                                            , McTableVerticalAlignment VerticalAlignment
+                                            , McTableHorizontalFit HorizontalFit
+                                            , McTableVerticalFit VerticalFit
+                                            , [Raster::NotNull] string TextStyle
+                                            , double TextHeight
+                                            , Color TextColor
+                                            , McTablePageMode PageMode
+                                            , int PageLength
+                                            , double PageHeight
+                                            , [Raster::NotNull] string DecimalSeparators );

@@ -1,0 +1,13 @@
+using Raster = JetBrains.Annotations;
+
+
+
+namespace Prisarix.CadInterop.Objects.Primitives.Table;
+
+
+/// <summary>
+///   A copy of the parameters of a row.
+/// </summary>
+[Raster::PublicAPI]
+
+public sealed record McTableRowSnapshot( double Height );

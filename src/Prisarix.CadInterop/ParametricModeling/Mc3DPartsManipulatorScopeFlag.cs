@@ -1,0 +1,6 @@
+namespace Prisarix.CadInterop.ParametricModeling;
+
+internal sealed class Mc3DPartsManipulatorScopeFlag
+{
+    public bool IsOpened;
+}

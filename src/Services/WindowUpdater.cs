@@ -1,0 +1,50 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Threading;
+using JetBrains.Annotations;
+using Prisarix.Scaffolding;
+
+namespace Prisarix.CadInterop.Services;
+
+[UsedImplicitly]
+internal sealed class WindowUpdater : Disposable
+{
+    private static readonly TimeSpan UpdatePeriod = TimeSpan.FromSeconds(1);
+
+    [NotNull]
+    private readonly Action _updateWindowCallback;
+
+    [NotNull]
+    private readonly IPrisarixDispatcher _dispatcher;
+
+    [NotNull]
+    private readonly System.Threading.Timer _updateTimer;
+
+    internal WindowUpdater(IntPtr windowHandler, [NotNull] IPrisarixDispatcher dispatcher)
+    {
+        Guard.ThrowIf.Argument.IsIntPtrZero(windowHandler);
+        Guard.ThrowIf.Argument.IsNull(dispatcher);
+
+        _dispatcher = dispatcher;
+
+        _updateWindowCallback = () => UpdateWindow(windowHandler);
+        _updateTimer = new System.Threading.Timer(UpdateMainWindow, null, UpdatePeriod, UpdatePeriod);
+    }
+
+    protected override void FreeManagedResources()
+    {
+        using var timerDisposedAtFirstTime = new ManualResetEvent(false);
+
+        Guard.ThrowIf.Precondition.Failed(_updateTimer.Dispose(timerDisposedAtFirstTime), "timerDisposedAtFirstTime");
+
+        timerDisposedAtFirstTime.WaitOne();
+    }
+
+    private void UpdateMainWindow(object? state)
+    {
+        _dispatcher.Send(_updateWindowCallback, PrisarixDispatcherPriority.ApplicationIdle, CancellationToken.None);
+    }
+
+    [DllImport("User32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+    private static extern bool UpdateWindow(IntPtr hWnd);
+}
