@@ -2,6 +2,14 @@ using JetBrains.Annotations;
 
 namespace Prisarix.CadInterop.Reactors.ApplicationReactors
 {
+    /// <summary>
+    /// Base of the application reactors that plug-ins registrate
+    /// </summary>
+    [PublicAPI]
+    public interface IApplicationReactor
+    {
+    }
+
     [PublicAPI]
     public interface IApplicationReactorRegistrator<in T>
         where T : class, IApplicationReactor

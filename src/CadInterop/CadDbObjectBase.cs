@@ -2,13 +2,14 @@ using System;
 using JetBrains.Annotations;
 using Prisarix.CadInterop.Diagnostics;
 using Prisarix.CadInterop.Objects.Primitives;
+using Prisarix.CadInterop.Reactors.ObjectReactors;
 using Prisarix.CadInterop.Services;
 using Prisarix.Common.CodeConventions.Attributes;
 
 namespace Prisarix.CadInterop.Objects.CustomObjects
 {
 	[PublicAPI]
-	public abstract partial class CadDbObjectBase : ICustomDbObject
+	public abstract partial class CadDbObjectBase : ICustomDbObject, INativeObjectHolder, ICadDbObjectInternal
 	{
 		[CanBeNull]
 		private IDbObjectController _dbObjectController;
@@ -87,6 +88,181 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 		public UndoRecordingCookie DisableUndoRecording()
 		{
 			return new UndoRecordingCookie(DbObjectController);
+		}
+
+		public bool IsAProxy()
+		{
+			return DbObjectController.IsAProxy();
+		}
+
+		public DbHandle Handle()
+		{
+			return DbObjectController.Handle();
+		}
+
+		public ObjectId ExtensionDictionary()
+		{
+			return DbObjectController.ExtensionDictionary();
+		}
+
+		public bool IsEraseStatusToggled()
+		{
+			return DbObjectController.IsEraseStatusToggled();
+		}
+
+		public bool IsReadEnabled()
+		{
+			return DbObjectController.IsReadEnabled();
+		}
+
+		public bool IsWriteEnabled()
+		{
+			return DbObjectController.IsWriteEnabled();
+		}
+
+		public bool IsNotifyEnabled()
+		{
+			return DbObjectController.IsNotifyEnabled();
+		}
+
+		public bool IsModified()
+		{
+			return DbObjectController.IsModified();
+		}
+
+		public bool IsModifiedXData()
+		{
+			return DbObjectController.IsModifiedXData();
+		}
+
+		public bool IsModifiedGraphics()
+		{
+			return DbObjectController.IsModifiedGraphics();
+		}
+
+		public bool IsNewObject()
+		{
+			return DbObjectController.IsNewObject();
+		}
+
+		public bool IsNotifying()
+		{
+			return DbObjectController.IsNotifying();
+		}
+
+		public bool IsUndoing()
+		{
+			return DbObjectController.IsUndoing();
+		}
+
+		public bool IsCanceling()
+		{
+			return DbObjectController.IsCanceling();
+		}
+
+		public bool IsReallyClosing()
+		{
+			return DbObjectController.IsReallyClosing();
+		}
+
+		public bool IsTransactionResident()
+		{
+			return DbObjectController.IsTransactionResident();
+		}
+
+		public void AssertNotifyEnabled()
+		{
+			DbObjectController.AssertNotifyEnabled();
+		}
+
+		public bool HasPersistentReactor(ObjectId objId)
+		{
+			return DbObjectController.HasPersistentReactor(objId);
+		}
+
+		public IDbObjectReactor[] Reactors()
+		{
+			return DbObjectController.Reactors();
+		}
+
+		public bool IsAcDbObjectIdsInFlux()
+		{
+			return DbObjectController.IsAcDbObjectIdsInFlux();
+		}
+
+		public void SetOwnerId(ObjectId objId)
+		{
+			DbObjectController.SetOwnerId(objId);
+		}
+
+		public void CreateExtensionDictionary()
+		{
+			DbObjectController.CreateExtensionDictionary();
+		}
+
+		public void ReleaseExtensionDictionary()
+		{
+			DbObjectController.ReleaseExtensionDictionary();
+		}
+
+		public void UpgradeOpen()
+		{
+			DbObjectController.UpgradeOpen();
+		}
+
+		public void DowngradeOpen()
+		{
+			DbObjectController.DowngradeOpen();
+		}
+
+		public void HandOverTo(ICadDbObject newObject, bool keepXData = true, bool keepExtDict = true)
+		{
+			DbObjectController.HandOverTo(newObject, keepXData, keepExtDict);
+		}
+
+		public void SwapIdWith(ObjectId otherId, bool swapXData = false, bool swapExtDict = false)
+		{
+			DbObjectController.SwapIdWith(otherId, swapXData, swapExtDict);
+		}
+
+		public IDbFiler UndoFiler()
+		{
+			return DbObjectController.UndoFiler();
+		}
+
+		public void SetOdDbObjectIdsInFlux()
+		{
+			DbObjectController.SetOdDbObjectIdsInFlux();
+		}
+
+		public bool HasSaveVersionOverride()
+		{
+			return DbObjectController.HasSaveVersionOverride();
+		}
+
+		public void SetHasSaveVersionOverride(bool bSetIt)
+		{
+			DbObjectController.SetHasSaveVersionOverride(bSetIt);
+		}
+
+		public bool IsPersistent => DbObjectController.IsPersistent;
+
+		public DrawableType DrawableType => DbObjectController.DrawableType;
+
+		public IGsNode GsNode
+		{
+			get => DbObjectController.GsNode;
+			set => DbObjectController.GsNode = value;
+		}
+
+		public int SetAttributes(IGiDrawableTraits traits)
+		{
+			return DbObjectController.SetAttributes(traits);
+		}
+
+		public ushort ViewportDrawLogicalFlags(IGiViewportDraw viewportDraw)
+		{
+			return DbObjectController.ViewportDrawLogicalFlags(viewportDraw);
 		}
 
 		#endregion
@@ -220,6 +396,10 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 					throw;
 				}
 			}
+		}
+
+		public interface ICadContext
+		{
 		}
 
 		internal sealed class CadContext : ICadContext

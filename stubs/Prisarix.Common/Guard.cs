@@ -99,4 +99,6 @@ namespace Prisarix.Common.Guard
     public abstract class Variable : global::Guard.ThrowIf.Variable;
 
     public abstract class Field : global::Guard.ThrowIf.Field;
+
+    public abstract class Postcondition : global::Guard.ThrowIf.Postcondition;
 }

@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Runtime;
 
 namespace Prisarix.CadInterop.Objects.Primitives;
 

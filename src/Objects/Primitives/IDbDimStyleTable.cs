@@ -8,3 +8,8 @@ public interface IDbDimStyleTable : IDbSymbolTable
 {
     CadDbEntryBase<T> NewDimStyleTableEntry<T>() where T : class, IDbDimStyleTableRecord;
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbDimStyleTableInternal : IDbDimStyleTable, ICadDbObjectInternal
+{
+}

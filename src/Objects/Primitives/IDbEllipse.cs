@@ -32,3 +32,8 @@ public interface IDbEllipse : IDbCurve
 
     void Set(CadPoint3D center, CadVector3D unitNormal, CadVector3D majorAxis, double radiusRatio, double startAngle = 0, double endAngle = 2 * Math.PI);
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbEllipseInternal : IDbEllipse, ICadDbObjectInternal
+{
+}

@@ -39,3 +39,8 @@ public interface IDbFace : ICadDbEntity
     /// <param name="index">Zero-based vertex index</param>
     void MakeEdgeInvisibleAt(ushort index);
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbFaceInternal : IDbFace, ICadDbObjectInternal
+{
+}

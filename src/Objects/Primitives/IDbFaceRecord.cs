@@ -38,3 +38,8 @@ public interface IDbFaceRecord : ICadDbEntity
     /// <param name="faceIndex">Zero-based index of face.</param>
     void MakeEdgeInvisibleAt(ushort faceIndex);
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbFaceRecordInternal : IDbFaceRecord, ICadDbObjectInternal
+{
+}

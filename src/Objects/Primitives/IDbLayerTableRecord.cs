@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Runtime;
 
 namespace Prisarix.CadInterop.Objects.Primitives;
 
@@ -60,4 +59,9 @@ public interface IDbLayerTableRecord : IDbSymbolTableRecord
     void RemoveAllOverrides();
 
     bool HasOverrides(ObjectId viewportId);
+}
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbLayerTableRecordInternal : IDbLayerTableRecord, ICadDbObjectInternal
+{
 }

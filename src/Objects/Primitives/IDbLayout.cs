@@ -28,3 +28,8 @@ public interface IDbLayout : IDbPlotSettings
     [NotNull]
     ObjectId[] GetViewportArray();
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbLayoutInternal : IDbLayout, ICadDbObjectInternal
+{
+}

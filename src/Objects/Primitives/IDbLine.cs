@@ -25,3 +25,8 @@ public interface IDbLine : IDbCurve
     /// </summary>
     CadVector3D Normal { get; set; }
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbLineInternal : IDbLine, ICadDbObjectInternal
+{
+}

@@ -25,3 +25,8 @@ public interface IDbPoint : ICadDbEntity
     /// </summary>
     double EcsRotation { get; set; }
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbPointInternal : IDbPoint, ICadDbObjectInternal
+{
+}

@@ -7,3 +7,8 @@ public interface IDbPolyFaceMeshVertex : IDbVertex
 {
     CadPoint3D Position { get; set; }
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbPolyFaceMeshVertexInternal : IDbPolyFaceMeshVertex, ICadDbObjectInternal
+{
+}

@@ -9,3 +9,8 @@ public interface IDbPolygonMeshVertex : IDbVertex
 
     CadPoint3D Position { get; set; }
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbPolygonMeshVertexInternal : IDbPolygonMeshVertex, ICadDbObjectInternal
+{
+}

@@ -1,6 +1,5 @@
 namespace Prisarix.CadInterop.Objects.Primitives;
 
-using Prisarix.CadInterop.Runtime;
 using JetBrains.Annotations;
 
 [PublicAPI]
@@ -196,4 +195,9 @@ public interface IDbPolyline : IDbCurve
     /// earlier by setting the resize flag in a constructor.</param>
     /// <param name="numVertices">New polyline length.</param>
     void Reset(bool reuse, uint numVertices);
+}
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbPolylineInternal : IDbPolyline, ICadDbObjectInternal
+{
 }

@@ -26,3 +26,8 @@ public interface IDbRegion : ICadDbEntity
 
     uint NumChanges();
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbRegionInternal : IDbRegion, ICadDbObjectInternal
+{
+}

@@ -97,3 +97,8 @@ public interface IDbSpline : IDbCurve
 
     void ModifyPositionAndTangent(double param, CadPoint3D point, CadVector3D deriv);
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbSplineInternal : IDbSpline, ICadDbObjectInternal
+{
+}

@@ -1,4 +1,3 @@
-using Prisarix.CadInterop.Coordinates;
 using Prisarix.CadInterop.Objects.Primitives.Entries;
 using Prisarix.CadInterop.Objects.Primitives.PlotSettings;
 using Prisarix.CadInterop.Reactors.DatabaseReactors;

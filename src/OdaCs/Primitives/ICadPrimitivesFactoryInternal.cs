@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Coordinates;
 using Prisarix.CadInterop.Objects.CustomObjects;
-using Prisarix.CadInterop.Objects.Primitives.ExtData;
 using Prisarix.CadInterop.Objects.Primitives.Hatch;
 using Prisarix.CadInterop.Objects.Primitives.MText;
 using Prisarix.CadInterop.Objects.Primitives.PlotSettings;

@@ -1,5 +1,4 @@
 using Prisarix.CadInterop.Objects.Primitives.Entries;
-using Prisarix.CadInterop.Symbols;
 using JetBrains.Annotations;
 
 namespace Prisarix.CadInterop.Objects.Primitives;
@@ -56,4 +55,9 @@ public interface IDb2DPolyline :
     IDbObjectEnumerable VertexIterator();
 
     CadPoint3D VertexPosition([NotNull] IDb2DVertex vertex);
+}
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDb2DPolylineInternal : IDb2DPolyline, ICadDbObjectInternal
+{
 }

@@ -1,11 +1,7 @@
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
 using Prisarix.CadInterop.Objects.Primitives.Field;
-using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
 using Prisarix.CadInterop.Objects.Primitives.ModelDocViewStyle;
 using Prisarix.CadInterop.Objects.Primitives.MText;
-using Prisarix.CadInterop.Objects.Primitives.Runtime;
-using Prisarix.CadInterop.Objects.Primitives.Symbol;
 
 namespace Prisarix.CadInterop.Objects.Primitives.DetailSymbol
 {

@@ -1,5 +1,3 @@
-using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
-using Prisarix.CadInterop.Objects.Primitives.Runtime;
 
 namespace Prisarix.CadInterop.Objects.Primitives.Entries
 {

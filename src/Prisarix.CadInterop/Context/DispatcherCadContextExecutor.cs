@@ -350,7 +350,7 @@ namespace Prisarix.CadInterop.Context
         {
             ThrowIfDisposed();
 
-            using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, takeOwnership: false);
+            using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, isCadContext: true);
 
             try
             {

@@ -229,7 +229,7 @@ namespace Prisarix.CadInterop.Context
 
         private bool TryInvokeAction(CadEnvironmentAction action)
         {
-            using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, takeOwnership: false);
+            using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, isCadContext: true);
 
             try
             {

@@ -68,7 +68,7 @@ namespace Prisarix.CadInterop.CustomOsnapMode
         {
             try
             {
-                using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, takeOwnership: true);
+                using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, isCadContext: true);
                 _glyph.SetLocation(environment, point);
             }
             catch(Exception e)
@@ -89,7 +89,7 @@ namespace Prisarix.CadInterop.CustomOsnapMode
 
             try
             {
-                using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, takeOwnership: true);
+                using CadEnvironment environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, isCadContext: true);
                 _glyph.SubViewportDraw(environment, viewportDraw);
             }
             catch(Exception e)

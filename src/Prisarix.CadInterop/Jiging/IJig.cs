@@ -6,6 +6,14 @@ using Prisarix.CadInterop.Services;
 
 namespace Prisarix.CadInterop.Jiging;
 
+/// <summary>
+/// Non-generic base of <see cref="IJig{T}"/>
+/// </summary>
+[PublicAPI]
+public interface IJig
+{
+}
+
 [PublicAPI]
 public interface IJig<out T> : IJig, IDisposable
     where T : class, ICadDbEntity

@@ -291,7 +291,7 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
     {
         // ReSharper disable once ConvertConditionalExpressionToNullCoalescingExpression
         if (typeof(CadDbEntityBase).IsAssignableFrom(typeof(T)))
-            return (T) cadPrimitivesFactoryInternal.CreateEntity(typeof(T));
+            return (T)(object) cadPrimitivesFactoryInternal.CreateEntity(typeof(T));
 
         var factoryInstanceType = cadPrimitivesFactoryInternal.GetType();
         var createEntityMethod = factoryInstanceType.GetMethods(BindingFlags.Public | BindingFlags.Instance)

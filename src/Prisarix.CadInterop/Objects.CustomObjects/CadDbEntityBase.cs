@@ -6,6 +6,7 @@ using Prisarix.CadInterop.Logging;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.CadInterop.Objects.Primitives.MText;
 using Prisarix.CadInterop.ParametricModeling;
+using Prisarix.CadInterop.Reactors.ObjectReactors;
 using Prisarix.CadInterop.Services;
 
 namespace Prisarix.CadInterop.Objects.CustomObjects
@@ -89,6 +90,38 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         public void RecordGraphicsModified(bool graphicsModified = true) => DbEntityController.RecordGraphicsModified(graphicsModified);
 
+        public Transparency Transparency() => DbEntityController.Transparency();
+        public string PlotStyleName() => DbEntityController.PlotStyleName();
+        public PlotStyleNameType GetPlotStyleNameId(ObjectId id) => DbEntityController.GetPlotStyleNameId(id);
+        public void SetPlotStyleName(string newName, bool doSubentities = true) => DbEntityController.SetPlotStyleName(newName, doSubentities);
+        public void SetPlotStyleName(PlotStyleNameType type, ObjectId newId, bool doSubentities = true) => DbEntityController.SetPlotStyleName(type, newId, doSubentities);
+        public string LineType() => DbEntityController.LineType();
+        public ObjectId LineTypeId() => DbEntityController.LineTypeId();
+        public void SetLineType(string newVal, bool doSubentities = true) => DbEntityController.SetLineType(newVal, doSubentities);
+        public void SetLineType(ObjectId newVal, bool doSubentities = true) => DbEntityController.SetLineType(newVal, doSubentities);
+        public string Material() => DbEntityController.Material();
+        public ObjectId MaterialId() => DbEntityController.MaterialId();
+        public void SetMaterial(string newVal, bool doSubentities = true) => DbEntityController.SetMaterial(newVal, doSubentities);
+        public void SetMaterial(ObjectId newVal, bool doSubentities = true) => DbEntityController.SetMaterial(newVal, doSubentities);
+        public void SetVisualStyle(ObjectId visualStyleId, VisualStyleType vsType = VisualStyleType.Full, bool doSubentities = true) => DbEntityController.SetVisualStyle(visualStyleId, vsType, doSubentities);
+        public ObjectId VisualStyleId(VisualStyleType vsType = VisualStyleType.Full) => DbEntityController.VisualStyleId(vsType);
+        public IGiMapper GetMaterialMapper() => DbEntityController.GetMaterialMapper();
+        public void SetMaterialMapper(IGiMapper mapper, bool doSubentities = true) => DbEntityController.SetMaterialMapper(mapper, doSubentities);
+        public double LineTypeScale() => DbEntityController.LineTypeScale();
+        public void SetLineTypeScale(double newValue, bool doSubentities = true) => DbEntityController.SetLineTypeScale(newValue, doSubentities);
+        public Visibility Visibility() => DbEntityController.Visibility();
+        public void SetVisibility(Visibility newVal, bool doSubentities = true) => DbEntityController.SetVisibility(newVal, doSubentities);
+        public CollisionType CollisionType() => DbEntityController.CollisionType();
+        public bool CastShadows() => DbEntityController.CastShadows();
+        public void SetCastShadows(bool newVal) => DbEntityController.SetCastShadows(newVal);
+        public bool ReceiveShadows() => DbEntityController.ReceiveShadows();
+        public void SetReceiveShadows(bool newVal) => DbEntityController.SetReceiveShadows(newVal);
+        public void SetPropertiesFrom(ICadDbEntity entity, bool doSubentities = true) => DbEntityController.SetPropertiesFrom(entity, doSubentities);
+        public bool IsPlanar() => DbEntityController.IsPlanar();
+        public void GetPlane(CadPlane plane, Planarity planarity) => DbEntityController.GetPlane(plane, planarity);
+        public void SetDatabaseDefaults() => DbEntityController.SetDatabaseDefaults();
+        public void SetDatabaseDefaults(CadDatabaseCookie database) => DbEntityController.SetDatabaseDefaults(database);
+
         public ObjectId ObjectId => DbEntityController.ObjectId;
 
         public ObjectId OwnerId() => DbEntityController.OwnerId();
@@ -104,6 +137,80 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         public void AssertWriteEnabled(bool autoUndo = true, bool recordModified = true) => ((IDbObjectController)DbEntityController).AssertWriteEnabled(autoUndo, recordModified);
 
         public UndoRecordingCookie DisableUndoRecording() => new UndoRecordingCookie((IDbObjectController)DbEntityController);
+
+        public DbHandle Handle() => DbEntityController.Handle();
+
+        public ObjectId ExtensionDictionary() => DbEntityController.ExtensionDictionary();
+
+        public bool IsEraseStatusToggled() => DbEntityController.IsEraseStatusToggled();
+
+        public bool IsReadEnabled() => DbEntityController.IsReadEnabled();
+
+        public bool IsWriteEnabled() => DbEntityController.IsWriteEnabled();
+
+        public bool IsNotifyEnabled() => DbEntityController.IsNotifyEnabled();
+
+        public bool IsModified() => DbEntityController.IsModified();
+
+        public bool IsModifiedXData() => DbEntityController.IsModifiedXData();
+
+        public bool IsModifiedGraphics() => DbEntityController.IsModifiedGraphics();
+
+        public bool IsNewObject() => DbEntityController.IsNewObject();
+
+        public bool IsNotifying() => DbEntityController.IsNotifying();
+
+        public bool IsUndoing() => DbEntityController.IsUndoing();
+
+        public bool IsCanceling() => DbEntityController.IsCanceling();
+
+        public bool IsReallyClosing() => DbEntityController.IsReallyClosing();
+
+        public bool IsTransactionResident() => DbEntityController.IsTransactionResident();
+
+        public void AssertNotifyEnabled() => DbEntityController.AssertNotifyEnabled();
+
+        public bool HasPersistentReactor(ObjectId objId) => DbEntityController.HasPersistentReactor(objId);
+
+        public IDbObjectReactor[] Reactors() => DbEntityController.Reactors();
+
+        public bool IsAcDbObjectIdsInFlux() => DbEntityController.IsAcDbObjectIdsInFlux();
+
+        public void SetOwnerId(ObjectId objId) => DbEntityController.SetOwnerId(objId);
+
+        public void CreateExtensionDictionary() => DbEntityController.CreateExtensionDictionary();
+
+        public void ReleaseExtensionDictionary() => DbEntityController.ReleaseExtensionDictionary();
+
+        public void UpgradeOpen() => DbEntityController.UpgradeOpen();
+
+        public void DowngradeOpen() => DbEntityController.DowngradeOpen();
+
+        public void HandOverTo(ICadDbObject newObject, bool keepXData = true, bool keepExtDict = true) => DbEntityController.HandOverTo(newObject, keepXData, keepExtDict);
+
+        public void SwapIdWith(ObjectId otherId, bool swapXData = false, bool swapExtDict = false) => DbEntityController.SwapIdWith(otherId, swapXData, swapExtDict);
+
+        public IDbFiler UndoFiler() => DbEntityController.UndoFiler();
+
+        public void SetOdDbObjectIdsInFlux() => DbEntityController.SetOdDbObjectIdsInFlux();
+
+        public bool HasSaveVersionOverride() => DbEntityController.HasSaveVersionOverride();
+
+        public void SetHasSaveVersionOverride(bool bSetIt) => DbEntityController.SetHasSaveVersionOverride(bSetIt);
+
+        public bool IsPersistent => DbEntityController.IsPersistent;
+
+        public DrawableType DrawableType => DbEntityController.DrawableType;
+
+        public IGsNode GsNode
+        {
+            get => DbEntityController.GsNode;
+            set => DbEntityController.GsNode = value;
+        }
+
+        public int SetAttributes(IGiDrawableTraits traits) => DbEntityController.SetAttributes(traits);
+
+        public ushort ViewportDrawLogicalFlags(IGiViewportDraw viewportDraw) => DbEntityController.ViewportDrawLogicalFlags(viewportDraw);
 
         private ref struct CadServiceController
         {
@@ -850,6 +957,13 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
             {
                 mCookie.Dispose();
             }
+        }
+
+        /// <summary>
+        /// The entity context, built by the CAD host and passed to the <see cref="CadDbEntityBase"/> constructor.
+        /// </summary>
+        public interface ICadContext
+        {
         }
 
         internal sealed class CadContext : ICadContext

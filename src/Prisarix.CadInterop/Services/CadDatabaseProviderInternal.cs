@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using JetBrains.Annotations;
+using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.Common.Guard;
 using Prisarix.Scaffolding;

@@ -115,7 +115,7 @@ public readonly ref struct OpenCadObjectService
         {
             if (dbObject.OpenCount != openCount - 1)
             {
-                _logger.Error("Object with {Id} isn't close ", dbObject.ObjectId);
+                _logger.Error("Object with {Id} isn't close ", ((ICadDbObject)dbObject).ObjectId);
                 throw new InvalidOperationException("Some object isn't close");
             }
         }

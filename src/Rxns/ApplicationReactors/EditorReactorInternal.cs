@@ -466,19 +466,26 @@ internal sealed class EditorReactorInternal : Disposable,
         [NotNull] TData data)
     {
         using var env = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true);
-        using var dbCookie = new CadDatabaseCookie(database);
+        var dbCookie = new CadDatabaseCookie(database);
 
-        foreach (var reactor in _editorReactors)
+        try
         {
-            try
+            foreach (var reactor in _editorReactors)
             {
-                action.Invoke(env, reactor, dbCookie, data);
+                try
+                {
+                    action.Invoke(env, reactor, dbCookie, data);
+                }
+                catch (Exception e)
+                {
+                    if (!CadApplication.OnUnhandledException(this, e))
+                        throw;
+                }
             }
-            catch (Exception e)
-            {
-                if (!CadApplication.OnUnhandledException(this, e))
-                    throw;
-            }
+        }
+        finally
+        {
+            dbCookie.Dispose();
         }
     }
 
@@ -487,19 +494,26 @@ internal sealed class EditorReactorInternal : Disposable,
         [NotNull] ICadDatabase database)
     {
         using var env = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true);
-        using var dbCookie = new CadDatabaseCookie(database);
+        var dbCookie = new CadDatabaseCookie(database);
 
-        foreach (var reactor in _editorReactors)
+        try
         {
-            try
+            foreach (var reactor in _editorReactors)
             {
-                action.Invoke(env, reactor, dbCookie);
+                try
+                {
+                    action.Invoke(env, reactor, dbCookie);
+                }
+                catch (Exception e)
+                {
+                    if (!CadApplication.OnUnhandledException(this, e))
+                        throw;
+                }
             }
-            catch (Exception e)
-            {
-                if (!CadApplication.OnUnhandledException(this, e))
-                    throw;
-            }
+        }
+        finally
+        {
+            dbCookie.Dispose();
         }
     }
 }

@@ -6,7 +6,7 @@ using Prisarix.Scaffolding;
 namespace Prisarix.CadInterop.Reactors.ApplicationReactors;
 
 [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
-internal sealed class OnIdleReactorInternal : Disposable
+internal sealed class OnIdleReactorInternal : Disposable, IOnIdleReactorRegistrator
 {
     [NotNull]
     private readonly CadEnvironmentInternalProvider _environmentInternalProvider;
@@ -28,7 +28,7 @@ internal sealed class OnIdleReactorInternal : Disposable
         _logger = logger;
     }
 
-    internal void InitializeReactor(
+    public void InitializeReactor(
         [NotNull] IOnIdleReactor onIdleReactor)
     {
         ThrowIfDisposed();
@@ -37,7 +37,7 @@ internal sealed class OnIdleReactorInternal : Disposable
         _onIdleReactor = onIdleReactor;
     }
 
-    internal void ResetReactor()
+    public void ResetReactor()
     {
         ThrowIfDisposed();
         ThrowIf.Precondition.Failed(_onIdleReactor is not null, "No OnIdleReactor to unregistrate");

@@ -29,7 +29,7 @@ namespace Prisarix.CadInterop.Services
             switch (availability)
             {
                 case CadAvailability.Available:
-                case CadAvailability.Limited:
+                case CadAvailability.Restricted:
                     _documentCookies = CadInteropDictionaryPool<ICadDocument, CadDocumentCookie>.Instance.Get();
                     _databaseCookies = CadInteropDictionaryPool<ICadDatabase, CadDatabaseCookie>.Instance.Get();
                     break;

@@ -336,21 +336,28 @@ namespace Prisarix.CadInterop.Reactors.DatabaseReactors
             [NotNull] TData data)
         {
             using (var env = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true))
-            using (var dbCookie = new CadDatabaseCookie(database))
             {
-                foreach (IDatabaseReactor reactor in _databaseReactors)
+                var dbCookie = new CadDatabaseCookie(database);
+                try
                 {
-                    try
+                    foreach (IDatabaseReactor reactor in _databaseReactors)
                     {
-                        action(env, reactor, dbCookie, data);
-                    }
-                    catch (Exception ex)
-                    {
-                        if (!CadApplication.OnUnhandledException(this, ex))
+                        try
                         {
-                            throw;
+                            action(env, reactor, dbCookie, data);
+                        }
+                        catch (Exception ex)
+                        {
+                            if (!CadApplication.OnUnhandledException(this, ex))
+                            {
+                                throw;
+                            }
                         }
                     }
+                }
+                finally
+                {
+                    dbCookie.Dispose();
                 }
             }
         }

@@ -1,4 +1,5 @@
 using JetBrains.Annotations;
+using Prisarix.CadInterop.Services;
 using Prisarix.Common.Logging;
 using Prisarix.Scaffolding;
 
@@ -9,7 +10,7 @@ using static Guard.ThrowIf;
 /// <summary>Internal mouse click reactor</summary>
 [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
 internal sealed class MouseClickReactorInternal :
-    Disposable
+    Disposable, IMouseClickReactorRegistrator
 {
     /// <summary>Mouse click reactor</summary>
     private IMouseClickReactor? _mouseClickReactor;
@@ -34,7 +35,7 @@ internal sealed class MouseClickReactorInternal :
     }
 
     /// <summary>Initializes reactor</summary>
-    internal void InitializeReactor(
+    public void InitializeReactor(
         [NotNull]
         IMouseClickReactor mouseClickReactor)
     {
@@ -45,7 +46,7 @@ internal sealed class MouseClickReactorInternal :
     }
 
     /// <summary>Resets reactor</summary>
-    internal void ResetReactor()
+    public void ResetReactor()
     {
         ThrowIfDisposed();
         Precondition.Failed(_mouseClickReactor != null, "No MouseClickReactor to unregistrate");

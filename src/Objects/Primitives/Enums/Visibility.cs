@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Objects.Primitives.Boundary;
 
 namespace Prisarix.CadInterop.Objects.Primitives
 {

@@ -1,5 +1,4 @@
 using Prisarix.Common.CodeConventions.Attributes;
-using Prisarix.CadInterop.Objects.Primitives.Runtime;
 using JetBrains.Annotations;
 
 namespace Prisarix.CadInterop.Objects.Primitives.Entries.DbBlockTableRecordEntries

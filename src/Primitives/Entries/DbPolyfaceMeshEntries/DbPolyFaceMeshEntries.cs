@@ -1,6 +1,5 @@
 using Prisarix.Common.CodeConventions.Attributes;
 using Guard;
-using Prisarix.CadInterop.Objects.Primitives.Runtime;
 using JetBrains.Annotations;
 
 namespace Prisarix.CadInterop.Objects.Primitives.Entries.DbPolyFaceMeshEntries

@@ -49,4 +49,56 @@ internal interface IDbEntityController :
     LineWeight LineWeight();
 
     void SetLineWeight(LineWeight lineWeight, bool doSubEntities = true);
+
+    Transparency Transparency();
+
+    [NotNull]
+    string PlotStyleName();
+
+    PlotStyleNameType GetPlotStyleNameId(ObjectId id);
+
+    void SetPlotStyleName([NotNull] string newName, bool doSubentities = true);
+    void SetPlotStyleName(PlotStyleNameType type, ObjectId newId, bool doSubentities = true);
+
+    [NotNull]
+    string LineType();
+    ObjectId LineTypeId();
+
+    void SetLineType([NotNull] string newVal, bool doSubentities = true);
+    void SetLineType(ObjectId newVal, bool doSubentities = true);
+
+    [NotNull]
+    string Material();
+    ObjectId MaterialId();
+
+    void SetMaterial([NotNull] string newVal, bool doSubentities = true);
+    void SetMaterial(ObjectId newVal, bool doSubentities = true);
+
+    void SetVisualStyle(ObjectId visualStyleId, VisualStyleType vsType = VisualStyleType.Full, bool doSubentities = true);
+    ObjectId VisualStyleId(VisualStyleType vsType = VisualStyleType.Full);
+
+    IGiMapper GetMaterialMapper();
+    void SetMaterialMapper(IGiMapper mapper, bool doSubentities = true);
+
+    double LineTypeScale();
+    void SetLineTypeScale(double newValue, bool doSubentities = true);
+
+    Visibility Visibility();
+    void SetVisibility(Visibility newVal, bool doSubentities = true);
+
+    CollisionType CollisionType();
+
+    bool CastShadows();
+    void SetCastShadows(bool newVal);
+
+    bool ReceiveShadows();
+    void SetReceiveShadows(bool newVal);
+
+    void SetPropertiesFrom([NotNull] ICadDbEntity entity, bool doSubentities = true);
+
+    bool IsPlanar();
+    void GetPlane(CadPlane plane, Planarity planarity);
+
+    void SetDatabaseDefaults();
+    void SetDatabaseDefaults([NotNull] CadDatabaseCookie database);
 }

@@ -1,5 +1,6 @@
 using JetBrains.Annotations;
 using Prisarix.CadInterop.Objects.Primitives;
+using Prisarix.CadInterop.Reactors.ObjectReactors;
 
 namespace Prisarix.CadInterop.Objects.CustomObjects;
 
@@ -30,4 +31,63 @@ internal interface IDbObjectController : INativeObjectHolder
     bool TryDisableUndoRecording(bool disable);
 
     bool IsAProxy();
+
+    DbHandle Handle();
+
+    ObjectId ExtensionDictionary();
+
+    bool IsEraseStatusToggled();
+
+    bool IsReadEnabled();
+    bool IsWriteEnabled();
+    bool IsNotifyEnabled();
+
+    bool IsModified();
+    bool IsModifiedXData();
+    bool IsModifiedGraphics();
+    bool IsNewObject();
+    bool IsNotifying();
+    bool IsUndoing();
+    bool IsCanceling();
+    bool IsReallyClosing();
+    bool IsTransactionResident();
+
+    void AssertNotifyEnabled();
+
+    bool HasPersistentReactor(ObjectId objId);
+
+    [NotNull, ItemNotNull]
+    IDbObjectReactor[] Reactors();
+
+    bool IsAcDbObjectIdsInFlux();
+
+    void SetOwnerId(ObjectId objId);
+
+    void CreateExtensionDictionary();
+    void ReleaseExtensionDictionary();
+
+    void UpgradeOpen();
+    void DowngradeOpen();
+
+    void HandOverTo([NotNull] ICadDbObject newObject, bool keepXData = true, bool keepExtDict = true);
+
+    void SwapIdWith(ObjectId otherId, bool swapXData = false, bool swapExtDict = false);
+
+    [NotNull]
+    IDbFiler UndoFiler();
+
+    void SetOdDbObjectIdsInFlux();
+
+    bool HasSaveVersionOverride();
+    void SetHasSaveVersionOverride(bool bSetIt);
+
+    bool IsPersistent { get; }
+    DrawableType DrawableType { get; }
+
+    [NotNull]
+    IGsNode GsNode { get; set; }
+
+    int SetAttributes([NotNull] IGiDrawableTraits traits);
+
+    ushort ViewportDrawLogicalFlags([NotNull] IGiViewportDraw viewportDraw);
 }

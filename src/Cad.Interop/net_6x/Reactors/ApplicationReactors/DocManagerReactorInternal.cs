@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Immutable;
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Objects.Extended;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.Common.Guard;
 using Prisarix.Common.Logging;
@@ -251,18 +250,25 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
             [NotNull] TData data)
         {
             using var env = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true);
-            using var docCookie = new CadDocumentCookie(document, true);
+            var docCookie = new CadDocumentCookie(document, true);
             
-            foreach (var reactor in _docManagerReactors)
+            try
             {
-                try
+                foreach (var reactor in _docManagerReactors)
                 {
-                    action(env, reactor, docCookie, data);
+                    try
+                    {
+                        action(env, reactor, docCookie, data);
+                    }
+                    catch (Exception ex)
+                    {
+                        if (!CadApplication.OnUnhandledException(this, ex)) throw;
+                    }
                 }
-                catch (Exception ex)
-                {
-                    if (!CadApplication.OnUnhandledException(this, ex)) throw;
-                }
+            }
+            finally
+            {
+                docCookie.Dispose();
             }
         }
 
@@ -307,18 +313,25 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
             [NotNull] ICadDocument document)
         {
             using var env = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true);
-            using var docCookie = new CadDocumentCookie(document, true);
+            var docCookie = new CadDocumentCookie(document, true);
             
-            foreach (var reactor in _docManagerReactors)
+            try
             {
-                try
+                foreach (var reactor in _docManagerReactors)
                 {
-                    action(env, reactor, docCookie);
+                    try
+                    {
+                        action(env, reactor, docCookie);
+                    }
+                    catch (Exception ex)
+                    {
+                        if (!CadApplication.OnUnhandledException(this, ex)) throw;
+                    }
                 }
-                catch (Exception ex)
-                {
-                    if (!CadApplication.OnUnhandledException(this, ex)) throw;
-                }
+            }
+            finally
+            {
+                docCookie.Dispose();
             }
         }
     }

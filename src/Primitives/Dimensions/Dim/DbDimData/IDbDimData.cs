@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
 
 namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
 {

@@ -1,9 +1,6 @@
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
 using Prisarix.CadInterop.Objects.Primitives.Entries;
-using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
 using Prisarix.CadInterop.Objects.Primitives.MText;
-using Prisarix.CadInterop.Objects.Primitives.Runtime;
 
 namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
 {

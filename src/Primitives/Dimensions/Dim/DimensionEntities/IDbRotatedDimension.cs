@@ -1,7 +1,4 @@
 using JetBrains.Annotations;
-using Prisarix.CadInterop.Objects.Primitives.DatabaseServices;
-using Prisarix.CadInterop.Objects.Primitives.GraphicsInterface;
-using Prisarix.CadInterop.Objects.Primitives.Runtime;
 
 namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
 {
@@ -21,5 +18,10 @@ namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
         bool JogSymbolOn { get; set; }
 
         CadPoint3D JogSymbolPosition { get; set; }
+    }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDbRotatedDimensionInternal : IDbRotatedDimension, ICadDbObjectInternal
+    {
     }
 }

@@ -89,7 +89,7 @@ internal static class McTableSnapshotApplier
         int existing = target.GetColumnCount();
         if (existing > 0)
         {
-            target.DeleteColumn(columnStart: 0, columnCount: existing);
+            target.DeleteColumn(fromAbs: 0, count: existing);
         }
     }
 
@@ -103,7 +103,7 @@ internal static class McTableSnapshotApplier
         int columnCount = target.GetColumnCount();
         if (rowCount > 0 && columnCount > 0)
         {
-            target.Unmerge(new McTableCellRange(FirstColumn: 0, FirstRow: 0, LastColumn: columnCount - 1, LastRow: rowCount - 1));
+            target.Unmerge(new McTableCellRange(firstColumn: 0, firstRow: 0, lastColumn: columnCount - 1, lastRow: rowCount - 1));
         }
     }
 
@@ -117,7 +117,7 @@ internal static class McTableSnapshotApplier
         int rowCount = target.GetRowCount();
         if (rowCount > 0)
         {
-            target.DeleteRow(firstRow: 0, rowCount: rowCount);
+            target.DeleteRow(fromAbs: 0, count: rowCount);
         }
     }
 
@@ -130,7 +130,7 @@ internal static class McTableSnapshotApplier
     {
         if (plan.InitialDataRowCount > 0)
         {
-            target.AddSection(row: 0, McTableSectionType.Data, plan.InitialDataRowCount);
+            target.AddSection(rowAbs: 0, McTableSectionType.Data, plan.InitialDataRowCount);
         }
 
         int rowPosition = 0;
@@ -159,7 +159,7 @@ internal static class McTableSnapshotApplier
 
         if (headerPlaceholderRow is { } rowIndex)
         {
-            target.DeleteRow(rowIndex, rowCount: 1);
+            target.DeleteRow(rowIndex, count: 1);
         }
     }
 

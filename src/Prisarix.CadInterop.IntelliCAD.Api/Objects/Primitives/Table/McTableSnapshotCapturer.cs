@@ -184,23 +184,23 @@ internal static class McTableSnapshotCapturer
             TextStyle: source.GetCellTextStyle(row, column),
             TextHeight: source.GetCellTextHeight(row, column),
             TextColor: Bake(source.GetCellTextColor(row, column), resolvedColor),
-            LeftBorder: left,
-            TopBorder: top,
-            RightBorder: right,
-            BottomBorder: bottom,
+            Left: left,
+            Top: top,
+            Right: right,
+            Bottom: bottom,
             TextScale: scale,
-            Indent: indent,
-            VerticalIndent: verticalIndent,
+            TextIndent: indent,
+            TextVerticalIndent: verticalIndent,
             LineSpacing: lineSpacing,
             TextWeight: weight,
             TextAngle: angle,
-            Oblique: oblique,
+            TextOblique: oblique,
             Effects: effects,
             FillColor: fillColor,
             Wipeout: wipeout,
             PlaceBelow: placeBelow,
             Enabled: enabled,
-            Format: valueFormat);
+            ValueFormat: valueFormat);
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ internal static class McTableSnapshotCapturer
     private static McTableCellBorder CaptureBorder([NotNull] IMcTable source, int row, int column, McTableBorderSide side, Color resolvedColor)
     {
         return new McTableCellBorder(
-            Kind: source.GetCellBorder(row, column, side),
+            Weight: source.GetCellBorder(row, column, side),
             Color: Bake(source.GetCellBorderColor(row, column, side), resolvedColor));
     }
 
@@ -282,7 +282,7 @@ internal static class McTableSnapshotCapturer
                 Color layerColor = layer.Color;
                 if (HasRgb(layerColor.ColorMode))
                 {
-                    return new Color(Red: layerColor.Red, Green: layerColor.Green, Blue: layerColor.Blue, ColorMode.Own);
+                    return new Color(red: layerColor.Red, green: layerColor.Green, blue: layerColor.Blue, ColorMode.Own);
                 }
             }
             finally

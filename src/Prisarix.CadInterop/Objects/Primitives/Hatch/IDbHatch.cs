@@ -79,3 +79,8 @@ public interface IDbHatch : ICadDbEntity
     void GetHatchLinesData([NotNull] out CadPoint2D[] startPts, [NotNull] out CadPoint2D[] endPts);
     void ModifiedGraphics([NotNull] ICadDbEntity pObj);
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbHatchInternal : IDbHatch, ICadDbObjectInternal
+{
+}

@@ -56,3 +56,8 @@ public interface IDbMText : ICadDbEntity
     void SetColumnHeight(int column, double height);
     void GetPlane(out CadPlane plane, out Planarity type);
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbMTextInternal : IDbMText, ICadDbObjectInternal
+{
+}

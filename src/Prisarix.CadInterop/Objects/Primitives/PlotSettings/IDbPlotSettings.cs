@@ -54,3 +54,8 @@ public interface IDbPlotSettings : ICadDbObject
 
     void SetShadePlot(ShadePlotType type, ObjectId shadePlotId);
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbPlotSettingsInternal : IDbPlotSettings, ICadDbObjectInternal
+{
+}

@@ -141,3 +141,8 @@ public interface IMcTable : ICadDbEntity
     [NotNull]
     IMcWorkingDocumentCookie MakeOwnDocumentWorking();
 }
+
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IMcTableInternal : IMcTable, ICadDbObjectInternal
+{
+}

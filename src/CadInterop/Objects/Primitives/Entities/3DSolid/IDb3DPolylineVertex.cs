@@ -17,4 +17,9 @@ namespace Prisarix.CadInterop.Objects.Primitives
         /// </summary>
         CadPoint3D Position { get; set; }
     }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDb3DPolylineVertexInternal : IDb3DPolylineVertex, ICadDbObjectInternal
+    {
+    }
 }

@@ -401,7 +401,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
         /// Converts a 3D Solid with history to a brep-only Solid at the specified sub-entity paths.
         /// </summary>
         /// <param name="paths">Sub entity paths</param>
-        void ConvertToBrepAtSubentPaths([NotNull] IDbFullSubentPath[] paths);
+        void ConvertToBrepAtSubentPaths([NotNull] FullSubentityPath[] paths);
 
         /// <summary>
         /// Chamfer Edge(s)
@@ -426,5 +426,10 @@ namespace Prisarix.CadInterop.Objects.Primitives
         void FilletEdges([NotNull] IDbSubentId[] edgeSubentIds, [NotNull] double[] radius, [NotNull] double[] startSetback, [NotNull] double[] endSetback);
 
         #endregion
+    }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDb3DSolidInternal : IDb3DSolid, ICadDbObjectInternal
+    {
     }
 }

@@ -100,4 +100,9 @@ namespace Prisarix.CadInterop.Objects.Primitives
         /// </summary>
         void UpdateMTextAttribute();
     }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDbAttributeInternal : IDbAttribute, ICadDbObjectInternal
+    {
+    }
 }

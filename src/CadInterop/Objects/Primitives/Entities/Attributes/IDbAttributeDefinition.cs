@@ -103,4 +103,9 @@ namespace Prisarix.CadInterop.Objects.Primitives
         /// </summary>
         void UpdateMTextAttribute();
     }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDbAttributeDefinitionInternal : IDbAttributeDefinition, ICadDbObjectInternal
+    {
+    }
 }

@@ -75,4 +75,9 @@ namespace Prisarix.CadInterop.Objects.Primitives
         /// </summary>
         ObjectId SpatialFilterId();
     }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDbBlockReferenceInternal : IDbBlockReference, ICadDbObjectInternal
+    {
+    }
 }

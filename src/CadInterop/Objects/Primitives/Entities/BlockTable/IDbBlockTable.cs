@@ -1,5 +1,4 @@
 using Prisarix.CadInterop.Objects.Primitives.Entries;
-using Prisarix.CadInterop.Objects.Primitives.Layout;
 
 namespace Prisarix.CadInterop.Objects.Primitives
 {

@@ -25,7 +25,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
 
 
         [NotNull]
-        IDbFullSubentPath BreakPointId { get; set; }
+        FullSubentityPath BreakPointId { get; set; }
 
         /// <summary>
         /// Used for associative dimension.

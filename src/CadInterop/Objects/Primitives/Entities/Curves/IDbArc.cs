@@ -36,4 +36,9 @@ namespace Prisarix.CadInterop.Objects.Primitives
         /// </summary>
         CadVector3D Normal { get; set; }
     }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDbArcInternal : IDbArc, ICadDbObjectInternal
+    {
+    }
 }

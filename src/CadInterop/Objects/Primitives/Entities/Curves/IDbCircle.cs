@@ -26,4 +26,9 @@ namespace Prisarix.CadInterop.Objects.Primitives
         /// </summary>
         CadVector3D Normal { get; set; }
     }
+
+    [UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+    internal interface IDbCircleInternal : IDbCircle, ICadDbObjectInternal
+    {
+    }
 }

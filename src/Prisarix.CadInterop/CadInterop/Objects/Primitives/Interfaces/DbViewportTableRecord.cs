@@ -51,6 +51,11 @@ public interface IDbViewportTableRecord : IDbAbstractViewTableRecord
     short GridMajor { get; set; }
 }
 
+[UsedImplicitly(ImplicitUseTargetFlags.WithMembers)]
+internal interface IDbViewportTableRecordInternal : IDbViewportTableRecord, ICadDbObjectInternal
+{
+}
+
 [PublicAPI]
 public interface IGsView
 {

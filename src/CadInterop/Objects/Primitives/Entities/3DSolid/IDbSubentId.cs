@@ -1,0 +1,7 @@
+namespace Prisarix.CadInterop.Objects.Primitives
+{
+    [PublicAPI]
+    public interface IDbSubentId
+    {
+    }
+}

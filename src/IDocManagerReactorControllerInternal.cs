@@ -1,0 +1,8 @@
+using System;
+
+namespace Prisarix.CadInterop.Reactors.ApplicationReactors
+{
+    interface IDocManagerReactorControllerInternal : IDocManagerReactorController, IDisposable
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Prisarix.CadInterop.Reactors.ApplicationReactors
+{
+    interface IEditorReactorRegistrator : IApplicationReactorRegistrator<IEditorReactor>
+    {
+    }
+}

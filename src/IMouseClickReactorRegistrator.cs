@@ -1,0 +1,12 @@
+using JetBrains.Annotations;
+using Prisarix.CadInterop.Reactors.MouseClickReactor;
+
+namespace Prisarix.CadInterop.Services
+{
+    interface IMouseClickReactorRegistrator
+    {
+        void InitializeReactor([NotNull] IMouseClickReactor mouseClickReactor);
+
+        void ResetReactor();
+    }
+}

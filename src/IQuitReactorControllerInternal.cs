@@ -1,0 +1,8 @@
+using System;
+
+namespace Prisarix.CadInterop.Reactors.ApplicationReactors
+{
+    interface IQuitReactorControllerInternal : IQuitReactorController, IDisposable
+    {
+    }
+}

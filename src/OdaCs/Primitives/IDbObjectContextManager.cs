@@ -1,0 +1,8 @@
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.Objects.Primitives;
+
+[PublicAPI]
+public interface IDbObjectContextManager
+{
+}

@@ -1,0 +1,5 @@
+namespace Prisarix.CadInterop.Objects;
+
+internal interface INativeObjectWrapper
+{
+}

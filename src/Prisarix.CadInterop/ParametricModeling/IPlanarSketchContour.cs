@@ -1,0 +1,8 @@
+using JetBrains.Annotations;
+
+namespace Prisarix.CadInterop.ParametricModeling;
+
+[PublicAPI]
+public interface IPlanarSketchContour
+{
+}

@@ -1,0 +1,205 @@
+// Stand-in for the CAD program's side of the start: builds the gate's environment from the gate's own
+// internal classes and the host's stand-ins, loads plug-ins through InitDelegate/UninitDelegate, and runs
+// typed commands from its input, one a line.
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Prisarix.CadInterop;
+using Prisarix.CadInterop.CadPalettes;
+using Prisarix.CadInterop.Commands;
+using Prisarix.CadInterop.Context;
+using Prisarix.CadInterop.Diagnostics;
+using Prisarix.CadInterop.Reactors.ApplicationReactors;
+using Prisarix.CadInterop.Reactors.MouseClickReactor;
+using Prisarix.CadInterop.Reactors.ViewReactor;
+using Prisarix.CadInterop.Services;
+
+namespace CadHost;
+
+public sealed class CadHostApplication : IDisposable
+{
+    private readonly List<object> _plugins = new();
+    private readonly nint _windowHandle = Marshal.AllocHGlobal(1);
+
+    public CadHostApplication(GateConfigurationParameters configuration, TextReader input, TextWriter output)
+    {
+        ThrowIf.Argument.IsNull(configuration);
+        ThrowIf.Argument.IsNull(input);
+        ThrowIf.Argument.IsNull(output);
+
+        Output = output;
+        Logger = configuration.Logger;
+        Dispatcher = configuration.Dispatcher as HostDispatcher
+                     ?? throw new ArgumentException("The host runs its own dispatcher", nameof(configuration));
+        ClientCodeObservation.SetObserver(configuration.ClientCodeObserver);
+
+        Provider = new CadEnvironmentInternalProvider();
+        Console = new HostConsole(this, input);
+        DispatcherExecutor = new DispatcherCadContextExecutor(Dispatcher, Provider, Logger);
+        OnIdleExecutor = new OnIdleCadContextExecutor(Dispatcher.ThreadId, Provider, Logger);
+        EditorReactor = new EditorReactorInternal(Provider, Logger);
+        DocManagerReactor = new DocManagerReactorInternal(Provider, new HostDocManagerReactorControllerFactory(), Logger);
+        QuitReactor = new QuitReactorInternal(Provider, new HostQuitReactorControllerFactory(), Logger);
+        OnIdleReactor = new OnIdleReactorInternal(Provider, Logger);
+        MouseClickReactor = new MouseClickReactorInternal(Provider, Logger);
+        ViewReactor = new ViewReactorInternal();
+        DeserializationReactors = new DbObjectDeserializationReactorManagerInternal(Provider, Logger);
+        PaletteManager = new CadPaletteManagerInternal(new HostPaletteSetFactory());
+        OpenService = new HostOpenService();
+        DatabaseProvider = new CadDatabaseProviderInternal(OpenService);
+        Documents = new HostDocManager(this);
+        CommandLine = new CadCommandLineManager(Dispatcher, DatabaseProvider, Documents, Console);
+        CommandExecutor = new CadCommandExecutor(Console, Provider, Logger);
+        Commands = new HostCommandManager(this);
+
+        Provider.CadEnvironment = new CadEnvironmentInternal(
+            DispatcherExecutor,
+            OnIdleExecutor,
+            Commands,
+            new HostInheritorRegister(),
+            new HostContextMenuFactory(),
+            Documents,
+            new HostContextMenuManager(),
+            Console,
+            new HostWindowManager(_windowHandle),
+            OpenService,
+            EditorReactor,
+            DocManagerReactor,
+            new HostJigFactory(),
+            PaletteManager,
+            new HostOsnapManager(),
+            new HostOsnapActivator(),
+            ViewReactor,
+            Documents,
+            DeserializationReactors,
+            DatabaseProvider,
+            new HostDbObjectReactorRegister(),
+            CommandLine,
+            QuitReactor,
+            new HostEntityToMeshConverter(),
+            new HostProtectionManager(),
+            new HostEnvironmentVariables(),
+            new HostPartsManipulator(),
+            new HostFlattenService(),
+            OnIdleReactor,
+            MouseClickReactor);
+        EnvironmentProvider = new CadEnvironmentProvider(Provider.CadEnvironment, Logger);
+        DispatcherExecutor.RunQueuePumping();
+        Documents.Start();
+    }
+
+    internal TextWriter Output { get; }
+
+    internal Prisarix.Common.Logging.ILogger Logger { get; }
+
+    internal HostDispatcher Dispatcher { get; }
+
+    internal CadEnvironmentInternalProvider Provider { get; }
+
+    internal CadEnvironmentProvider EnvironmentProvider { get; }
+
+    internal HostConsole Console { get; }
+
+    internal DispatcherCadContextExecutor DispatcherExecutor { get; }
+
+    internal OnIdleCadContextExecutor OnIdleExecutor { get; }
+
+    internal EditorReactorInternal EditorReactor { get; }
+
+    internal DocManagerReactorInternal DocManagerReactor { get; }
+
+    internal QuitReactorInternal QuitReactor { get; }
+
+    internal OnIdleReactorInternal OnIdleReactor { get; }
+
+    internal MouseClickReactorInternal MouseClickReactor { get; }
+
+    internal ViewReactorInternal ViewReactor { get; }
+
+    internal DbObjectDeserializationReactorManagerInternal DeserializationReactors { get; }
+
+    internal CadPaletteManagerInternal PaletteManager { get; }
+
+    internal HostOpenService OpenService { get; }
+
+    internal CadDatabaseProviderInternal DatabaseProvider { get; }
+
+    internal HostDocManager Documents { get; }
+
+    internal CadCommandLineManager CommandLine { get; }
+
+    internal CadCommandExecutor CommandExecutor { get; }
+
+    internal HostCommandManager Commands { get; }
+
+    /// <summary>Starts a plug-in: calls its <c>Init(InitParameters)</c> through the gate's <see cref="InitDelegate" />.</summary>
+    public void Load(object plugin)
+    {
+        ThrowIf.Argument.IsNull(plugin);
+        var init = PluginMethod(plugin, "Init", typeof(InitParameters))
+                   ?? throw new ArgumentException($"{plugin.GetType()} has no Init(InitParameters)", nameof(plugin));
+        var codePage = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ANSICodePage;
+        new InitDelegate(EnvironmentProvider, DispatcherExecutor, OnIdleExecutor, CommandLine, _windowHandle, codePage)
+            .InvokeInit(init, plugin);
+        _plugins.Add(plugin);
+    }
+
+    /// <summary>Loads the plug-in assemblies: each public class with an <c>Init(InitParameters)</c> is started.</summary>
+    public void LoadAssembly(string path)
+    {
+        var assembly = Assembly.LoadFrom(Path.GetFullPath(path));
+        foreach (var type in assembly.GetExportedTypes())
+        {
+            if (type.IsClass && !type.IsAbstract && PluginMethod(type, "Init", typeof(InitParameters)) != null)
+                Load(Activator.CreateInstance(type));
+        }
+    }
+
+    /// <summary>Reads commands until the input ends, then quits.</summary>
+    public void Run()
+    {
+        Console.StartReading();
+        while (Console.ReadCommandLine() is { } line)
+        {
+            Commands.Run(line);
+            AfterCommand();
+        }
+
+        Quit();
+    }
+
+    internal void AfterCommand()
+    {
+        OnIdleReactor.OnIdle();
+        Dispatcher.RunPending();
+    }
+
+    private void Quit()
+    {
+        EditorReactor.BeginQuit();
+        QuitReactor.BeginQuit();
+        var uninit = new UninitDelegate(EnvironmentProvider);
+        for (var i = _plugins.Count - 1; i >= 0; i--)
+        {
+            if (PluginMethod(_plugins[i], "Uninit", typeof(UninitParameters)) is { } method)
+                uninit.InvokeUninit(method, _plugins[i]);
+        }
+
+        _plugins.Clear();
+    }
+
+    public void Dispose()
+    {
+        DispatcherExecutor.Dispose();
+        OnIdleExecutor.Dispose();
+        CommandExecutor.Dispose();
+        DatabaseProvider.Dispose();
+        Provider.Dispose();
+        ClientCodeObservation.SetObserver(null);
+        Marshal.FreeHGlobal(_windowHandle);
+    }
+
+    private static MethodInfo PluginMethod(object plugin, string name, Type parameter) => PluginMethod(plugin.GetType(), name, parameter);
+
+    private static MethodInfo PluginMethod(Type type, string name, Type parameter) =>
+        type.GetMethod(name, BindingFlags.Public | BindingFlags.Instance, [parameter]);
+}

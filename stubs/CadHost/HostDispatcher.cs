@@ -1,0 +1,136 @@
+// Stand-in for the CAD program's main-thread dispatcher: callbacks run on the host's CAD thread between
+// commands and while a command waits for input, higher priority first.
+using Prisarix.CadInterop;
+
+namespace CadHost;
+
+internal sealed class HostDispatcher : IPrisarixDispatcher
+{
+    private readonly object _sync = new();
+    private readonly List<(PrisarixDispatcherPriority Priority, Action Callback)> _queue = new();
+    private readonly Queue<string> _lines = new();
+    private bool _inputEnded;
+
+    public HostDispatcher() => ThreadId = Environment.CurrentManagedThreadId;
+
+    public int ThreadId { get; }
+
+    public void Execute(Action callback) => Execute(callback, PrisarixDispatcherPriority.Normal, CancellationToken.None);
+
+    public void Execute(Action callback, PrisarixDispatcherPriority priority, CancellationToken cancellationToken)
+    {
+        ThrowIf.Argument.IsNull(callback);
+        if (Environment.CurrentManagedThreadId == ThreadId)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            callback();
+            return;
+        }
+
+        var done = new ManualResetEventSlim();
+        Exception failure = null;
+        Enqueue(priority, () =>
+        {
+            try
+            {
+                if (!cancellationToken.IsCancellationRequested)
+                    callback();
+            }
+            catch (Exception e)
+            {
+                failure = e;
+            }
+            finally
+            {
+                done.Set();
+            }
+        });
+        done.Wait(cancellationToken);
+        if (failure != null)
+            throw failure;
+    }
+
+    public void Send(Action callback, PrisarixDispatcherPriority priority, CancellationToken cancellationToken)
+    {
+        ThrowIf.Argument.IsNull(callback);
+        Enqueue(priority, () =>
+        {
+            if (!cancellationToken.IsCancellationRequested)
+                callback();
+        });
+    }
+
+    /// <summary>Hands a line of input to the CAD thread; <c>null</c> ends the input.</summary>
+    public void PostLine(string line)
+    {
+        lock (_sync)
+        {
+            if (line == null)
+                _inputEnded = true;
+            else
+                _lines.Enqueue(line);
+            Monitor.PulseAll(_sync);
+        }
+    }
+
+    /// <summary>Runs the queued callbacks until a line of input comes; <c>null</c> when the input has ended.</summary>
+    public string WaitForLine()
+    {
+        while (true)
+        {
+            Action callback;
+            lock (_sync)
+            {
+                while (_queue.Count == 0 && _lines.Count == 0 && !_inputEnded)
+                    Monitor.Wait(_sync);
+
+                if (_queue.Count == 0)
+                    return _lines.Count > 0 ? _lines.Dequeue() : null;
+
+                callback = TakeFirst();
+            }
+
+            callback();
+        }
+    }
+
+    /// <summary>Runs the callbacks that are queued now.</summary>
+    public void RunPending()
+    {
+        while (true)
+        {
+            Action callback;
+            lock (_sync)
+            {
+                if (_queue.Count == 0)
+                    return;
+                callback = TakeFirst();
+            }
+
+            callback();
+        }
+    }
+
+    private void Enqueue(PrisarixDispatcherPriority priority, Action callback)
+    {
+        lock (_sync)
+        {
+            _queue.Add((priority, callback));
+            Monitor.PulseAll(_sync);
+        }
+    }
+
+    private Action TakeFirst()
+    {
+        var index = 0;
+        for (var i = 1; i < _queue.Count; i++)
+        {
+            if (_queue[i].Priority > _queue[index].Priority)
+                index = i;
+        }
+
+        var callback = _queue[index].Callback;
+        _queue.RemoveAt(index);
+        return callback;
+    }
+}
