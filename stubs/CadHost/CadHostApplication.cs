@@ -7,7 +7,12 @@ using Prisarix.CadInterop;
 using Prisarix.CadInterop.CadPalettes;
 using Prisarix.CadInterop.Commands;
 using Prisarix.CadInterop.Context;
+using Prisarix.CadInterop.CustomOsnapMode;
 using Prisarix.CadInterop.Diagnostics;
+using Prisarix.CadInterop.EditorContextMenu;
+using Prisarix.CadInterop.Jiging;
+using Prisarix.CadInterop.Objects.CustomObjects;
+using Prisarix.CadInterop.ParametricModeling;
 using Prisarix.CadInterop.Reactors.ApplicationReactors;
 using Prisarix.CadInterop.Reactors.MouseClickReactor;
 using Prisarix.CadInterop.Reactors.ViewReactor;
@@ -43,43 +48,44 @@ public sealed class CadHostApplication : IDisposable
         MouseClickReactor = new MouseClickReactorInternal(Provider, Logger);
         ViewReactor = new ViewReactorInternal();
         DeserializationReactors = new DbObjectDeserializationReactorManagerInternal(Provider, Logger);
-        PaletteManager = new CadPaletteManagerInternal(new HostPaletteSetFactory());
+        PaletteManager = new CadPaletteManagerInternal(HostUnserved.Create<ICadPaletteSetFactory>());
         OpenService = new HostOpenService();
         DatabaseProvider = new CadDatabaseProviderInternal(OpenService);
         Documents = new HostDocManager(this);
         CommandLine = new CadCommandLineManager(Dispatcher, DatabaseProvider, Documents, Console);
         CommandExecutor = new CadCommandExecutor(Console, Provider, Logger);
         Commands = new HostCommandManager(this);
+        Entries = new HostEntries(HostFactory.Create());
 
         Provider.CadEnvironment = new CadEnvironmentInternal(
             DispatcherExecutor,
             OnIdleExecutor,
             Commands,
-            new HostInheritorRegister(),
-            new HostContextMenuFactory(),
+            HostUnserved.Create<ICadDbObjectInheritorRegister>(),
+            HostUnserved.Create<IContextMenuFactory>(),
             Documents,
-            new HostContextMenuManager(),
+            HostUnserved.Create<IEditorUIContextMenuManager>(),
             Console,
             new HostWindowManager(_windowHandle),
             OpenService,
             EditorReactor,
             DocManagerReactor,
-            new HostJigFactory(),
+            HostUnserved.Create<IJigFactory>(),
             PaletteManager,
-            new HostOsnapManager(),
-            new HostOsnapActivator(),
+            HostUnserved.Create<ICustomOsnapManager>(),
+            HostUnserved.Create<ICustomOsnapActivator>(),
             ViewReactor,
             Documents,
             DeserializationReactors,
             DatabaseProvider,
-            new HostDbObjectReactorRegister(),
+            HostUnserved.Create<IDbObjectReactorRegister>(),
             CommandLine,
             QuitReactor,
-            new HostEntityToMeshConverter(),
+            HostUnserved.Create<IEntityToMeshConverter>(),
             new HostProtectionManager(),
-            new HostEnvironmentVariables(),
-            new HostPartsManipulator(),
-            new HostFlattenService(),
+            HostUnserved.Create<IEnvironmentVariablesManager>(),
+            HostUnserved.Create<IMc3DPartsManipulator>(),
+            HostUnserved.Create<IMcFlattenService>(),
             OnIdleReactor,
             MouseClickReactor);
         EnvironmentProvider = new CadEnvironmentProvider(Provider.CadEnvironment, Logger);
@@ -130,6 +136,8 @@ public sealed class CadHostApplication : IDisposable
     internal CadCommandExecutor CommandExecutor { get; }
 
     internal HostCommandManager Commands { get; }
+
+    internal HostEntries Entries { get; }
 
     /// <summary>Starts a plug-in: calls its <c>Init(InitParameters)</c> through the gate's <see cref="InitDelegate" />.</summary>
     public void Load(object plugin)

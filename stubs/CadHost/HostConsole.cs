@@ -136,7 +136,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
 
         keyWord = keyWords.Split(' ', StringSplitOptions.RemoveEmptyEntries)
             .FirstOrDefault(k => k.StartsWith(answer, StringComparison.OrdinalIgnoreCase));
-        return keyWord == null ? KeyWordStatus.Error : KeyWordStatus.Ok;
+        return keyWord == null ? KeyWordStatus.None : KeyWordStatus.Ok;
     }
 
     public bool TryGetText(out string text)

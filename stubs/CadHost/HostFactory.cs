@@ -1,0 +1,28 @@
+// Stand-in for the CAD program's object factory: creates an in-memory object of the asked kind and keeps
+// the creation arguments as its properties (CreateLine(startPoint, endPoint) -> StartPoint, EndPoint).
+using System.Reflection;
+using Prisarix.CadInterop.Objects;
+using Prisarix.CadInterop.Objects.Primitives;
+
+namespace CadHost;
+
+public class HostFactory : DispatchProxy
+{
+    internal static ICadPrimitivesFactoryInternal Create() => (ICadPrimitivesFactoryInternal)Create(typeof(ICadPrimitivesFactoryInternal), typeof(HostFactory));
+
+    protected override object Invoke(MethodInfo method, object[] args)
+    {
+        if (method.IsGenericMethod || !typeof(ICadDbObject).IsAssignableFrom(method.ReturnType))
+            throw new NotSupportedException($"ICadPrimitivesFactoryInternal.{method.Name} is not served by the stand-in CAD");
+
+        var created = HostObject.Create(method.ReturnType);
+        var parameters = method.GetParameters();
+        for (var i = 0; i < parameters.Length; i++)
+            created.Values[char.ToUpperInvariant(parameters[i].Name[0]) + parameters[i].Name[1..]] = args[i];
+
+        if (typeof(ICadDbEntity).IsAssignableFrom(created.Kind))
+            created.Values["Layer"] = "0";
+
+        return created;
+    }
+}
