@@ -81,11 +81,11 @@ public sealed class CadHostApplication : IDisposable
             HostUnserved.Create<IDbObjectReactorRegister>(),
             CommandLine,
             QuitReactor,
-            HostUnserved.Create<IEntityToMeshConverter>(),
+            new HostMesh(this),
             new HostProtectionManager(),
-            HostUnserved.Create<IEnvironmentVariablesManager>(),
-            HostUnserved.Create<IMc3DPartsManipulator>(),
-            HostUnserved.Create<IMcFlattenService>(),
+            new HostEnvironmentVariables(),
+            new HostParts(this),
+            new HostFlatten(this),
             OnIdleReactor,
             MouseClickReactor);
         EnvironmentProvider = new CadEnvironmentProvider(Provider.CadEnvironment, Logger);

@@ -108,6 +108,8 @@ internal static class HostKinds
         [typeof(IDb3DPolyline)] = Vertices,
         [typeof(IDbPolygonMesh)] = Vertices,
         [typeof(IDbPolyFaceMesh)] = Vertices,
+        [typeof(IDbFace)] = HostFaces.Face,
+        [typeof(IDbFaceRecord)] = HostFaces.FaceRecord,
     };
 
     internal static Dictionary<string, HostMember> MembersOf(Type kind) =>
