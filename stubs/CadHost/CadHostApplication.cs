@@ -24,6 +24,7 @@ public sealed class CadHostApplication : IDisposable
 {
     private readonly List<object> _plugins = new();
     private readonly nint _windowHandle = Marshal.AllocHGlobal(1);
+    private readonly WindowUpdater _windowUpdater;
 
     public CadHostApplication(GateConfigurationParameters configuration, TextReader input, TextWriter output)
     {
@@ -90,6 +91,7 @@ public sealed class CadHostApplication : IDisposable
             MouseClickReactor);
         EnvironmentProvider = new CadEnvironmentProvider(Provider.CadEnvironment, Logger);
         DispatcherExecutor.RunQueuePumping();
+        _windowUpdater = new WindowUpdater(_windowHandle, Dispatcher);
         Documents.Start();
     }
 
@@ -197,7 +199,9 @@ public sealed class CadHostApplication : IDisposable
 
     public void Dispose()
     {
+        _windowUpdater.Dispose();
         DispatcherExecutor.Dispose();
+        OnIdleExecutor.CancelAllActions();
         OnIdleExecutor.Dispose();
         CommandExecutor.Dispose();
         DatabaseProvider.Dispose();

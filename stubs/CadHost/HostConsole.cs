@@ -13,7 +13,6 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
 
     private readonly CadHostApplication _host;
     private readonly TextReader _input;
-    private readonly LinkedList<string> _sent = new();
 
     internal HostConsole(CadHostApplication host, TextReader input)
     {
@@ -55,16 +54,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
         return line == null || line == Cancel || line.Trim().Length == 0 ? null : line.Trim();
     }
 
-    private string NextLine()
-    {
-        if (_sent.First is { } first)
-        {
-            _sent.RemoveFirst();
-            return first.Value;
-        }
-
-        return _host.Dispatcher.WaitForLine();
-    }
+    private string NextLine() => _host.Dispatcher.WaitForLine();
 
     internal static bool TryParsePoint(string text, out CadPoint3D point)
     {
@@ -179,7 +169,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
         foreach (var line in @string.Replace("\r", "").Split('\n'))
         {
             if (line.Length > 0)
-                _sent.AddLast(line);
+                _host.Dispatcher.PostSentLine(line);
         }
 
         return true;

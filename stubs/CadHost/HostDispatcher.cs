@@ -1,5 +1,7 @@
 // Stand-in for the CAD program's main-thread dispatcher: callbacks run on the host's CAD thread between
-// commands and while a command waits for input, higher priority first.
+// commands and while a command waits for input, higher priority first; application-idle ones only when no
+// input line is waiting. Strings sent to execute come before the typed lines.
+using System.Runtime.ExceptionServices;
 using Prisarix.CadInterop;
 
 namespace CadHost;
@@ -9,6 +11,7 @@ internal sealed class HostDispatcher : IPrisarixDispatcher
     private readonly object _sync = new();
     private readonly List<(PrisarixDispatcherPriority Priority, Action Callback)> _queue = new();
     private readonly Queue<string> _lines = new();
+    private readonly Queue<string> _sent = new();
     private bool _inputEnded;
 
     public HostDispatcher() => ThreadId = Environment.CurrentManagedThreadId;
@@ -47,7 +50,7 @@ internal sealed class HostDispatcher : IPrisarixDispatcher
         });
         done.Wait(cancellationToken);
         if (failure != null)
-            throw failure;
+            ExceptionDispatchInfo.Throw(failure);
     }
 
     public void Send(Action callback, PrisarixDispatcherPriority priority, CancellationToken cancellationToken)
@@ -73,6 +76,16 @@ internal sealed class HostDispatcher : IPrisarixDispatcher
         }
     }
 
+    /// <summary>Puts a line sent to execute into the command input, before the typed lines.</summary>
+    public void PostSentLine(string line)
+    {
+        lock (_sync)
+        {
+            _sent.Enqueue(line);
+            Monitor.PulseAll(_sync);
+        }
+    }
+
     /// <summary>Runs the queued callbacks until a line of input comes; <c>null</c> when the input has ended.</summary>
     public string WaitForLine()
     {
@@ -81,11 +94,16 @@ internal sealed class HostDispatcher : IPrisarixDispatcher
             Action callback;
             lock (_sync)
             {
-                while (_queue.Count == 0 && _lines.Count == 0 && !_inputEnded)
+                while (!HasCallbackToRun())
+                {
+                    if (_sent.Count > 0)
+                        return _sent.Dequeue();
+                    if (_lines.Count > 0)
+                        return _lines.Dequeue();
+                    if (_inputEnded)
+                        return null;
                     Monitor.Wait(_sync);
-
-                if (_queue.Count == 0)
-                    return _lines.Count > 0 ? _lines.Dequeue() : null;
+                }
 
                 callback = TakeFirst();
             }
@@ -110,6 +128,10 @@ internal sealed class HostDispatcher : IPrisarixDispatcher
             callback();
         }
     }
+
+    /// <summary>A callback runs before the waiting input unless it waits for the application to be idle.</summary>
+    private bool HasCallbackToRun() =>
+        _queue.Count > 0 && (_sent.Count == 0 && _lines.Count == 0 || _queue.Max(c => c.Priority) > PrisarixDispatcherPriority.ApplicationIdle);
 
     private void Enqueue(PrisarixDispatcherPriority priority, Action callback)
     {

@@ -12,12 +12,15 @@ internal static class Host
 {
     internal static string Run(string input, params object[] plugins) => Run(null, input, plugins);
 
-    internal static string Run(IClientCodeObserver observer, string input, params object[] plugins)
+    internal static string Run(IClientCodeObserver observer, string input, params object[] plugins) => Run(observer, new StringReader(input), plugins);
+
+    /// <summary>Runs the host on input that a test types while it runs (the host waits for each line).</summary>
+    internal static string Run(IClientCodeObserver observer, TextReader input, params object[] plugins)
     {
         var output = new StringWriter();
         var logger = new HostLogger(output);
         var configuration = new GateConfigurationParameters(logger, logger, new HostDispatcher(), false, observer);
-        using (var host = new CadHostApplication(configuration, new StringReader(input), output))
+        using (var host = new CadHostApplication(configuration, input, output))
         {
             foreach (var plugin in plugins)
                 host.Load(plugin);
