@@ -70,7 +70,7 @@ public sealed class CadHostApplication : IDisposable
             OpenService,
             EditorReactor,
             DocManagerReactor,
-            HostUnserved.Create<IJigFactory>(),
+            new HostJigFactory(this),
             PaletteManager,
             HostUnserved.Create<ICustomOsnapManager>(),
             HostUnserved.Create<ICustomOsnapActivator>(),

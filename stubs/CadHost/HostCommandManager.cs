@@ -45,6 +45,7 @@ internal sealed class HostCommandManager : ICadCommandManager
         }
 
         _host.EditorReactor.CommandWillStart(command.Name);
+        var inputContext = HostInputPointManager.LeaveQuiescentState(_host);
         var failure = Try(() =>
         {
             var description = new CadCommandDescription(command);
@@ -54,6 +55,7 @@ internal sealed class HostCommandManager : ICadCommandManager
                 RunModal(description, command.Name);
         });
         failure = Try(_host.Entries.Close) ?? failure;
+        inputContext?.EnterQuiescentState();
         if (failure != null)
         {
             _host.Output.WriteLine($"Command {command.Name} failed: {failure.Message}");

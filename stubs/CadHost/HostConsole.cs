@@ -102,6 +102,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
             return false;
         }
 
+        point = HostInputPointManager.Input(document, point);
         LastPoint = point;
         _host.MouseClickReactor.OnMouseClicked();
         return true;

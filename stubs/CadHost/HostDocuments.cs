@@ -246,9 +246,9 @@ internal sealed class HostDocument : ICadDocument
 
     public ICadDatabase Database => HostDatabase.Proxy;
 
-    public IInputPointManager InputPointManager => throw new NotSupportedException("The stand-in CAD has no input point manager yet");
+    public IInputPointManager InputPointManager => HostInputPointManager.Of(_host, this);
 
-    public ISelectionSetManager SelectionSetManager => throw new NotSupportedException("The stand-in CAD has no selection set manager yet");
+    public ISelectionSetManager SelectionSetManager => HostSelectionSetManager.Of(_host, this);
 
     public void Lock(DocLockMode docLockMode = DocLockMode.Write, string commandName = null, bool prompt = true)
     {

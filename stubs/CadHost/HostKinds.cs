@@ -42,6 +42,7 @@ internal static class HostKinds
         ["DowngradeOpen"] = (self, _, _) => self.Mode = OpenMode.ForRead,
         ["get_IsPersistent"] = (self, _, _) => !self.Id.IsNull,
         ["BlockId"] = (self, _, _) => self.Owner,
+        ["GetGeomExtents"] = (self, method, _) => HostExtents.TryOf(self, out var extents) ? extents : throw self.NotServed(method),
         ["NewIterator"] = (self, _, args) => new HostIds(self.Children.Where(id =>
             args.Length == 0 || !(bool)args[0] || HostDatabase.TryFind(id, out var child) && !child.Erased).ToList()),
     };
