@@ -48,7 +48,7 @@ public sealed class CadHostApplication : IDisposable
         MouseClickReactor = new MouseClickReactorInternal(Provider, Logger);
         ViewReactor = new ViewReactorInternal();
         DeserializationReactors = new DbObjectDeserializationReactorManagerInternal(Provider, Logger);
-        PaletteManager = new CadPaletteManagerInternal(HostUnserved.Create<ICadPaletteSetFactory>());
+        PaletteManager = new CadPaletteManagerInternal(new HostPaletteSets(this));
         OpenService = new HostOpenService();
         DatabaseProvider = new CadDatabaseProviderInternal(OpenService);
         Documents = new HostDocManager(this);
@@ -56,15 +56,17 @@ public sealed class CadHostApplication : IDisposable
         CommandExecutor = new CadCommandExecutor(Console, Provider, Logger);
         Commands = new HostCommandManager(this);
         Entries = new HostEntries(HostFactory.Create());
+        var menus = new HostMenus(this);
+        var osnaps = new HostOsnaps(this);
 
         Provider.CadEnvironment = new CadEnvironmentInternal(
             DispatcherExecutor,
             OnIdleExecutor,
             Commands,
             HostUnserved.Create<ICadDbObjectInheritorRegister>(),
-            HostUnserved.Create<IContextMenuFactory>(),
+            menus,
             Documents,
-            HostUnserved.Create<IEditorUIContextMenuManager>(),
+            menus,
             Console,
             new HostWindowManager(_windowHandle),
             OpenService,
@@ -72,8 +74,8 @@ public sealed class CadHostApplication : IDisposable
             DocManagerReactor,
             HostUnserved.Create<IJigFactory>(),
             PaletteManager,
-            HostUnserved.Create<ICustomOsnapManager>(),
-            HostUnserved.Create<ICustomOsnapActivator>(),
+            osnaps,
+            osnaps,
             ViewReactor,
             Documents,
             DeserializationReactors,

@@ -40,6 +40,8 @@ internal sealed class HostCommandManager : ICadCommandManager
     {
         if (!_commands.TryGetValue(name, out var command))
         {
+            if (HostBuiltInCommands.TryRun(_host, name))
+                return;
             _host.Output.WriteLine($"Unknown command \"{name}\".");
             return;
         }

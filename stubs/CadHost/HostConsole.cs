@@ -102,6 +102,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
             return false;
         }
 
+        HostOsnaps.Snap(_host, ref point, ref monitorData);
         LastPoint = point;
         _host.MouseClickReactor.OnMouseClicked();
         return true;
