@@ -92,6 +92,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
             return false;
         }
 
+        HostOsnaps.Snap(_host, ref point, ref monitorData);
         point = HostInputPointManager.Input(document, point);
         LastPoint = point;
         _host.MouseClickReactor.OnMouseClicked();
