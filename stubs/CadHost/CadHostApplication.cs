@@ -139,6 +139,9 @@ public sealed class CadHostApplication : IDisposable
 
     internal HostEntries Entries { get; }
 
+    /// <summary>The MText measurer a custom entity's graphics get (wrapped in the gate's MTextCreator).</summary>
+    internal HostMTextCreator MTextCreator { get; } = new();
+
     /// <summary>Starts a plug-in: calls its <c>Init(InitParameters)</c> through the gate's <see cref="InitDelegate" />.</summary>
     public void Load(object plugin)
     {

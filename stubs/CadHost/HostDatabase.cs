@@ -13,6 +13,7 @@ internal sealed class HostDatabase
     private static readonly Dictionary<ObjectId, HostObject> All = new();
     private readonly List<HostObject> _objects = new();
     private ICadDatabaseProviderInternal _provider;
+    private ulong _handseed;
 
     private HostDatabase()
     {
@@ -25,7 +26,7 @@ internal sealed class HostDatabase
 
     internal ICadDatabase Proxy { get; }
 
-    private HostObject Self => (HostObject)(object)Proxy;
+    internal HostObject Self => (HostObject)(object)Proxy;
 
     internal CadDatabaseId Id => Proxy.Id;
 
@@ -46,7 +47,16 @@ internal sealed class HostDatabase
         },
         ["ApproxNumObjects"] = (self, _, _) => self.Database._objects.Count,
         ["GetCurrentSpaceId"] = (self, _, _) => self.Database.Space(ModelSpace).Id,
+        ["Handseed"] = (self, _, _) => new DbHandle(self.Database._handseed + 1),
+        ["SaveAs"] = (self, _, args) =>
+        {
+            HostDrawingFile.Write(self.Database, (string)args[0]);
+            return self.Values["Filename"] = args[0];
+        },
     };
+
+    /// <summary>A database with no objects, which a drawing file fills.</summary>
+    internal static HostDatabase CreateEmpty() => new();
 
     /// <summary>A new drawing: block table with model and paper space, layer "0", text style "Standard", line types, named objects.</summary>
     internal static HostDatabase CreateNew()
@@ -99,8 +109,12 @@ internal sealed class HostDatabase
             return;
 
         _objects.Add(item);
+        _handseed = Math.Max(_handseed, item.Handle);
         _provider?.AddObjectId(Id, item.Id);
     }
+
+    /// <summary>The handle the next object of this database gets.</summary>
+    internal ulong NextHandle() => ++_handseed;
 
     internal static bool TryFind(ObjectId id, out HostObject item) => All.TryGetValue(id, out item);
 

@@ -4,6 +4,7 @@ using System.Reflection;
 using Prisarix.CadInterop.Objects;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.CadInterop.Objects.Primitives.Entries.DbDictionaryEntries;
+using Prisarix.CadInterop.Objects.Primitives.MText;
 
 namespace CadHost;
 
@@ -72,17 +73,17 @@ internal static class HostKinds
     {
         ["SetAt"] = (self, _, args) => SetAt(self, (string)args[0], (HostObject)args[1]),
         ["GetAt"] = (self, _, args) => self.Names.GetValueOrDefault((string)args[0]),
-        ["Has"] = (self, _, args) => self.Children.Contains((ObjectId)args[0]),
+        ["Has"] = (self, _, args) => args[0] is string key ? self.Names.ContainsKey(key) : self.Children.Contains((ObjectId)args[0]),
         ["NameAt"] = (self, _, args) => self.Names.First(p => p.Value.Equals((ObjectId)args[0])).Key,
         ["NumEntries"] = (self, _, _) => self.Children.Count,
         ["Remove"] = (self, _, args) =>
         {
             self.ThrowIfNotWritable();
-            var id = (ObjectId)args[0];
+            var id = args[0] is string key ? self.Names.GetValueOrDefault(key) : (ObjectId)args[0];
             if (!self.Children.Remove(id))
-                throw new ArgumentException($"{id} is not in the dictionary");
+                throw new ArgumentException($"{args[0]} is not in the dictionary");
             self.Names.Remove(self.Names.First(p => p.Value.Equals(id)).Key);
-            return null;
+            return id;
         },
         ["NewEntry"] = (self, method, args) =>
             HostEntries.Current.Dictionary(new DbDictionaryEntryData(self.As<IDbDictionaryInternal>(), (string)args[0]), method),
@@ -96,6 +97,10 @@ internal static class HostKinds
         ["NewFaceEntry"] = (self, method, _) => HostEntries.Current.PolyFaceFaces(self, method),
         ["AppendVertex"] = (self, _, args) => Append(self, (HostObject)args[0]),
         ["AppendFace"] = (self, _, args) => Append(self, (HostObject)args[0]),
+        ["get_NumVertices"] = (self, _, _) => (short)Owned<IDbVertex>(self).Count,
+        ["get_NumFaces"] = (self, _, _) => (short)Owned<IDbFaceRecord>(self).Count,
+        ["VertexIterator"] = (self, _, _) => new HostIds(Owned<IDbVertex>(self)),
+        ["FaceIterator"] = (self, _, _) => new HostIds(Owned<IDbFaceRecord>(self)),
     };
 
     private static readonly Dictionary<string, HostMember> None = new();
@@ -108,6 +113,9 @@ internal static class HostKinds
         [typeof(IDb3DPolyline)] = Vertices,
         [typeof(IDbPolygonMesh)] = Vertices,
         [typeof(IDbPolyFaceMesh)] = Vertices,
+        [typeof(IDbMText)] = HostPrimitives.MText,
+        [typeof(IDbFaceRecord)] = HostPrimitives.FaceRecord,
+        [typeof(IDbPolyline)] = HostPrimitives.Polyline,
     };
 
     internal static Dictionary<string, HostMember> MembersOf(Type kind) =>
@@ -120,6 +128,9 @@ internal static class HostKinds
     /// <summary>The public interface of an object interface (IDbLineInternal -> IDbLine).</summary>
     internal static Type PublicOf(Type kind) =>
         kind.Name.EndsWith("Internal", StringComparison.Ordinal) ? kind.GetInterfaces().First(i => i.Name + "Internal" == kind.Name) : kind;
+
+    private static List<ObjectId> Owned<T>(HostObject owner) =>
+        owner.Children.Where(id => HostDatabase.TryFind(id, out var child) && !child.Erased && typeof(T).IsAssignableFrom(child.Kind)).ToList();
 
     private static ObjectId AddRecord(HostObject table, HostObject record)
     {
