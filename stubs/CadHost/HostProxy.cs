@@ -1,166 +1,177 @@
-// Stand-in's maker of object classes: builds the class that serves a gate interface through a DispatchProxy's
-// Invoke, as DispatchProxy.Create does, but keeps the constraints of generic methods (DispatchProxy drops the
-// type constraints, so a method such as NewEntry<T>() returning CadDbEntryBase<T> fails to load).
+// Stand-in support for the CAD program's objects: builds the class of an in-memory object for an object
+// interface, as DispatchProxy.Create does, but keeps the constraints of generic methods. (DispatchProxy drops
+// them, so a method such as NewEntry<T>() where T : class, ICadDbEntity, which returns CadDbEntryBase<T>,
+// fails with a TypeLoadException when called.) Every interface method hands its call to HostObject.Invoke.
 using System.Reflection;
 using System.Reflection.Emit;
 
 namespace CadHost;
 
-internal static class HostProxy
+public static class HostProxy
 {
-    private static readonly AssemblyBuilder Assembly = AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("CadHost.Proxies"), AssemblyBuilderAccess.Run);
-    private static readonly ModuleBuilder Module = Assembly.DefineDynamicModule("CadHost.Proxies");
+    private static readonly List<MethodInfo> Methods = new();
+    private static readonly Dictionary<Type, Type> Types = new();
+    private static readonly HashSet<string> Accessed = new();
+    private static readonly AssemblyBuilder Assembly = AssemblyBuilder.DefineDynamicAssembly(new AssemblyName("CadHost.Objects"), AssemblyBuilderAccess.Run);
+    private static readonly ModuleBuilder Module = Assembly.DefineDynamicModule("CadHost.Objects");
     private static readonly ConstructorInfo IgnoresAccessChecks = DefineIgnoresAccessChecks();
-    private static readonly HashSet<string> Trusted = new();
-    private static readonly Dictionary<(Type, Type), Type> Types = new();
-    private static readonly MethodInfo Invoke = typeof(DispatchProxy).GetMethod("Invoke", BindingFlags.Instance | BindingFlags.NonPublic);
-    private static readonly MethodInfo MakeGeneric = typeof(MethodInfo).GetMethod(nameof(MethodInfo.MakeGenericMethod));
-    private static readonly MethodInfo TypeFromHandle = typeof(Type).GetMethod(nameof(Type.GetTypeFromHandle));
+    private static readonly MethodInfo Invoke = typeof(DispatchProxy).GetMethod("Invoke", BindingFlags.Instance | BindingFlags.NonPublic)!;
 
-    /// <summary>An instance of <typeparamref name="TProxy" /> that serves <paramref name="interfaceType" />.</summary>
-    internal static TProxy Create<TProxy>(Type interfaceType) where TProxy : DispatchProxy
+    /// <summary>A new in-memory object of the interface <paramref name="kind" />.</summary>
+    internal static HostObject Create(Type kind)
     {
-        Type type;
         lock (Types)
         {
-            if (!Types.TryGetValue((interfaceType, typeof(TProxy)), out type))
-                Types[(interfaceType, typeof(TProxy))] = type = Build(interfaceType, typeof(TProxy));
+            if (!Types.TryGetValue(kind, out var type))
+                Types.Add(kind, type = Build(kind));
+            return (HostObject)Activator.CreateInstance(type);
         }
-
-        return (TProxy)Activator.CreateInstance(type);
     }
 
-    private static Type Build(Type interfaceType, Type baseType)
+    /// <summary>The interface method that the emitted method <paramref name="index" /> implements (called by the emitted code).</summary>
+    public static MethodInfo Method(int index)
     {
-        Trust(interfaceType.Assembly);
-        Trust(baseType.Assembly);
-        var builder = Module.DefineType($"{baseType.Name}.{interfaceType.Name}.{Types.Count}", TypeAttributes.Public | TypeAttributes.Sealed, baseType);
-        builder.AddInterfaceImplementation(interfaceType);
-        builder.DefineDefaultConstructor(MethodAttributes.Public);
-        var field = builder.DefineField("Methods", typeof(MethodInfo[]), FieldAttributes.Public | FieldAttributes.Static);
-        var methods = interfaceType.GetInterfaces().Prepend(interfaceType).SelectMany(i => i.GetMethods()).Where(m => m.IsAbstract && !m.IsStatic).ToArray();
-        for (var i = 0; i < methods.Length; i++)
-            Implement(builder, field, methods[i], i);
-
-        var type = builder.CreateType();
-        type.GetField(field.Name).SetValue(null, methods);
-        return type;
+        lock (Types)
+            return Methods[index];
     }
 
-    /// <summary>The method passes its arguments to Invoke with the interface method (made with its type arguments) and copies back the out ones.</summary>
-    private static void Implement(TypeBuilder builder, FieldInfo methods, MethodInfo method, int index)
+    private static Type Build(Type kind)
+    {
+        // As the CAD's own objects, an object serves the internal twin of each of its interfaces (a layer table is an IDbSymbolTableInternal).
+        var interfaces = kind.GetInterfaces().Append(kind).ToList();
+        interfaces = interfaces.Concat(interfaces.Select(HostKinds.InternalOf).SelectMany(i => i.GetInterfaces().Append(i))).Distinct().ToList();
+        var type = Module.DefineType($"{kind.Name}Object{Types.Count}", TypeAttributes.Public | TypeAttributes.Sealed, typeof(HostObject), interfaces.ToArray());
+        interfaces.ForEach(Access);
+        var methods = interfaces.SelectMany(i => i.GetMethods()).Where(m => m.IsAbstract && !m.IsStatic);
+        foreach (var method in methods)
+            Implement(type, method);
+        return type.CreateType();
+    }
+
+    private static void Implement(TypeBuilder type, MethodInfo method)
     {
         var parameters = method.GetParameters();
-        var implementation = builder.DefineMethod($"{method.DeclaringType.FullName}.{method.Name}",
-            MethodAttributes.Private | MethodAttributes.Virtual | MethodAttributes.Final | MethodAttributes.HideBySig | MethodAttributes.NewSlot);
-        var arguments = method.IsGenericMethodDefinition ? method.GetGenericArguments() : [];
-        var generics = arguments.Length > 0 ? implementation.DefineGenericParameters(arguments.Select(a => a.Name).ToArray()) : [];
-        Type Map(Type type) => type switch
+        var built = type.DefineMethod($"{method.DeclaringType!.FullName ?? method.DeclaringType.Name}.{method.Name}",
+            MethodAttributes.Private | MethodAttributes.Virtual | MethodAttributes.Final | MethodAttributes.HideBySig | MethodAttributes.NewSlot,
+            CallingConventions.HasThis);
+        var generic = method.IsGenericMethodDefinition ? method.GetGenericArguments() : [];
+        var own = generic.Length == 0 ? [] : built.DefineGenericParameters(generic.Select(g => g.Name).ToArray());
+        Type Own(Type t) => t switch
         {
-            { IsGenericMethodParameter: true } => generics[type.GenericParameterPosition],
-            { IsByRef: true } => Map(type.GetElementType()).MakeByRefType(),
-            { IsSZArray: true } => Map(type.GetElementType()).MakeArrayType(),
-            { IsArray: true } => Map(type.GetElementType()).MakeArrayType(type.GetArrayRank()),
-            { IsGenericType: true, ContainsGenericParameters: true } => type.GetGenericTypeDefinition().MakeGenericType(type.GetGenericArguments().Select(Map).ToArray()),
-            _ => type,
+            { ContainsGenericParameters: false } => t,
+            { IsGenericParameter: true } when t.DeclaringMethod != null => own[t.GenericParameterPosition],
+            { IsByRef: true } => Own(t.GetElementType()!).MakeByRefType(),
+            { IsArray: true } => t.GetArrayRank() == 1 && t == t.GetElementType()!.MakeArrayType() ? Own(t.GetElementType()!).MakeArrayType() : Own(t.GetElementType()!).MakeArrayType(t.GetArrayRank()),
+            { IsGenericType: true, ContainsGenericParameters: true } => t.GetGenericTypeDefinition().MakeGenericType(t.GetGenericArguments().Select(Own).ToArray()),
+            _ => t,
         };
-
-        for (var i = 0; i < generics.Length; i++)
+        for (var i = 0; i < own.Length; i++)
         {
-            generics[i].SetGenericParameterAttributes(arguments[i].GenericParameterAttributes);
-            var constraints = arguments[i].GetGenericParameterConstraints();
-            if (constraints.FirstOrDefault(c => !c.IsInterface) is { } baseConstraint)
-                generics[i].SetBaseTypeConstraint(Map(baseConstraint));
-            generics[i].SetInterfaceConstraints(constraints.Where(c => c.IsInterface).Select(Map).ToArray());
+            own[i].SetGenericParameterAttributes(generic[i].GenericParameterAttributes);
+            var constraints = generic[i].GetGenericParameterConstraints().Select(Own).ToArray();
+            if (constraints.FirstOrDefault(c => !c.IsInterface) is { } baseType)
+                own[i].SetBaseTypeConstraint(baseType);
+            own[i].SetInterfaceConstraints(constraints.Where(c => c.IsInterface).ToArray());
         }
 
-        implementation.SetSignature(Map(method.ReturnType),
-            method.ReturnParameter.GetRequiredCustomModifiers(), method.ReturnParameter.GetOptionalCustomModifiers(),
-            parameters.Select(p => Map(p.ParameterType)).ToArray(),
+        foreach (var t in parameters.Select(p => p.ParameterType).Append(method.ReturnType))
+            Access(t);
+        built.SetSignature(Own(method.ReturnType), method.ReturnParameter.GetRequiredCustomModifiers(), method.ReturnParameter.GetOptionalCustomModifiers(),
+            parameters.Select(p => Own(p.ParameterType)).ToArray(),
             parameters.Select(p => p.GetRequiredCustomModifiers()).ToArray(), parameters.Select(p => p.GetOptionalCustomModifiers()).ToArray());
-        foreach (var parameter in parameters)
-            implementation.DefineParameter(parameter.Position + 1, parameter.Attributes, parameter.Name);
 
-        var il = implementation.GetILGenerator();
+        int index;
+        lock (Types)
+        {
+            index = Methods.Count;
+            Methods.Add(method);
+        }
+
+        var il = built.GetILGenerator();
         var args = il.DeclareLocal(typeof(object[]));
         il.Emit(OpCodes.Ldc_I4, parameters.Length);
         il.Emit(OpCodes.Newarr, typeof(object));
         il.Emit(OpCodes.Stloc, args);
         for (var i = 0; i < parameters.Length; i++)
         {
-            var type = Map(parameters[i].ParameterType);
+            var parameterType = Own(parameters[i].ParameterType);
+            var valueType = parameterType.IsByRef ? parameterType.GetElementType()! : parameterType;
             il.Emit(OpCodes.Ldloc, args);
             il.Emit(OpCodes.Ldc_I4, i);
-            il.Emit(OpCodes.Ldarg, i + 1);
-            if (type.IsByRef)
-            {
-                type = type.GetElementType();
-                il.Emit(OpCodes.Ldobj, type);
-            }
-
-            il.Emit(OpCodes.Box, type);
+            il.Emit(OpCodes.Ldarg_S, (byte)(i + 1));
+            if (parameterType.IsByRef)
+                il.Emit(OpCodes.Ldobj, valueType);
+            il.Emit(OpCodes.Box, valueType);
             il.Emit(OpCodes.Stelem_Ref);
         }
 
         il.Emit(OpCodes.Ldarg_0);
-        il.Emit(OpCodes.Ldsfld, methods);
         il.Emit(OpCodes.Ldc_I4, index);
-        il.Emit(OpCodes.Ldelem_Ref);
-        if (generics.Length > 0)
+        il.Emit(OpCodes.Call, typeof(HostProxy).GetMethod(nameof(Method))!);
+        if (own.Length > 0)
         {
-            il.Emit(OpCodes.Ldc_I4, generics.Length);
+            il.Emit(OpCodes.Ldc_I4, own.Length);
             il.Emit(OpCodes.Newarr, typeof(Type));
-            for (var i = 0; i < generics.Length; i++)
+            for (var i = 0; i < own.Length; i++)
             {
                 il.Emit(OpCodes.Dup);
                 il.Emit(OpCodes.Ldc_I4, i);
-                il.Emit(OpCodes.Ldtoken, generics[i]);
-                il.Emit(OpCodes.Call, TypeFromHandle);
+                il.Emit(OpCodes.Ldtoken, own[i]);
+                il.Emit(OpCodes.Call, typeof(Type).GetMethod(nameof(Type.GetTypeFromHandle))!);
                 il.Emit(OpCodes.Stelem_Ref);
             }
 
-            il.Emit(OpCodes.Callvirt, MakeGeneric);
+            il.Emit(OpCodes.Callvirt, typeof(MethodInfo).GetMethod(nameof(MethodInfo.MakeGenericMethod))!);
         }
 
         il.Emit(OpCodes.Ldloc, args);
         il.Emit(OpCodes.Callvirt, Invoke);
         for (var i = 0; i < parameters.Length; i++)
         {
-            var type = Map(parameters[i].ParameterType);
-            if (!type.IsByRef)
+            var parameterType = Own(parameters[i].ParameterType);
+            if (!parameterType.IsByRef)
                 continue;
-            il.Emit(OpCodes.Ldarg, i + 1);
+            il.Emit(OpCodes.Ldarg_S, (byte)(i + 1));
             il.Emit(OpCodes.Ldloc, args);
             il.Emit(OpCodes.Ldc_I4, i);
             il.Emit(OpCodes.Ldelem_Ref);
-            il.Emit(OpCodes.Unbox_Any, type.GetElementType());
-            il.Emit(OpCodes.Stobj, type.GetElementType());
+            il.Emit(OpCodes.Unbox_Any, parameterType.GetElementType()!);
+            il.Emit(OpCodes.Stobj, parameterType.GetElementType()!);
         }
 
         if (method.ReturnType == typeof(void))
             il.Emit(OpCodes.Pop);
         else
-            il.Emit(OpCodes.Unbox_Any, Map(method.ReturnType));
+            il.Emit(OpCodes.Unbox_Any, Own(method.ReturnType));
         il.Emit(OpCodes.Ret);
-        builder.DefineMethodOverride(implementation, method);
+        type.DefineMethodOverride(built, method);
     }
 
-    /// <summary>Lets the built classes use the internal interfaces and types of an assembly, as DispatchProxy's do.</summary>
-    private static void Trust(Assembly assembly)
+    /// <summary>Lets the emitted classes use the non-public types of the assemblies they name (the gate's internal object interfaces).</summary>
+    private static void Access(Type type)
     {
-        if (Trusted.Add(assembly.GetName().Name))
-            Assembly.SetCustomAttribute(new CustomAttributeBuilder(IgnoresAccessChecks, [assembly.GetName().Name]));
+        while (type.HasElementType)
+            type = type.GetElementType()!;
+        var types = type.IsGenericType ? type.GetGenericArguments().Append(type) : [type];
+        foreach (var t in types.Where(t => !t.IsGenericParameter))
+        {
+            var name = t.Assembly.GetName().Name!;
+            if (Accessed.Add(name))
+                Assembly.SetCustomAttribute(new CustomAttributeBuilder(IgnoresAccessChecks, [name]));
+            if (t != type && t.IsGenericType)
+                Access(t);
+        }
     }
 
     private static ConstructorInfo DefineIgnoresAccessChecks()
     {
-        var attribute = Module.DefineType("System.Runtime.CompilerServices.IgnoresAccessChecksToAttribute", TypeAttributes.Public | TypeAttributes.Class, typeof(Attribute));
-        attribute.DefineField("AssemblyName", typeof(string), FieldAttributes.Public);
-        var constructor = attribute.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, [typeof(string)]);
+        var attribute = Module.DefineType("System.Runtime.CompilerServices.IgnoresAccessChecksToAttribute",
+            TypeAttributes.Public | TypeAttributes.Class, typeof(Attribute));
+        var constructor = attribute.DefineConstructor(MethodAttributes.Public, CallingConventions.HasThis, [typeof(string)]);
         var il = constructor.GetILGenerator();
         il.Emit(OpCodes.Ldarg_0);
-        il.Emit(OpCodes.Call, typeof(Attribute).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, Type.EmptyTypes));
+        il.Emit(OpCodes.Call, typeof(Attribute).GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, Type.EmptyTypes)!);
         il.Emit(OpCodes.Ret);
-        return attribute.CreateType().GetConstructor([typeof(string)]);
+        return attribute.CreateType().GetConstructor([typeof(string)])!;
     }
 }
