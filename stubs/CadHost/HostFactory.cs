@@ -14,6 +14,8 @@ public class HostFactory : DispatchProxy
     {
         if (method.IsGenericMethod || !typeof(ICadDbObject).IsAssignableFrom(method.ReturnType))
             throw new NotSupportedException($"ICadPrimitivesFactoryInternal.{method.Name} is not served by the stand-in CAD");
+        if (method.Name == nameof(ICadPrimitivesFactoryInternal.AddMcTableTo))
+            return HostTable.AddTo((ObjectId)args[0]);
 
         var created = HostObject.Create(method.ReturnType);
         var parameters = method.GetParameters();
