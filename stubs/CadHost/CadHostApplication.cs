@@ -56,6 +56,9 @@ public sealed class CadHostApplication : IDisposable
         CommandExecutor = new CadCommandExecutor(Console, Provider, Logger);
         Commands = new HostCommandManager(this);
         Entries = new HostEntries(HostFactory.Create());
+        ObjectReactors = new HostObjectReactors(this);
+        Views = new HostViews(this);
+        HostBuiltInCommands.Commands["QUIT"] = host => host.TryQuit();
 
         Provider.CadEnvironment = new CadEnvironmentInternal(
             DispatcherExecutor,
@@ -78,7 +81,7 @@ public sealed class CadHostApplication : IDisposable
             Documents,
             DeserializationReactors,
             DatabaseProvider,
-            HostUnserved.Create<IDbObjectReactorRegister>(),
+            ObjectReactors,
             CommandLine,
             QuitReactor,
             HostUnserved.Create<IEntityToMeshConverter>(),
@@ -139,6 +142,13 @@ public sealed class CadHostApplication : IDisposable
 
     internal HostEntries Entries { get; }
 
+    internal HostObjectReactors ObjectReactors { get; }
+
+    internal HostViews Views { get; }
+
+    /// <summary>Whether the CAD quits: no reactor vetoed its quit.</summary>
+    internal bool Quitting { get; private set; }
+
     /// <summary>Starts a plug-in: calls its <c>Init(InitParameters)</c> through the gate's <see cref="InitDelegate" />.</summary>
     public void Load(object plugin)
     {
@@ -162,16 +172,19 @@ public sealed class CadHostApplication : IDisposable
         }
     }
 
-    /// <summary>Reads commands until the input ends, then quits.</summary>
+    /// <summary>Reads commands until the input ends or QUIT, then quits; a vetoed end of input quits anyway, as nothing more can come.</summary>
     public void Run()
     {
         Console.StartReading();
-        while (Console.ReadCommandLine() is { } line)
+        EditorReactor.InitialDwgFileOpenComplete(Documents.Active.Database);
+        while (!Quitting && Console.ReadCommandLine() is { } line)
         {
             Commands.Run(line);
             AfterCommand();
         }
 
+        if (!Quitting && !TryQuit())
+            Output.WriteLine("The input has ended: the CAD quits.");
         Quit();
     }
 
@@ -181,10 +194,18 @@ public sealed class CadHostApplication : IDisposable
         Dispatcher.RunPending();
     }
 
-    private void Quit()
+    /// <summary>Asks the reactors whether the CAD may quit; a veto keeps it running.</summary>
+    internal bool TryQuit()
     {
         EditorReactor.BeginQuit();
-        QuitReactor.BeginQuit();
+        Quitting = !HostVetoController.Vetoes(QuitReactor.BeginQuit);
+        if (!Quitting)
+            Output.WriteLine("Quit vetoed.");
+        return Quitting;
+    }
+
+    private void Quit()
+    {
         var uninit = new UninitDelegate(EnvironmentProvider);
         for (var i = _plugins.Count - 1; i >= 0; i--)
         {
@@ -199,6 +220,7 @@ public sealed class CadHostApplication : IDisposable
     {
         DispatcherExecutor.Dispose();
         OnIdleExecutor.Dispose();
+        ObjectReactors.Dispose();
         CommandExecutor.Dispose();
         DatabaseProvider.Dispose();
         Provider.Dispose();

@@ -40,10 +40,14 @@ internal sealed class HostCommandManager : ICadCommandManager
     {
         if (!_commands.TryGetValue(name, out var command))
         {
-            _host.Output.WriteLine($"Unknown command \"{name}\".");
+            if (HostBuiltInCommands.Commands.TryGetValue(name, out var builtIn))
+                builtIn(_host);
+            else
+                _host.Output.WriteLine($"Unknown command \"{name}\".");
             return;
         }
 
+        _host.Console.Cancelled = false;
         _host.EditorReactor.CommandWillStart(command.Name);
         var failure = Try(() =>
         {
@@ -61,7 +65,10 @@ internal sealed class HostCommandManager : ICadCommandManager
             return;
         }
 
-        _host.EditorReactor.CommandEnded(command.Name);
+        if (_host.Console.Cancelled)
+            _host.EditorReactor.CommandCanceled(command.Name);
+        else
+            _host.EditorReactor.CommandEnded(command.Name);
     }
 
     private static Exception Try(Action action)

@@ -24,6 +24,9 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
     /// <summary>The last point read, with the entities under it.</summary>
     internal CadPoint3D LastPoint { get; private set; }
 
+    /// <summary>Whether a prompt was cancelled since the command started.</summary>
+    internal bool Cancelled { get; set; }
+
     internal void StartReading()
     {
         var reader = new Thread(() =>
@@ -52,6 +55,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
     {
         _host.Output.WriteLine(prompt);
         var line = NextLine();
+        Cancelled |= line == Cancel;
         return line == null || line == Cancel || line.Trim().Length == 0 ? null : line.Trim();
     }
 

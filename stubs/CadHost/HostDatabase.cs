@@ -1,6 +1,7 @@
 // Stand-in for the CAD program's drawing database: an in-memory store of objects by id, with the
 // tables a new drawing starts with, registered with the gate's database provider while it is open.
 using Prisarix.CadInterop.Objects.Primitives;
+using Prisarix.CadInterop.Reactors.DatabaseReactors;
 using Prisarix.CadInterop.Services;
 
 namespace CadHost;
@@ -46,6 +47,11 @@ internal sealed class HostDatabase
         },
         ["ApproxNumObjects"] = (self, _, _) => self.Database._objects.Count,
         ["GetCurrentSpaceId"] = (self, _, _) => self.Database.Space(ModelSpace).Id,
+        ["AddDatabaseReactor"] = (self, _, args) => HostObjectReactors.Current.AddDatabaseReactor(self.Database, (IDatabaseReactor)args[0]),
+        ["RemoveDatabaseReactor"] = (self, _, args) => HostObjectReactors.Current.RemoveDatabaseReactor(self.Database, (IDatabaseReactor)args[0]),
+        ["SetLtScale"] = (self, _, args) => HostObjectReactors.Current.SetHeaderVariable(self, "LTSCALE", "LtScale", args[0]),
+        ["SaveAs"] = (self, _, args) => HostObjectReactors.Current.SaveAs(self, (string)args[0]),
+        ["DeepCloneObjects"] = (self, _, args) => HostObjectReactors.Current.DeepClone(self, (IReadOnlyList<ObjectId>)args[0], (ObjectId)args[1], (ICadDatabase)args[2]),
     };
 
     /// <summary>A new drawing: block table with model and paper space, layer "0", text style "Standard", line types, named objects.</summary>
@@ -100,6 +106,7 @@ internal sealed class HostDatabase
 
         _objects.Add(item);
         _provider?.AddObjectId(Id, item.Id);
+        HostObjectReactors.Current?.Appended(this, item);
     }
 
     internal static bool TryFind(ObjectId id, out HostObject item) => All.TryGetValue(id, out item);

@@ -37,6 +37,8 @@ internal sealed class HostDocManager : IDocManager, ICurrentDocumentSwitcher
         _databases.Add(database.Id, database);
         database.Open(_host.DatabaseProvider);
         _host.EditorReactor.DatabaseConstructed(database.Proxy);
+        if (database.Proxy.GetFilename().Length > 0)
+            _host.EditorReactor.EndDwgOpen(database.Proxy.GetFilename(), database.Proxy);
     }
 
     internal void Activate(HostDocument document)
@@ -257,7 +259,11 @@ internal sealed class HostDocument : ICadDocument
 
         var previous = MyLockMode;
         _locks.Push(docLockMode);
-        _host.DocManagerReactor.DocumentLockModeChanged(this, previous, docLockMode, docLockMode, commandName ?? string.Empty);
+        if (HostVetoController.Vetoes(() => _host.DocManagerReactor.DocumentLockModeChanged(this, previous, docLockMode, docLockMode, commandName ?? string.Empty)))
+        {
+            _locks.Pop();
+            throw new InvalidOperationException($"The lock of {FileName} was vetoed");
+        }
     }
 
     public void Unlock()
@@ -279,5 +285,5 @@ internal sealed class HostDocument : ICadDocument
     {
     }
 
-    internal void ZoomTo(DbExtents extents, double scale) => throw new NotSupportedException("The stand-in CAD has no views yet");
+    internal void ZoomTo(DbExtents extents, double scale) => _host.Views.ZoomTo(this, extents, scale);
 }

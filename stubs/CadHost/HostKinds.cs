@@ -24,6 +24,7 @@ internal static class HostKinds
         {
             self.ThrowIfNotWritable();
             self.Erased = (bool)args[0];
+            HostObjectReactors.Current?.Erased(self, self.Erased);
             return null;
         },
         ["Close"] = (self, _, _) =>
@@ -31,6 +32,7 @@ internal static class HostKinds
             if (self.OpenCount == 0)
                 throw new InvalidOperationException($"{self} is not open");
             self.OpenCount--;
+            HostObjectReactors.Current?.Closed(self);
             return null;
         },
         ["get_IsOpen"] = (self, _, _) => self.OpenCount > 0,

@@ -77,6 +77,7 @@ public class HostObject : DispatchProxy
     {
         if (OpenCount > 0 && Mode != OpenMode.ForWrite)
             throw new InvalidOperationException($"{Kind.Name} {Id} is not open for write");
+        HostObjectReactors.Current?.Modifying(this);
     }
 
     protected override object Invoke(MethodInfo method, object[] args)

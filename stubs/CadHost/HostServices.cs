@@ -37,6 +37,14 @@ internal sealed class HostVetoController : IDocManagerReactorControllerInternal,
 
     public HostVetoController() => Last = this;
 
+    /// <summary>Sends an event that reactors may veto: whether the controller made for it was vetoed.</summary>
+    internal static bool Vetoes(Action send)
+    {
+        var before = Last;
+        send();
+        return Last != before && Last.Vetoed;
+    }
+
     public void Veto()
     {
         if (Disposed)
