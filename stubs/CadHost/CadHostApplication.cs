@@ -59,6 +59,9 @@ public sealed class CadHostApplication : IDisposable
         Entries = new HostEntries(HostFactory.Create());
         var menus = new HostMenus(this);
         var osnaps = new HostOsnaps(this);
+        ObjectReactors = new HostObjectReactors(this);
+        Views = new HostViews(this);
+        HostBuiltInCommands.BuiltIns["QUIT"] = host => host.TryQuit();
 
         Provider.CadEnvironment = new CadEnvironmentInternal(
             DispatcherExecutor,
@@ -81,7 +84,7 @@ public sealed class CadHostApplication : IDisposable
             Documents,
             DeserializationReactors,
             DatabaseProvider,
-            HostUnserved.Create<IDbObjectReactorRegister>(),
+            ObjectReactors,
             CommandLine,
             QuitReactor,
             new HostMesh(this),
@@ -145,6 +148,12 @@ public sealed class CadHostApplication : IDisposable
 
     /// <summary>The MText measurer a custom entity's graphics get (wrapped in the gate's MTextCreator).</summary>
     internal HostMTextCreator MTextCreator { get; } = new();
+    internal HostObjectReactors ObjectReactors { get; }
+
+    internal HostViews Views { get; }
+
+    /// <summary>Whether the CAD quits: no reactor vetoed its quit.</summary>
+    internal bool Quitting { get; private set; }
 
     /// <summary>Starts a plug-in: calls its <c>Init(InitParameters)</c> through the gate's <see cref="InitDelegate" />.</summary>
     public void Load(object plugin)
@@ -169,16 +178,19 @@ public sealed class CadHostApplication : IDisposable
         }
     }
 
-    /// <summary>Reads commands until the input ends, then quits.</summary>
+    /// <summary>Reads commands until the input ends or QUIT, then quits; a vetoed end of input quits anyway, as nothing more can come.</summary>
     public void Run()
     {
         Console.StartReading();
-        while (Console.ReadCommandLine() is { } line)
+        EditorReactor.InitialDwgFileOpenComplete(Documents.Active.Database);
+        while (!Quitting && Console.ReadCommandLine() is { } line)
         {
             Commands.Run(line);
             AfterCommand();
         }
 
+        if (!Quitting && !TryQuit())
+            Output.WriteLine("The input has ended: the CAD quits.");
         Quit();
     }
 
@@ -188,10 +200,18 @@ public sealed class CadHostApplication : IDisposable
         Dispatcher.RunPending();
     }
 
-    private void Quit()
+    /// <summary>Asks the reactors whether the CAD may quit; a veto keeps it running.</summary>
+    internal bool TryQuit()
     {
         EditorReactor.BeginQuit();
-        QuitReactor.BeginQuit();
+        Quitting = !HostVetoController.Vetoes(QuitReactor.BeginQuit);
+        if (!Quitting)
+            Output.WriteLine("Quit vetoed.");
+        return Quitting;
+    }
+
+    private void Quit()
+    {
         var uninit = new UninitDelegate(EnvironmentProvider);
         for (var i = _plugins.Count - 1; i >= 0; i--)
         {
@@ -208,6 +228,7 @@ public sealed class CadHostApplication : IDisposable
         DispatcherExecutor.Dispose();
         OnIdleExecutor.CancelAllActions();
         OnIdleExecutor.Dispose();
+        ObjectReactors.Dispose();
         CommandExecutor.Dispose();
         DatabaseProvider.Dispose();
         Provider.Dispose();

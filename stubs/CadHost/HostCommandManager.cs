@@ -46,6 +46,7 @@ internal sealed class HostCommandManager : ICadCommandManager
             return;
         }
 
+        _host.Console.Cancelled = false;
         _host.EditorReactor.CommandWillStart(command.Name);
         var inputContext = HostInputPointManager.LeaveQuiescentState(_host);
         var failure = Try(() =>
@@ -65,7 +66,10 @@ internal sealed class HostCommandManager : ICadCommandManager
             return;
         }
 
-        _host.EditorReactor.CommandEnded(command.Name);
+        if (_host.Console.Cancelled)
+            _host.EditorReactor.CommandCanceled(command.Name);
+        else
+            _host.EditorReactor.CommandEnded(command.Name);
     }
 
     private static Exception Try(Action action)

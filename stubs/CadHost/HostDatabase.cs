@@ -1,6 +1,7 @@
 // Stand-in for the CAD program's drawing database: an in-memory store of objects by id, with the
 // tables a new drawing starts with, registered with the gate's database provider while it is open.
 using Prisarix.CadInterop.Objects.Primitives;
+using Prisarix.CadInterop.Reactors.DatabaseReactors;
 using Prisarix.CadInterop.Services;
 
 namespace CadHost;
@@ -48,11 +49,11 @@ internal sealed class HostDatabase
         ["ApproxNumObjects"] = (self, _, _) => self.Database._objects.Count,
         ["GetCurrentSpaceId"] = (self, _, _) => self.Database.Space(ModelSpace).Id,
         ["Handseed"] = (self, _, _) => new DbHandle(self.Database._handseed + 1),
-        ["SaveAs"] = (self, _, args) =>
-        {
-            HostDrawingFile.Write(self.Database, (string)args[0]);
-            return self.Values["Filename"] = args[0];
-        },
+        ["AddDatabaseReactor"] = (self, _, args) => HostObjectReactors.Current.AddDatabaseReactor(self.Database, (IDatabaseReactor)args[0]),
+        ["RemoveDatabaseReactor"] = (self, _, args) => HostObjectReactors.Current.RemoveDatabaseReactor(self.Database, (IDatabaseReactor)args[0]),
+        ["SetLtScale"] = (self, _, args) => HostObjectReactors.Current.SetHeaderVariable(self, "LTSCALE", "LtScale", args[0]),
+        ["SaveAs"] = (self, _, args) => HostObjectReactors.Current.SaveAs(self, (string)args[0]),
+        ["DeepCloneObjects"] = (self, _, args) => HostObjectReactors.Current.DeepClone(self, (IReadOnlyList<ObjectId>)args[0], (ObjectId)args[1], (ICadDatabase)args[2]),
     };
 
     /// <summary>A database with no objects, which a drawing file fills.</summary>
@@ -111,6 +112,7 @@ internal sealed class HostDatabase
         _objects.Add(item);
         _handseed = Math.Max(_handseed, item.Handle);
         _provider?.AddObjectId(Id, item.Id);
+        HostObjectReactors.Current?.Appended(this, item);
     }
 
     /// <summary>The handle the next object of this database gets.</summary>
