@@ -61,7 +61,7 @@ public sealed class CadHostApplication : IDisposable
             DispatcherExecutor,
             OnIdleExecutor,
             Commands,
-            HostUnserved.Create<ICadDbObjectInheritorRegister>(),
+            new HostCustomObjects(this),
             HostUnserved.Create<IContextMenuFactory>(),
             Documents,
             HostUnserved.Create<IEditorUIContextMenuManager>(),

@@ -40,7 +40,10 @@ internal sealed class HostCommandManager : ICadCommandManager
     {
         if (!_commands.TryGetValue(name, out var command))
         {
-            _host.Output.WriteLine($"Unknown command \"{name}\".");
+            if (HostBuiltInCommands.Commands.TryGetValue(name, out var builtIn))
+                builtIn(_host);
+            else
+                _host.Output.WriteLine($"Unknown command \"{name}\".");
             return;
         }
 

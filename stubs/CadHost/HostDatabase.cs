@@ -1,5 +1,6 @@
 // Stand-in for the CAD program's drawing database: an in-memory store of objects by id, with the
 // tables a new drawing starts with, registered with the gate's database provider while it is open.
+using Prisarix.CadInterop;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.CadInterop.Services;
 
@@ -45,6 +46,7 @@ internal sealed class HostDatabase
             return true;
         },
         ["ApproxNumObjects"] = (self, _, _) => self.Database._objects.Count,
+        ["ClassDxfName"] = (_, _, args) => HostCustomObjects.Current.DxfName((CadObjectDescriptor)args[0]),
         ["GetCurrentSpaceId"] = (self, _, _) => self.Database.Space(ModelSpace).Id,
     };
 

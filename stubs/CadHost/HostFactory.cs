@@ -12,6 +12,8 @@ public class HostFactory : DispatchProxy
 
     protected override object Invoke(MethodInfo method, object[] args)
     {
+        if (method.Name is "CreateObject" or "CreateEntity" && (method.IsGenericMethod || args is [Type]))
+            return HostCustomObjects.Current.Create(method.IsGenericMethod ? method.GetGenericArguments()[0] : (Type)args[0]);
         if (method.IsGenericMethod || !typeof(ICadDbObject).IsAssignableFrom(method.ReturnType))
             throw new NotSupportedException($"ICadPrimitivesFactoryInternal.{method.Name} is not served by the stand-in CAD");
 

@@ -64,13 +64,13 @@ internal static class HostKinds
     private static readonly Dictionary<string, HostMember> BlockRecord = new()
     {
         ["NewEntry"] = (self, method, _) => HostEntries.Current.BlockTableRecord(self, method),
-        ["AppendDbEntity"] = (self, _, args) => Append(self, (HostObject)args[0]),
+        ["AppendDbEntity"] = (self, _, args) => Append(self, HostCustomObjects.StateOf(args[0])),
     };
 
     /// <summary>What a dictionary does: entries by key.</summary>
     private static readonly Dictionary<string, HostMember> Dictionary = new()
     {
-        ["SetAt"] = (self, _, args) => SetAt(self, (string)args[0], (HostObject)args[1]),
+        ["SetAt"] = (self, _, args) => SetAt(self, (string)args[0], HostCustomObjects.StateOf(args[1])),
         ["GetAt"] = (self, _, args) => self.Names.GetValueOrDefault((string)args[0]),
         ["Has"] = (self, _, args) => self.Children.Contains((ObjectId)args[0]),
         ["NameAt"] = (self, _, args) => self.Names.First(p => p.Value.Equals((ObjectId)args[0])).Key,

@@ -47,7 +47,7 @@ public class HostObject : DispatchProxy
 
     internal static HostObject Create(Type kind, Dictionary<string, HostMember> members = null)
     {
-        var proxy = (HostObject)Create(HostKinds.InternalOf(kind), typeof(HostObject));
+        var proxy = (HostObject)HostProxyTypes.Create(HostKinds.InternalOf(kind), typeof(HostObject));
         proxy.Kind = HostKinds.PublicOf(kind);
         proxy._members = members ?? HostKinds.MembersOf(proxy.Kind);
         return proxy;

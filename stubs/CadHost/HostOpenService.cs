@@ -10,7 +10,7 @@ internal sealed class HostOpenService : IOpenCadObjectService
     public bool TryOpen<T>(ObjectId id, OpenMode mode, bool openErasedOne, out T openedObject) where T : ICadDbObject
     {
         openedObject = default;
-        if (!HostDatabase.TryFind(id, out var item) || item.Erased && !openErasedOne || item is not T typed)
+        if (!HostDatabase.TryFind(id, out var item) || item.Erased && !openErasedOne || HostCustomObjects.InstanceOf(item) is not T typed)
             return false;
         if (item.OpenCount > 0 && (mode == OpenMode.ForWrite || item.Mode == OpenMode.ForWrite))
             return false;

@@ -3,6 +3,6 @@ using JetBrains.Annotations;
 namespace Prisarix.CadInterop.Objects.Primitives;
 
 [PublicAPI]
-public interface IGiWorldGeometry
+public interface IGiWorldGeometry : IGiGeometry
 {
 }
