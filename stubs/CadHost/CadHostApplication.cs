@@ -67,7 +67,7 @@ public sealed class CadHostApplication : IDisposable
             DispatcherExecutor,
             OnIdleExecutor,
             Commands,
-            HostUnserved.Create<ICadDbObjectInheritorRegister>(),
+            new HostCustomObjects(this),
             menus,
             Documents,
             menus,

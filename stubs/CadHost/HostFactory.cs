@@ -15,6 +15,8 @@ public class HostFactory : DispatchProxy
     {
         if (method.Name == nameof(ICadPrimitivesFactoryInternal.TryCreateMText))
             return HostPrimitives.TryCreateMText((MTextData)args[0]);
+        if (method.Name is "CreateObject" or "CreateEntity" && (method.IsGenericMethod || args is [Type]))
+            return HostCustomObjects.Current.Create(method.IsGenericMethod ? method.GetGenericArguments()[0] : (Type)args[0]);
         if (method.IsGenericMethod || !typeof(ICadDbObject).IsAssignableFrom(method.ReturnType))
             throw new NotSupportedException($"ICadPrimitivesFactoryInternal.{method.Name} is not served by the stand-in CAD");
         if (method.Name == nameof(ICadPrimitivesFactoryInternal.AddMcTableTo))
