@@ -6,7 +6,6 @@ internal static class HostBuiltInCommands
 {
     internal static readonly Dictionary<string, Action<CadHostApplication>> BuiltIns = new(StringComparer.OrdinalIgnoreCase)
     {
-        ["LINE"] = HostPicking.DrawLine,
         ["CONTEXTMENU"] = HostMenus.ShowContextMenu,
         ["CONTEXTMENUPICK"] = HostMenus.PickMenuItem,
         ["PALETTES"] = HostPaletteSets.List,

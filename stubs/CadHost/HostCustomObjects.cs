@@ -111,6 +111,10 @@ internal sealed class HostCustomObjects : ICadDbObjectInheritorRegister
         Create(_classes.FirstOrDefault(c => c.DwgClassName == dwgClassName)
                ?? throw new InvalidDataException($"The drawing holds an object of class {dwgClassName}, which no plug-in registered"));
 
+    /// <summary>Whether an object is a plug-in's object of the class a descriptor of this register stands for, or of a class derived from it.</summary>
+    internal bool IsOf(HostObject item, CadObjectDescriptor descriptor) =>
+        _classes.FirstOrDefault(c => c.Descriptor == descriptor) is { } found && found.Type.IsInstanceOfType(InstanceOf(item));
+
     /// <summary>What a gate call gets for an in-memory object: the plug-in's instance for a custom object.</summary>
     internal static object InstanceOf(HostObject item) => Instances.TryGetValue(item, out var custom) ? custom : item;
 

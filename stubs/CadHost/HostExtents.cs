@@ -1,17 +1,21 @@
 // Stand-in for the CAD program's geometric extents of entities: computed from the geometry an entity holds
-// (line ends, circle centre, radius and normal, point position); kinds without such geometry have none here.
+// (line ends, circle centre, radius and normal, point position) or asked from a custom entity's plug-in hook;
+// kinds without such geometry have none here.
 using Prisarix.CadInterop.Objects;
+using Prisarix.CadInterop.Objects.CustomObjects;
 using Prisarix.CadInterop.Objects.Primitives;
 
 namespace CadHost;
 
 internal static class HostExtents
 {
-    /// <summary>The entity's extents, from its properties or, before they were set, its creation arguments.</summary>
+    /// <summary>The entity's extents, from the plug-in of a custom entity, or from its properties or, before they were set, its creation arguments.</summary>
     internal static bool TryOf(HostObject entity, out DbExtents extents)
     {
         extents = null;
-        if (typeof(IDbLine).IsAssignableFrom(entity.Kind))
+        if (HostCustomObjects.InstanceOf(entity) is CadDbEntityBase custom)
+            extents = custom.SubGetGeomExtentsInternal();
+        else if (typeof(IDbLine).IsAssignableFrom(entity.Kind))
             extents = Of(Point(entity, "StartPoint", "Start"), Point(entity, "EndPoint", "End"));
         else if (typeof(IDbPoint).IsAssignableFrom(entity.Kind))
             extents = Of(Point(entity, "Position", "Point"));

@@ -1,9 +1,10 @@
 // Stand-in for the CAD program's object context menus: menus that record their items, separators and pop-ups,
-// the plug-ins' menus by object class, and the right click that shows the menu for the picked objects and sends
-// the chosen item back to the plug-in.
+// the plug-ins' menus by the class of their custom objects, and the right click that shows the menu for the
+// picked objects and sends the chosen item back to the plug-in.
 using System.Globalization;
 using Prisarix.CadInterop;
 using Prisarix.CadInterop.EditorContextMenu;
+using Prisarix.CadInterop.Objects.Primitives;
 
 namespace CadHost;
 
@@ -54,19 +55,15 @@ internal sealed class HostMenus : IContextMenuFactory, IEditorUIContextMenuManag
     private void Show()
     {
         _shown.Clear();
-        var picked = new List<HostObject>();
+        var ids = new List<ObjectId>();
         while (HostConsole.TryParsePoint(_host.Console.Ask("Select objects:"), out var point))
-        {
-            if (HostPicking.EntityAt(_host, point) is { } entity && !picked.Contains(entity))
-                picked.Add(entity);
-        }
+            ids.AddRange(HostSelectionSetManager.EntitiesAt(_host.Documents.Active, point, HostSelectionSetManager.Aperture).Take(1).Except(ids));
 
-        var ids = picked.Select(entity => entity.Id).ToArray();
         foreach (var (descriptor, menu) in _added.Values.ToList())
         {
-            if (ids.Length == 0 || !picked.All(entity => HostPicking.IsOf(entity, descriptor)))
+            if (ids.Count == 0 || !ids.All(id => HostCustomObjects.Current.IsOf(HostDatabase.Find(id), descriptor)))
                 continue;
-            var handle = menu.GetContextMenu(ids);
+            var handle = menu.GetContextMenu(ids.ToArray());
             _shown.Add((menu, _detached[handle]));
             _detached.Remove(handle);
         }

@@ -1,16 +1,11 @@
 // Stand-in for the CAD program's custom object snaps: the plug-ins' modes wrapped in the gate's internal classes,
-// switched on by name, and the snap of a point read: the active modes of the class of the entity under the point
-// give their snap points, the point goes to the nearest, and that mode's glyph is placed there and drawn.
+// switched on by name, and the snap of a point read: the active modes of the class of the plug-in's custom entity
+// under the point give its snap points, the point goes to the nearest, and that mode's glyph is placed there and drawn.
 using System.Globalization;
-using System.Reflection;
 using Prisarix.CadInterop;
-using Prisarix.CadInterop.CustomGrip;
 using Prisarix.CadInterop.CustomOsnapMode;
-using Prisarix.CadInterop.Objects;
 using Prisarix.CadInterop.Objects.CustomObjects;
 using Prisarix.CadInterop.Objects.Primitives;
-using Prisarix.CadInterop.Objects.Primitives.MText;
-using Prisarix.CadInterop.ParametricModeling;
 using Prisarix.CadInterop.Services;
 
 namespace CadHost;
@@ -30,7 +25,7 @@ internal sealed class HostOsnaps(CadHostApplication host) : ICustomOsnapManager,
         ThrowIf.Argument.IsNull(customOsnapMode);
         var info = new CustomOsnapInfoInternal(host.Provider, customOsnapMode.CustomOsnapInfo, host.Logger) { NativeInstance = NewNative() };
         var glyph = new GlyphInternal(host.Provider, customOsnapMode.Glyph, host.Logger) { NativeInstance = NewNative() };
-        var mode = new CustomOsnapModeInternal(customOsnapMode, info, glyph, HostPicking.Descriptor(customOsnapMode.GetType()), descriptor)
+        var mode = new CustomOsnapModeInternal(customOsnapMode, info, glyph, new CadObjectDescriptor(NewNative()), descriptor)
         {
             NativeInstance = NewNative(),
         };
@@ -62,6 +57,9 @@ internal sealed class HostOsnaps(CadHostApplication host) : ICustomOsnapManager,
 
     private static nint NewNative() => (nint)Interlocked.Increment(ref _lastNative);
 
+    private static double Distance(CadPoint3D a, CadPoint3D b) =>
+        Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y) + (b.Z - a.Z) * (b.Z - a.Z));
+
     /// <summary>Snaps a point read from the command line, when a custom mode is active and gives points for the entity under it.</summary>
     internal static void Snap(CadHostApplication host, ref CadPoint3D point, ref MonitorData monitorData)
     {
@@ -76,20 +74,21 @@ internal sealed class HostOsnaps(CadHostApplication host) : ICustomOsnapManager,
     {
         snapped = pick;
         entityId = ObjectId.Null;
-        var entity = _active.Count == 0 ? null : HostPicking.EntityAt(host, pick);
-        var modes = _active.Where(mode => entity != null && HostPicking.IsOf(entity, mode.EntityDescriptor)).ToList();
+        var entity = _active.Count == 0 ? null : HostSelectionSetManager.EntitiesAt(host.Documents.Active, pick, HostSelectionSetManager.Aperture)
+            .Select(HostDatabase.Find).FirstOrDefault();
+        var modes = _active.Where(mode => entity != null && HostCustomObjects.Current.IsOf(entity, mode.EntityDescriptor)).ToList();
         if (modes.Count == 0)
             return false;
 
-        var picked = new HostPickedEntity(host, entity);
+        var picked = (CadDbEntityBase)HostCustomObjects.InstanceOf(entity);
         GlyphInternal glyph = null;
         var nearest = double.PositiveInfinity;
         foreach (var mode in modes)
         {
             foreach (var candidate in mode.CustomOsnapInfoInternal.GetOsnapPoints(picked, default, pick, host.Console.LastPoint, World))
             {
-                if (HostPicking.Distance(candidate, pick) < nearest)
-                    (nearest, snapped, glyph) = (HostPicking.Distance(candidate, pick), candidate, mode.GlyphInternal);
+                if (Distance(candidate, pick) < nearest)
+                    (nearest, snapped, glyph) = (Distance(candidate, pick), candidate, mode.GlyphInternal);
             }
         }
 
@@ -101,79 +100,6 @@ internal sealed class HostOsnaps(CadHostApplication host) : ICustomOsnapManager,
         host.Output.WriteLine(string.Create(CultureInfo.InvariantCulture, $"Snapped to {snapped.X},{snapped.Y},{snapped.Z}"));
         entityId = entity.Id;
         return true;
-    }
-}
-
-/// <summary>
-/// The picked entity as the gate's custom-entity snap info takes it: a gate entity object whose controller is the
-/// stored entity; what a snap does not ask of it throws.
-/// </summary>
-internal sealed class HostPickedEntity : CadDbEntityBase
-{
-    internal HostPickedEntity(CadHostApplication host, HostObject entity)
-        : base(new CadContext(host.DeserializationReactors, new MTextCreator(HostUnserved.Create<IMTextCreator>()), host.OpenService,
-            host.Documents, HostUnserved.Create<IMc3DPartsManipulator>(), host.DatabaseProvider, HostUnserved.Create<IMcFlattenService>())) =>
-        DbEntityController = HostEntityController.Create(entity);
-
-    private static NotSupportedException Unserved([System.Runtime.CompilerServices.CallerMemberName] string member = null) =>
-        new($"The picked entity's {member} is not served by the stand-in CAD");
-
-    protected override bool DoNeedInvalidateGraphicParts() => throw Unserved();
-    protected override void InvalidateGraphicParts(GraphicController graphicController) => throw Unserved();
-    protected override DrawableAttributes SubSetAttributes() => throw Unserved();
-    protected override bool SubWorldDraw(IGiWorldDraw giWorldDraw, GraphicController graphicController) => throw Unserved();
-    protected override void SubSetSelectionMarkersToWorld(IGsMarkerController gsMarkerController) => throw Unserved();
-    protected override void SubViewportDraw(IGiViewportDraw giViewportDraw, ViewProps viewProps, GraphicController graphicController) => throw Unserved();
-    protected override void SubSetSelectionMarkersToViewport(IGsMarkerController gsMarkerController) => throw Unserved();
-    protected override void DwgInFields(IDbFiler filer) => throw Unserved();
-    protected override void DwgOutFields(IDbFiler filer) => throw Unserved();
-    protected override void DxfInFields(IDbFiler filer) => throw Unserved();
-    protected override void DxfOutFields(IDbFiler filer) => throw Unserved();
-    protected override void SubErase(bool erasing) => throw Unserved();
-    protected override bool PreErase(bool erasing) => throw Unserved();
-    public override void CopyFrom(ICadDbObject obj) => throw Unserved();
-    protected override void SubTransformBy(CadMatrix3D viewXform) => throw Unserved();
-    protected override CadPoint3D[] SubGetGripPoints(GraphicController graphicController) => throw Unserved();
-    protected override ICustomGripData[] SubGetCustomGripPoints(GraphicController graphicController, double viewUnitSize, int gripSize, CadVector3D viewDirection, int bitFlags) => throw Unserved();
-    protected override void SubMoveGripPointsAt(GraphicController graphicController, ICustomGripData[] gripAppData, CadVector3D offset, int bitFlags) => throw Unserved();
-    protected override void SubMoveGripPointsAt(int[] indices, CadVector3D offset) => throw Unserved();
-    protected override DbExtents SubGetGeomExtents(GraphicController graphicController) => throw Unserved();
-    protected override CadPoint3D[] SubGetOsnapPoints(GraphicController graphicController, OsnapMode osnapMode, GsMarker gsSelectionMark, CadPoint3D pickPoint, CadPoint3D lastPoint, CadMatrix3D viewXform) => throw Unserved();
-    protected override bool SubGetDynamicUCSPE(out GetDynamicUCSPEResult dynamicUCSPEResult, CadPlane viewPlane) => throw Unserved();
-    protected override FullSubentityPath[] SubGetSubentityPathsAtGsMarker(SubentityType type, GsMarker gsMark, CadPoint3D pickPoint, CadMatrix3D xform) => throw Unserved();
-    protected override GsMarker[] SubGetGsMarkersAtSubentityPath(FullSubentityPath fullSubentityPath) => throw Unserved();
-    protected override void SubTransformSubentityPathsBy(FullSubentityPath[] fullSubentityPaths, CadMatrix3D xform) => throw Unserved();
-    protected override DbExtents SubGetSubentityPathGeomExtents(FullSubentityPath fullSubentityPath) => throw Unserved();
-    protected override void DragStatus(GraphicController graphicController, EntityDragStatus entityDragStatus) => throw Unserved();
-    protected override void OnSetLayer(string layerName, bool doSubEntities, bool allowHiddenLayer) => throw Unserved();
-}
-
-/// <summary>The controller of a picked entity: each call goes to the member of the same name and parameters of the stored entity.</summary>
-public class HostEntityController : DispatchProxy
-{
-    private HostObject _entity;
-
-    internal static IDbEntityController Create(HostObject entity)
-    {
-        var controller = Create<IDbEntityController, HostEntityController>();
-        ((HostEntityController)(object)controller)._entity = entity;
-        return controller;
-    }
-
-    protected override object Invoke(MethodInfo method, object[] args)
-    {
-        var parameters = method.GetParameters().Select(p => p.ParameterType).ToArray();
-        var target = _entity.GetType().GetInterfaces().SelectMany(i => i.GetMethods())
-                         .FirstOrDefault(m => m.Name == method.Name && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(parameters))
-                     ?? throw new NotSupportedException($"{_entity.Kind.Name} has no {method.Name}");
-        try
-        {
-            return target.Invoke(_entity, args);
-        }
-        catch (TargetInvocationException e) when (e.InnerException != null)
-        {
-            throw e.InnerException;
-        }
     }
 }
 

@@ -2,7 +2,7 @@
 // selections of the current space's entities by their extents (in plan, X and Y), answered from the input
 // lines (a point picks the topmost entity under it, two points "x,y x,y" pick a box: window left to right,
 // crossing right to left; an empty answer ends a selection of many, a malformed one or an empty first answer
-// cancels), the current selection set and its reactors.
+// cancels), the current selection set and its reactors, and the entities the CAD's own picks find within a pick box.
 using System.Runtime.CompilerServices;
 using Prisarix.CadInterop;
 using Prisarix.CadInterop.Objects.Primitives;
@@ -27,9 +27,13 @@ internal sealed class HostSelectionSetManager : ISelectionSetManager
     internal static HostSelectionSetManager Of(CadHostApplication host, HostDocument document) =>
         Managers.GetValue(document, d => new HostSelectionSetManager(host, d));
 
-    /// <summary>The entities of the document's current space whose extents hold the point, topmost (last drawn) first.</summary>
-    internal static ObjectId[] EntitiesAt(HostDocument document, CadPoint3D point) =>
-        Boxes(document).Where(b => b.Box.Contains(point.X, point.Y)).Select(b => b.Id).Reverse().ToArray();
+    /// <summary>The pick box of the CAD's own picks (context menus, object snaps), in drawing units: the stand-in has no view to measure it in pixels.</summary>
+    internal const double Aperture = 1.0;
+
+    /// <summary>The entities of the document's current space whose extents, grown by the aperture, hold the point, nearest and then topmost (last drawn) first.</summary>
+    internal static ObjectId[] EntitiesAt(HostDocument document, CadPoint3D point, double aperture = 0) =>
+        Boxes(document).Reverse().Select(b => (b.Id, Gap: b.Box.Gap(point.X, point.Y))).Where(b => b.Gap <= aperture)
+            .OrderBy(b => b.Gap).Select(b => b.Id).ToArray();
 
     public void GetSelectionSet(out SelectionSet selectionSet) => selectionSet = _current;
 
@@ -202,6 +206,9 @@ internal sealed class HostSelectionSetManager : ISelectionSetManager
             new(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Max(a.X, b.X), Math.Max(a.Y, b.Y));
 
         internal bool Contains(double x, double y) => x >= MinX && x <= MaxX && y >= MinY && y <= MaxY;
+
+        /// <summary>How far a point is outside the box along the farther axis; 0 inside.</summary>
+        internal double Gap(double x, double y) => Math.Max(0, Math.Max(Math.Max(MinX - x, x - MaxX), Math.Max(MinY - y, y - MaxY)));
 
         internal bool Holds(Box other) => Contains(other.MinX, other.MinY) && Contains(other.MaxX, other.MaxY);
 

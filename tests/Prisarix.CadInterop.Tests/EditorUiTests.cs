@@ -1,9 +1,10 @@
 using System.Globalization;
-using CadHost;
 using Prisarix.CadInterop.CadPalettes;
 using Prisarix.CadInterop.Commands;
+using Prisarix.CadInterop.CustomGrip;
 using Prisarix.CadInterop.CustomOsnapMode;
 using Prisarix.CadInterop.EditorContextMenu;
+using Prisarix.CadInterop.Objects;
 using Prisarix.CadInterop.Objects.CustomObjects;
 using Prisarix.CadInterop.Objects.Primitives;
 using Xunit;
@@ -12,11 +13,47 @@ namespace Prisarix.CadInterop.Tests;
 
 public sealed class EditorUiTests
 {
-    /// <summary>A plug-in with a context menu for lines, a palette with a size reactor, and a custom snap to a line's midpoint.</summary>
+    /// <summary>The plug-in's custom entity: a pin at a point.</summary>
+    public sealed class Pin(CadDbEntityBase.ICadContext context) : CadDbEntityBase(context)
+    {
+        public CadPoint3D At;
+
+        protected override DbExtents SubGetGeomExtents(GraphicController graphicController) => new(At, At);
+        protected override CadPoint3D[] SubGetGripPoints(GraphicController graphicController) => [At];
+
+        protected override bool SubWorldDraw(IGiWorldDraw giWorldDraw, GraphicController graphicController) => true;
+        protected override void DwgOutFields(IDbFiler filer) { }
+        protected override void DwgInFields(IDbFiler filer) { }
+        protected override void DxfOutFields(IDbFiler filer) { }
+        protected override void DxfInFields(IDbFiler filer) { }
+        protected override bool DoNeedInvalidateGraphicParts() => false;
+        protected override void InvalidateGraphicParts(GraphicController graphicController) { }
+        protected override DrawableAttributes SubSetAttributes() => DrawableAttributes.DrawableNone;
+        protected override void SubSetSelectionMarkersToWorld(IGsMarkerController gsMarkerController) { }
+        protected override void SubViewportDraw(IGiViewportDraw giViewportDraw, ViewProps viewProps, GraphicController graphicController) { }
+        protected override void SubSetSelectionMarkersToViewport(IGsMarkerController gsMarkerController) { }
+        protected override void SubErase(bool erasing) { }
+        protected override bool PreErase(bool erasing) => true;
+        public override void CopyFrom(ICadDbObject obj) { }
+        protected override void SubTransformBy(CadMatrix3D viewXform) { }
+        protected override ICustomGripData[] SubGetCustomGripPoints(GraphicController graphicController, double viewUnitSize, int gripSize, CadVector3D viewDirection, int bitFlags) => [];
+        protected override void SubMoveGripPointsAt(GraphicController graphicController, ICustomGripData[] gripAppData, CadVector3D offset, int bitFlags) { }
+        protected override void SubMoveGripPointsAt(int[] indices, CadVector3D offset) { }
+        protected override CadPoint3D[] SubGetOsnapPoints(GraphicController graphicController, OsnapMode osnapMode, GsMarker gsSelectionMark, CadPoint3D pickPoint, CadPoint3D lastPoint, CadMatrix3D viewXform) => [];
+        protected override bool SubGetDynamicUCSPE(out GetDynamicUCSPEResult dynamicUCSPEResult, CadPlane viewPlane) { dynamicUCSPEResult = default; return false; }
+        protected override FullSubentityPath[] SubGetSubentityPathsAtGsMarker(SubentityType type, GsMarker gsMark, CadPoint3D pickPoint, CadMatrix3D xform) => [];
+        protected override GsMarker[] SubGetGsMarkersAtSubentityPath(FullSubentityPath fullSubentityPath) => [];
+        protected override void SubTransformSubentityPathsBy(FullSubentityPath[] fullSubentityPaths, CadMatrix3D xform) { }
+        protected override DbExtents SubGetSubentityPathGeomExtents(FullSubentityPath fullSubentityPath) => null;
+        protected override void DragStatus(GraphicController graphicController, EntityDragStatus entityDragStatus) { }
+        protected override void OnSetLayer(string layerName, bool doSubEntities, bool allowHiddenLayer) { }
+    }
+
+    /// <summary>A plug-in with a context menu for its pins, a palette with a size reactor, and a custom snap to a pin and a point beside it.</summary>
     public sealed class UiPlugin : IEditorUIContextMenu, ICadPaletteFocusAdviser, ICadPaletteReactor, ICustomOsnapMode, ICustomOsnapInfo, IGlyph
     {
-        // The CAD's class of lines, which the plug-in's menu and snap are for.
-        private readonly CadObjectDescriptor _lines = HostPicking.Descriptor(typeof(IDbLine));
+        // The class of pins, which the plug-in's menu and snap are for.
+        private CadObjectDescriptor _pins;
         private MenuDescriptor _menu;
         private PaletteSetId _set;
         private PaletteId _palette;
@@ -25,9 +62,9 @@ public sealed class EditorUiTests
 
         public event EventHandler<bool> KeepFocusAdvised;
 
-        public string Name => "MID";
+        public string Name => "PIN";
 
-        public string Tooltip => "Midpoint";
+        public string Tooltip => "Pin";
 
         public ICustomOsnapInfo CustomOsnapInfo => this;
 
@@ -35,14 +72,27 @@ public sealed class EditorUiTests
 
         public void Init(InitParameters parameters)
         {
+            _pins = parameters.CadEnvironment.CadDbObjectInheritorRegister.AddCadDbEntityInheritor(typeof(Pin));
             var commands = parameters.CadEnvironment.CadCommandManager;
+            commands.AddCadCommand(new ModalCadCommand("T", "PIN", "", ModalCadCommandType.Modal, AddPin));
             commands.AddCadCommand(new SessionCadCommand("T", "ADDMENU", "", SessionCadCommandType.Session,
-                env => _menu = env.EditorUIContextMenuManager.AddMenu(_lines, this)));
+                env => _menu = env.EditorUIContextMenuManager.AddMenu(_pins, this)));
             commands.AddCadCommand(new SessionCadCommand("T", "REMOVEMENU", "", SessionCadCommandType.Session,
                 env => env.EditorUIContextMenuManager.RemoveMenu(_menu)));
             commands.AddCadCommand(new SessionCadCommand("T", "PALETTE", "", SessionCadCommandType.Session, Palette));
             commands.AddCadCommand(new SessionCadCommand("T", "DELETEPALETTE", "", SessionCadCommandType.Session, DeletePalette));
             commands.AddCadCommand(new ModalCadCommand("T", "SNAP", "", ModalCadCommandType.Modal, Snap));
+        }
+
+        private static void AddPin(CadEnvironment env, CadDocumentCookie document)
+        {
+            if (!env.InputManager.TryGetPoint(document, "At:", out var at, out _) ||
+                !env.OpenCadObjectService.TryOpen(document.Database.GetCurrentSpaceId(), OpenMode.ForWrite, out IDbBlockTableRecord space))
+                return;
+            var pin = space.NewEntry<Pin>().CreateEntity().Append();
+            pin.At = at;
+            pin.Close();
+            space.Close();
         }
 
         public IContextMenu GetContextMenu(CadEnvironment cadEnvironment, ObjectId[] objIds)
@@ -98,8 +148,8 @@ public sealed class EditorUiTests
 
         private void Snap(CadEnvironment env, CadDocumentCookie document)
         {
-            env.CustomOsnapManager.AddCustomOsnapMode(_lines, this);
-            env.CustomOsnapActivator.ActivateOsnapMode("MID");
+            env.CustomOsnapManager.AddCustomOsnapMode(_pins, this);
+            env.CustomOsnapActivator.ActivateOsnapMode("PIN");
             env.InputManager.TryGetPoint(document, "Point:", out var point, out var monitor);
             env.InputManager.Print(string.Create(CultureInfo.InvariantCulture,
                 $"{point.X},{point.Y} {monitor.PointHistory} {monitor.PickedEntities.Count}"));
@@ -109,10 +159,8 @@ public sealed class EditorUiTests
         public CadPoint3D[] GetOsnapPoints(CadEnvironment cadEnvironment, CadDbEntityBase pickedObject, GsMarker gsSelectionMark,
             CadPoint3D pickPoint, CadPoint3D lastPoint, CadMatrix3D viewXform)
         {
-            cadEnvironment.OpenCadObjectService.TryOpen<IDbLine>(pickedObject.ObjectId, OpenMode.ForRead, out var line);
-            var (start, end) = (line.StartPoint, line.EndPoint);
-            line.Close();
-            return [new CadPoint3D((start.X + end.X) / 2, (start.Y + end.Y) / 2, 0), end];
+            var at = ((Pin)pickedObject).At;
+            return [at, new CadPoint3D(at.X + 1, at.Y, at.Z)];
         }
 
         public void SetLocation(CadEnvironment cadEnvironment, CadPoint3D point) =>
@@ -123,19 +171,19 @@ public sealed class EditorUiTests
     }
 
     [Fact]
-    public void ContextMenu_IsListedForPickedLines_AndThePickedItemReachesThePlugin()
+    public void ContextMenu_IsListedForPickedEntitiesOfItsClass_AndThePickedItemReachesThePlugin()
     {
         var output = Host.Lines(Host.Run(
-            "LINE\n0,0\n10,0\nADDMENU\nCONTEXTMENU\n4,0.5\n\nCONTEXTMENUPICK\n2\nREMOVEMENU\nCONTEXTMENU\n4,0\n\n", new UiPlugin()));
+            "PIN\n5,0\nADDMENU\nCONTEXTMENU\n5.5,0.5\n\nCONTEXTMENUPICK\n2\nREMOVEMENU\nCONTEXTMENU\n5,0\n\n", new UiPlugin()));
 
-        Assert.Equal(new[] { "Select objects:", "1 Measure 1", "---", "More >", "  2 Erase", "Menu item:", "item 2" }, output[3..10]);
+        Assert.Equal(new[] { "Select objects:", "1 Measure 1", "---", "More >", "  2 Erase", "Menu item:", "item 2" }, output[2..9]);
         Assert.Equal("No context menu for the selection.", output[^1]);
     }
 
     [Fact]
     public void ContextMenu_PickOfAnItemTheMenuDoesNotHold_Fails()
     {
-        var output = Host.Lines(Host.Run("LINE\n0,0\n10,0\nADDMENU\nCONTEXTMENU\n4,0\n\nCONTEXTMENUPICK\n3\n", new UiPlugin()));
+        var output = Host.Lines(Host.Run("PIN\n5,0\nADDMENU\nCONTEXTMENU\n5,0\n\nCONTEXTMENUPICK\n3\n", new UiPlugin()));
 
         Assert.StartsWith("Command CONTEXTMENUPICK failed: The menu shown has no such item", output[^2]);
     }
@@ -171,8 +219,8 @@ public sealed class EditorUiTests
     [Fact]
     public void CustomOsnap_SnapsAReadPointToTheNearestPointTheModeGives_AndDrawsItsGlyph()
     {
-        var output = Host.Lines(Host.Run("LINE\n0,0\n10,0\nSNAP\n4.5,0.3\n", new UiPlugin()));
+        var output = Host.Lines(Host.Run("PIN\n5,0\nSNAP\n4.5,0.3\n", new UiPlugin()));
 
-        Assert.Equal(new[] { "Point:", "glyph at 5,0", "glyph drawn True", "Snapped to 5,0,0", "5,0 Osnapped 1" }, output[2..]);
+        Assert.Equal(new[] { "Point:", "glyph at 5,0", "glyph drawn True", "Snapped to 5,0,0", "5,0 Osnapped 1" }, output[1..]);
     }
 }
