@@ -12,6 +12,7 @@ using Prisarix.CadInterop.Diagnostics;
 using Prisarix.CadInterop.EditorContextMenu;
 using Prisarix.CadInterop.Jiging;
 using Prisarix.CadInterop.Objects.CustomObjects;
+using Prisarix.CadInterop.Objects.Primitives.MText;
 using Prisarix.CadInterop.ParametricModeling;
 using Prisarix.CadInterop.Reactors.ApplicationReactors;
 using Prisarix.CadInterop.Reactors.MouseClickReactor;
@@ -146,8 +147,8 @@ public sealed class CadHostApplication : IDisposable
 
     internal HostEntries Entries { get; }
 
-    /// <summary>The MText measurer a custom entity's graphics get (wrapped in the gate's MTextCreator).</summary>
-    internal HostMTextCreator MTextCreator { get; } = new();
+    /// <summary>The gate's MTextCreator over the CAD's MText measurer: the one instance every custom entity's context gets.</summary>
+    internal MTextCreator MTextCreator { get; } = new(new HostMTextCreator());
     internal HostObjectReactors ObjectReactors { get; }
 
     internal HostViews Views { get; }

@@ -45,18 +45,27 @@ internal sealed class HostCustomFiler : IDbFiler
         return string.Join(" ", filer._values.Select(v => $"{v.Type}:{v.Text}").Prepend(HostCustomObjects.ControllerOf(custom).Type.DwgClassName));
     }
 
-    /// <summary>
-    /// Files a custom object in from what <see cref="Write" /> gave: creates the registered class and lets it read its
-    /// fields (which fires the deserialization reactors). Pointers are found by handle in <paramref name="database" />.
-    /// </summary>
-    internal static HostObject Read(string line, bool dxf, HostDatabase database)
+    /// <summary>Creates the registered class of what <see cref="Write" /> gave, as the CAD does when it meets the object in a drawing.</summary>
+    internal static HostObject Create(string line)
     {
         ThrowIf.Argument.IsNull(line);
         var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0)
             throw new InvalidDataException("A custom object line needs its class name");
 
-        var filer = new HostCustomFiler(database);
+        return HostCustomObjects.StateOf(HostCustomObjects.Current.Create(parts[0]));
+    }
+
+    /// <summary>
+    /// Files a custom object in from what <see cref="Write" /> gave: the object <see cref="Create" /> made reads its
+    /// fields (which fires the deserialization reactors). Pointers are found by handle in the object's database.
+    /// </summary>
+    internal static void Read(string line, HostObject item, bool dxf)
+    {
+        ThrowIf.Argument.IsNull(line);
+        ThrowIf.Argument.IsNull(item);
+        var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var filer = new HostCustomFiler(item.Database);
         foreach (var part in parts.Skip(1))
         {
             var colon = part.IndexOf(':');
@@ -65,7 +74,7 @@ internal sealed class HostCustomFiler : IDbFiler
             filer._values.Add((part[..colon], part[(colon + 1)..]));
         }
 
-        var custom = HostCustomObjects.Current.Create(parts[0]);
+        var custom = HostCustomObjects.InstanceOf(item);
         switch (custom)
         {
             case CadDbEntityBase entity when dxf:
@@ -81,8 +90,6 @@ internal sealed class HostCustomFiler : IDbFiler
                 ((CadDbObjectBase)custom).DwgInFieldsInternal(filer);
                 break;
         }
-
-        return HostCustomObjects.StateOf(custom);
     }
 
     private void Add(string type, string text) => _values.Add((type, text));

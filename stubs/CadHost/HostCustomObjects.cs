@@ -7,7 +7,6 @@ using Prisarix.CadInterop;
 using Prisarix.CadInterop.Objects;
 using Prisarix.CadInterop.Objects.CustomObjects;
 using Prisarix.CadInterop.Objects.Primitives;
-using Prisarix.CadInterop.Objects.Primitives.MText;
 using Prisarix.CadInterop.Reactors.ObjectReactors;
 using Prisarix.CadInterop.Services;
 
@@ -25,16 +24,12 @@ internal sealed class HostCustomObjects : ICadDbObjectInheritorRegister
     internal HostCustomObjects(CadHostApplication host)
     {
         _host = host;
-        MTextCreator = new MTextCreator(HostUnserved.Create<IMTextCreator>());
         Current = this;
         HostCustomCommands.Add();
     }
 
     /// <summary>The custom classes of the host that runs now.</summary>
     internal static HostCustomObjects Current { get; private set; }
-
-    /// <summary>The MText creator handed to custom entities (the CAD's MText creation is not served by this job).</summary>
-    internal MTextCreator MTextCreator { get; }
 
     public CadObjectDescriptor AddCadDbEntityInheritor<T>(string dwgClassName = null) where T : CadDbEntityBase =>
         Add(typeof(T), dwgClassName, typeof(CadDbEntityBase.ICadContext));
@@ -73,7 +68,7 @@ internal sealed class HostCustomObjects : ICadDbObjectInheritorRegister
     {
         var entity = typeof(CadDbEntityBase).IsAssignableFrom(type.Type);
         object context = entity
-            ? new CadDbEntityBase.CadContext(_host.DeserializationReactors, MTextCreator, _host.Provider.CadEnvironment.OpenCadObjectService,
+            ? new CadDbEntityBase.CadContext(_host.DeserializationReactors, _host.MTextCreator, _host.Provider.CadEnvironment.OpenCadObjectService,
                 _host.Provider.CadEnvironment.DocManager, _host.Provider.CadEnvironment.Mc3DPartsManipulator,
                 _host.Provider.CadEnvironment.CadDatabaseProvider, _host.Provider.CadEnvironment.McFlattenService)
             : new CadDbObjectBase.CadContext(_host.DeserializationReactors);

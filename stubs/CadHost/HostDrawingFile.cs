@@ -1,6 +1,7 @@
 // Stand-in for the CAD program's drawing files: a plain text form of what an in-memory database holds,
-// one object a line (a JSON record: kind, handle, owner, erase state, children, names and values). Objects
-// get fresh ids when read; the references between them (owner, children, names, ObjectId values) go by handle.
+// one object a line (a JSON record: kind, handle, owner, erase state, children, names, values, and what a plug-in's
+// object filed). Objects get fresh ids when read; the references between them (owner, children, names, ObjectId
+// values, pointers a plug-in's object filed) go by handle.
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Prisarix.CadInterop.Objects;
@@ -14,7 +15,7 @@ internal static class HostDrawingFile
 
     /// <summary>One object of a drawing file; the first line of a file is the database itself (handle 0).</summary>
     internal sealed record Line(string Kind, ulong Handle, ulong Owner, bool Erased, ulong[] Children,
-        Dictionary<string, ulong> Names, Dictionary<string, Value> Values);
+        Dictionary<string, ulong> Names, Dictionary<string, Value> Values, string Custom = null);
 
     /// <summary>A value with the name of its type, so that it is read back as what it was.</summary>
     internal sealed record Value(string Type, JsonElement? Data);
@@ -25,8 +26,8 @@ internal static class HostDrawingFile
         ThrowIf.Argument.IsNull(path);
         var handles = new HandleConverter(database.Objects.ToDictionary(o => o.Id, o => o.Handle));
         var options = Options(handles);
-        var lines = new List<string> { Serialize(database.Self, 0, options) };
-        lines.AddRange(database.Objects.Select(o => Serialize(o, o.Handle, options)));
+        var lines = new List<string> { Serialize(database.Self, 0, options, false) };
+        lines.AddRange(database.Objects.Select(o => Serialize(o, o.Handle, options, Dxf(path))));
         File.WriteAllLines(path, lines);
     }
 
@@ -38,7 +39,9 @@ internal static class HostDrawingFile
         var objects = new Dictionary<ulong, HostObject> { [0] = database.Self };
         foreach (var line in lines.Skip(1))
         {
-            var item = HostObject.Create(Gate.GetType(line.Kind) ?? throw new InvalidDataException($"{path}: unknown kind {line.Kind}"));
+            var item = line.Custom != null
+                ? HostCustomFiler.Create(line.Custom)
+                : HostObject.Create(Gate.GetType(line.Kind) ?? throw new InvalidDataException($"{path}: unknown kind {line.Kind}"));
             item.Restore(line.Handle);
             item.AddTo(database, ObjectId.Null);
             objects.Add(line.Handle, item);
@@ -58,17 +61,23 @@ internal static class HostDrawingFile
                 item.Values[name] = Deserialize(value, options);
         }
 
+        // A plug-in's object reads its fields when every object of the drawing is there for its pointers.
+        foreach (var line in lines.Where(l => l.Custom != null))
+            HostCustomFiler.Read(line.Custom, objects[line.Handle], Dxf(path));
+
         database.Self.Values["Filename"] = path;
         return database;
     }
 
-    private static string Serialize(HostObject item, ulong handle, JsonSerializerOptions options)
+    private static bool Dxf(string path) => Path.GetExtension(path).Equals(".dxf", StringComparison.OrdinalIgnoreCase);
+
+    private static string Serialize(HostObject item, ulong handle, JsonSerializerOptions options, bool dxf)
     {
         var handles = (HandleConverter)options.Converters[0];
         var line = new Line(item.Kind.FullName, handle, item.Owner.IsNull ? 0 : handles.HandleOf(item.Owner), item.Erased,
             item.Children.Select(handles.HandleOf).ToArray(),
             item.Names.ToDictionary(p => p.Key, p => handles.HandleOf(p.Value)),
-            item.Values.Where(p => Fileable(p.Value)).ToDictionary(p => p.Key, p => Serialize(p.Value, options)));
+            item.Values.Where(p => Fileable(p.Value)).ToDictionary(p => p.Key, p => Serialize(p.Value, options)), HostCustomFiler.Write(item, dxf));
         return JsonSerializer.Serialize(line);
     }
 

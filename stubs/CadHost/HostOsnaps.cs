@@ -9,7 +9,6 @@ using Prisarix.CadInterop.CustomOsnapMode;
 using Prisarix.CadInterop.Objects;
 using Prisarix.CadInterop.Objects.CustomObjects;
 using Prisarix.CadInterop.Objects.Primitives;
-using Prisarix.CadInterop.Objects.Primitives.MText;
 using Prisarix.CadInterop.ParametricModeling;
 using Prisarix.CadInterop.Services;
 
@@ -111,7 +110,7 @@ internal sealed class HostOsnaps(CadHostApplication host) : ICustomOsnapManager,
 internal sealed class HostPickedEntity : CadDbEntityBase
 {
     internal HostPickedEntity(CadHostApplication host, HostObject entity)
-        : base(new CadContext(host.DeserializationReactors, new MTextCreator(HostUnserved.Create<IMTextCreator>()), host.OpenService,
+        : base(new CadContext(host.DeserializationReactors, host.MTextCreator, host.OpenService,
             host.Documents, HostUnserved.Create<IMc3DPartsManipulator>(), host.DatabaseProvider, HostUnserved.Create<IMcFlattenService>())) =>
         DbEntityController = HostEntityController.Create(entity);
 

@@ -34,7 +34,12 @@ internal sealed class HostWorldDraw : IGiWorldDraw, IGiContext
 
     public bool IsPlotGeneration() => false;
 
-    public void DrawMText(MTextCookie textCookie) => throw new NotSupportedException("The stand-in CAD does not draw MText in custom graphics");
+    /// <summary>Draws a text the entity's MTextCreator laid out: recorded with its measured width and height.</summary>
+    public void DrawMText(MTextCookie textCookie)
+    {
+        ThrowIf.Argument.IsNull(textCookie);
+        Record($"mtext {Format(Math.Round(textCookie.ActualWidth(), 3), Math.Round(textCookie.ActualHeight(), 3))}");
+    }
 
     public bool TryDrawBlockTableRecord(ObjectId blockTableRecordId)
     {

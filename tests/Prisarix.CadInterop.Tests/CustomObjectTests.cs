@@ -3,6 +3,7 @@ using Prisarix.CadInterop.CustomGrip;
 using Prisarix.CadInterop.Objects;
 using Prisarix.CadInterop.Objects.CustomObjects;
 using Prisarix.CadInterop.Objects.Primitives;
+using Prisarix.CadInterop.Objects.Primitives.MText;
 using Prisarix.CadInterop.Reactors.ObjectReactors;
 using Xunit;
 
@@ -10,10 +11,11 @@ namespace Prisarix.CadInterop.Tests;
 
 public sealed class CustomObjectTests
 {
-    /// <summary>A plug-in's custom entity: an arrow from Start to End.</summary>
+    /// <summary>A plug-in's custom entity: an arrow from Start to End, with its label at End if it has one.</summary>
     public sealed class Arrow(CadDbEntityBase.ICadContext context) : CadDbEntityBase(context)
     {
         public CadPoint3D Start, End;
+        public string Label;
 
         public static bool Throws;
 
@@ -27,6 +29,8 @@ public sealed class CustomObjectTests
             using var traits = draw.SubEntityTraits().NewTraits();
             traits.SetColor(new Color(255, 0, 0, ColorMode.Own));
             draw.Geometry().Polyline([End, Move(End, new CadVector3D(-1, 1, 0))], new CadVector3D(0, 0, 1));
+            if (Label != null && graphicController.MTextCreator.TryCreate(new MTextData(Label, GetDatabase().GetCurrentTextStyleId()) { TextHeight = 2, Location = End }) is { } label)
+                draw.DrawMText(label);
             return true;
         }
 
@@ -99,6 +103,7 @@ public sealed class CustomObjectTests
     {
         public readonly List<string> Seen = new();
         public bool Handle;
+        public string Label;
         private CadObjectDescriptor _class;
 
         public void Init(InitParameters parameters)
@@ -109,6 +114,7 @@ public sealed class CustomObjectTests
             environment.DbObjectDeserializationReactorManager.AddDeserializationReactor(this);
             environment.UnhandledException += OnUnhandled;
             environment.CadCommandManager.AddCadCommand(new ModalCadCommand("T", "ARROW", "", ModalCadCommandType.Modal, Make));
+            environment.CadCommandManager.AddCadCommand(new ModalCadCommand("T", "REREAD", "", ModalCadCommandType.Modal, Reread));
         }
 
         public void Uninit(UninitParameters parameters)
@@ -130,6 +136,7 @@ public sealed class CustomObjectTests
             var arrow = space.NewEntry<Arrow>().CreateEntity().Append();
             arrow.Start = new CadPoint3D(0, 0, 0);
             arrow.End = new CadPoint3D(4, 2, 0);
+            arrow.Label = Label;
             arrow.SetColor(new Color(0, 0, 255, ColorMode.Own));
             var extents = arrow.GetGeomExtents();
             environment.InputManager.Print($"{document.Database.ClassDxfName(_class)} {arrow.Layer()} {extents.Max.X},{extents.Max.Y}");
@@ -142,6 +149,23 @@ public sealed class CustomObjectTests
             environment.InputManager.Print($"note in {named.NameAt(note.ObjectId)}: {note.OwnerId().Equals(named.ObjectId)}");
             note.Close();
             named.Close();
+        }
+
+        /// <summary>Saves the drawing and reads it back: the arrow comes back as an Arrow with its fields.</summary>
+        private static void Reread(CadEnvironment environment, CadDocumentCookie document)
+        {
+            var path = Path.Combine(Path.GetTempPath(), $"arrow-{Guid.NewGuid():N}.dwg");
+            document.Database.SaveAs(path);
+            _ = environment.DocManager.TryReadDatabase(path, out var read);
+            File.Delete(path);
+            using (read)
+            {
+                _ = environment.OpenCadObjectService.TryOpen(read.Get().GetCurrentSpaceId(), OpenMode.ForRead, out IDbBlockTableRecord space);
+                _ = environment.OpenCadObjectService.TryOpen(space.NewIterator().Single(), OpenMode.ForRead, out Arrow arrow);
+                environment.InputManager.Print($"read back: {arrow.Start.X},{arrow.Start.Y} {arrow.End.X},{arrow.End.Y} {arrow.Color().Blue}");
+                arrow.Close();
+                space.Close();
+            }
         }
 
         public void ObjectDeserialized(CadEnvironment cadEnvironment, CadDbObjectBase cadDbObjectBase) => Seen.Add("object read");
@@ -163,6 +187,16 @@ public sealed class CustomObjectTests
         Assert.Equal(new[] { "Grip 0: 0,0,0", "Grip 1: 4,2,0" }, output[6..8]);
         Assert.Equal("Snap 0: 2.5,1.5,0", output[14]);
         Assert.Equal("  line 0,0,0 5,3,0 [color 0,0,255 layer 0 weight ByLayer]", output[16]);
+    }
+
+    [Fact]
+    public void CustomObjects_AreSavedAndReadBackWithTheirFields_AndTheDeserializationReactorSeesThem()
+    {
+        var plugin = new ArrowPlugin();
+        var output = Host.Lines(Host.Run("ARROW\nREREAD\n", plugin));
+
+        Assert.Equal("read back: 0,0 4,2 255", output[2]);
+        Assert.Equal(new[] { "read 4,2", "object read" }, plugin.Seen);
     }
 
     [Fact]

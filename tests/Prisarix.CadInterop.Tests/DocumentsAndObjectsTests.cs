@@ -182,11 +182,6 @@ public sealed class DocumentsAndObjectsTests : IDisposable
             var results = new List<object> { Math.Round(text.ActualWidth, 3), Math.Round(text.ActualHeight, 3), P(text.BoundingPoints[0]), refused };
             text.Close();
             space.Close();
-
-            // As a custom entity's graphics measure text: the gate's MTextCreator over the CAD's measurer, one cookie a text.
-            var creator = new MTextCreator(new CadHost.HostMTextCreator());
-            var cookie = creator.TryCreate(new MTextData("One line", document.Database.GetCurrentTextStyleId()) { TextHeight = 1 });
-            results.AddRange([Math.Round(cookie.ActualWidth(), 3), cookie.ActualHeight(), P(cookie.GetBoundingPoints()[1]), creator.Cookies.Count]);
             env.InputManager.Print(string.Join("|", results));
         }
 
@@ -247,8 +242,9 @@ public sealed class DocumentsAndObjectsTests : IDisposable
     [Fact]
     public void MText_IsMeasuredFromItsTextAndHeight_InTheDrawingAndInCustomGraphics()
     {
-        var output = Host.Lines(Host.Run("MTEXT\n", new DrawingPlugin()));
+        var output = Host.Lines(Host.Run("MTEXT\nARROW\nREGEN\n", new DrawingPlugin(), new CustomObjectTests.ArrowPlugin { Label = "Door\\PWindow frame" }));
 
-        Assert.Equal("16.8|5.333|(10, 25.333, 0)|True|5.6|1|(5.6, 1, 0)|1", output[0]);
+        Assert.Equal("16.8|5.333|(10, 25.333, 0)|True", output[0]);
+        Assert.Equal("  mtext 16.8,5.333 [color 255,0,0 layer 0 weight ByLayer]", output[6]);
     }
 }
