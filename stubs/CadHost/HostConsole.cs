@@ -81,7 +81,7 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
     private static bool TryParseReal(string text, out double value) =>
         double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
-    private static double Distance(CadPoint3D a, CadPoint3D b) =>
+    internal static double Distance(CadPoint3D a, CadPoint3D b) =>
         Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y) + (b.Z - a.Z) * (b.Z - a.Z));
 
     public bool TryGetPoint(CadDocumentCookie document, CadPoint3D startPoint, string prompt, bool isCadContext, out CadPoint3D point, out MonitorData monitorData) =>

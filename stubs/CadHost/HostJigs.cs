@@ -74,8 +74,7 @@ internal sealed class HostJigController(CadHostApplication host, HostDocument do
 
     public DragStatus AcquireDistance(out double distance, CadPoint3D basePoint)
     {
-        distance = Math.Sqrt((_cursor.X - basePoint.X) * (_cursor.X - basePoint.X) + (_cursor.Y - basePoint.Y) * (_cursor.Y - basePoint.Y)
-                             + (_cursor.Z - basePoint.Z) * (_cursor.Z - basePoint.Z));
+        distance = HostConsole.Distance(basePoint, _cursor);
         return DragStatus.Normal;
     }
 

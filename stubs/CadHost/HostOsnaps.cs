@@ -57,9 +57,6 @@ internal sealed class HostOsnaps(CadHostApplication host) : ICustomOsnapManager,
 
     private static nint NewNative() => (nint)Interlocked.Increment(ref _lastNative);
 
-    private static double Distance(CadPoint3D a, CadPoint3D b) =>
-        Math.Sqrt((b.X - a.X) * (b.X - a.X) + (b.Y - a.Y) * (b.Y - a.Y) + (b.Z - a.Z) * (b.Z - a.Z));
-
     /// <summary>Snaps a point read from the command line, when a custom mode is active and gives points for the entity under it.</summary>
     internal static void Snap(CadHostApplication host, ref CadPoint3D point, ref MonitorData monitorData)
     {
@@ -87,8 +84,9 @@ internal sealed class HostOsnaps(CadHostApplication host) : ICustomOsnapManager,
         {
             foreach (var candidate in mode.CustomOsnapInfoInternal.GetOsnapPoints(picked, default, pick, host.Console.LastPoint, World))
             {
-                if (Distance(candidate, pick) < nearest)
-                    (nearest, snapped, glyph) = (Distance(candidate, pick), candidate, mode.GlyphInternal);
+                var distance = HostConsole.Distance(candidate, pick);
+                if (distance < nearest)
+                    (nearest, snapped, glyph) = (distance, candidate, mode.GlyphInternal);
             }
         }
 
