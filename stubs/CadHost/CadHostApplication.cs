@@ -230,6 +230,8 @@ public sealed class CadHostApplication : IDisposable
         OnIdleExecutor.CancelAllActions();
         OnIdleExecutor.Dispose();
         ObjectReactors.Dispose();
+        foreach (var document in Documents.GetDocuments().Cast<HostDocument>())
+            document.Dispose();
         CommandExecutor.Dispose();
         DatabaseProvider.Dispose();
         Provider.Dispose();

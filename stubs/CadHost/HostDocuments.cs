@@ -59,6 +59,7 @@ internal sealed class HostDocManager : IDocManager, ICurrentDocumentSwitcher
     {
         _host.DocManagerReactor.DocumentToBeDestroyed(document);
         _documents.Remove(document);
+        document.Dispose();
         ReleaseDatabase(document.HostDatabase.Proxy);
         if (_active == document)
             _active = null;
@@ -224,6 +225,8 @@ internal sealed class HostDocument : ICadDocument
         FileName = fileName;
         _title = Path.GetFileName(fileName);
         IsReadOnly = File.Exists(fileName) && new FileInfo(fileName).IsReadOnly;
+        InputPoints = new HostInputPointManager(host, this);
+        Selection = new HostSelectionSetManager(host, this);
     }
 
     internal HostDatabase HostDatabase { get; }
@@ -248,9 +251,20 @@ internal sealed class HostDocument : ICadDocument
 
     public ICadDatabase Database => HostDatabase.Proxy;
 
-    public IInputPointManager InputPointManager => HostInputPointManager.Of(_host, this);
+    internal HostInputPointManager InputPoints { get; }
 
-    public ISelectionSetManager SelectionSetManager => HostSelectionSetManager.Of(_host, this);
+    internal HostSelectionSetManager Selection { get; }
+
+    public IInputPointManager InputPointManager => InputPoints;
+
+    public ISelectionSetManager SelectionSetManager => Selection;
+
+    /// <summary>The document is closed or the CAD ends: its reactor classes go.</summary>
+    internal void Dispose()
+    {
+        InputPoints.Dispose();
+        Selection.Dispose();
+    }
 
     public void Lock(DocLockMode docLockMode = DocLockMode.Write, string commandName = null, bool prompt = true)
     {

@@ -1,8 +1,7 @@
 // Stand-in for the CAD program's per-document input point manager: each point read for a prompt or a drag
-// goes to the input point filter (one at most; it may change the point) and then to the monitors, the
-// entities under the last point are kept, and the input context reactors hear the document leave the
+// goes to the gate's input point filter (it may change the point) and then to its monitors, the entities
+// under the last point are kept, and the gate's input context reactors hear the document leave the
 // quiescent state when a command starts and enter it again when the command is over.
-using System.Runtime.CompilerServices;
 using Prisarix.CadInterop;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.CadInterop.Reactors.InputContextReactors;
@@ -14,23 +13,22 @@ namespace CadHost;
 
 internal sealed class HostInputPointManager : IInputPointManager
 {
-    private static readonly ConditionalWeakTable<HostDocument, HostInputPointManager> Managers = new();
     private readonly CadHostApplication _host;
     private readonly HostDocument _document;
-    private readonly List<IInputContextReactor> _contextReactors = new();
-    private readonly List<IInputPointMonitor> _monitors = new();
-    private IInputPointFilter _filter;
+    private readonly InputContextReactorInternal _contextReactors;
+    private readonly InputPointMonitorInternal _monitors;
+    private readonly InputPointFilterInternal _filter;
     private CadPoint3D _lastPoint;
     private ObjectId[] _underLastPoint = [];
 
-    private HostInputPointManager(CadHostApplication host, HostDocument document)
+    internal HostInputPointManager(CadHostApplication host, HostDocument document)
     {
         _host = host;
         _document = document;
+        _contextReactors = new InputContextReactorInternal(host.Provider, host.Logger);
+        _monitors = new InputPointMonitorInternal(host.Provider, host.Logger);
+        _filter = new InputPointFilterInternal(host.Provider, host.Logger);
     }
-
-    internal static HostInputPointManager Of(CadHostApplication host, HostDocument document) =>
-        Managers.GetValue(document, d => new HostInputPointManager(host, d));
 
     /// <summary>A point read for the document: filtered, then monitored; returns the point as the filter left it.</summary>
     internal static CadPoint3D Input(CadDocumentCookie document, CadPoint3D point) =>
@@ -42,55 +40,31 @@ internal sealed class HostInputPointManager : IInputPointManager
         if (host.Documents.Active is not { } document)
             return null;
 
-        var manager = Of(host, document);
-        manager.Notify(false);
-        return manager;
+        document.InputPoints._contextReactors.EndQuiescentState();
+        return document.InputPoints;
     }
 
-    internal void EnterQuiescentState() => Notify(true);
-
-    private void Notify(bool quiescent)
+    /// <summary>The command is over: the document enters the quiescent state again, unless the command closed it.</summary>
+    internal void EnterQuiescentState()
     {
-        if (_contextReactors.Count == 0)
-            return;
-
-        using var environment = new CadEnvironment(_host.Provider.CadEnvironment, _host.Logger, true);
-        foreach (var reactor in _contextReactors.ToList())
-        {
-            if (quiescent)
-                reactor.BeginQuiescentState(environment);
-            else
-                reactor.EndQuiescentState(environment);
-        }
+        if (_host.Documents.GetDocuments().Contains(_document))
+            _contextReactors.BeginQuiescentState();
     }
 
     private CadPoint3D Process(CadDocumentCookie document, CadPoint3D raw)
     {
         var point = raw;
         var under = HostSelectionSetManager.EntitiesAt(_document, raw);
-        if (_filter != null || _monitors.Count > 0)
+        var filtered = _filter.ProcessInputPoint(new InputPointFilterParameters(
+            null, document, false, default, _lastPoint, raw, raw, raw, raw, under, Marks(under), [], [], default, string.Empty));
+        if (filtered.ChangedPoint)
         {
-            using var environment = new CadEnvironment(_host.Provider.CadEnvironment, _host.Logger, true);
-            var computed = false;
-            if (_filter != null)
-            {
-                var filtered = _filter.ProcessInputPoint(environment, new InputPointFilterParameters(
-                    null, document, false, default, _lastPoint, raw, raw, raw, raw, under, Marks(under), [], [], default, string.Empty));
-                if (filtered.ChangedPoint)
-                {
-                    computed = true;
-                    point = filtered.NewPoint;
-                    under = HostSelectionSetManager.EntitiesAt(_document, point);
-                }
-            }
-
-            foreach (var monitor in _monitors.ToList())
-            {
-                monitor.MonitorInputPoint(environment, new InputPointMonitorParameters(
-                    null, document, computed, default, _lastPoint, raw, raw, raw, raw, under, Marks(under), [], [], point, string.Empty));
-            }
+            point = filtered.NewPoint;
+            under = HostSelectionSetManager.EntitiesAt(_document, point);
         }
 
+        _monitors.MonitorInputPoint(new InputPointMonitorParameters(
+            null, document, filtered.ChangedPoint, default, _lastPoint, raw, raw, raw, raw, under, Marks(under), [], [], point, string.Empty));
         _lastPoint = raw;
         _underLastPoint = under;
         return point;
@@ -99,43 +73,25 @@ internal sealed class HostInputPointManager : IInputPointManager
     /// <summary>The stand-in CAD draws no sub-entities: each entity under the point has an empty marker.</summary>
     private static GsMarker[] Marks(ObjectId[] entities) => new GsMarker[entities.Length];
 
-    public void AddInputContextReactor(IInputContextReactor inputContextReactor) => Add(_contextReactors, inputContextReactor);
+    public void AddInputContextReactor(IInputContextReactor inputContextReactor) => _contextReactors.AddInputContextReactor(inputContextReactor);
 
-    public void RemoveInputContextReactor(IInputContextReactor inputContextReactor) => Remove(_contextReactors, inputContextReactor);
+    public void RemoveInputContextReactor(IInputContextReactor inputContextReactor) => _contextReactors.RemoveInputContextReactor(inputContextReactor);
 
-    public void AddInputPointMonitor(IInputPointMonitor inputPointMonitor) => Add(_monitors, inputPointMonitor);
+    public void AddInputPointMonitor(IInputPointMonitor inputPointMonitor) => _monitors.AddInputPointMonitor(inputPointMonitor);
 
-    public void RemoveInputPointMonitor(IInputPointMonitor inputPointMonitor) => Remove(_monitors, inputPointMonitor);
+    public void RemoveInputPointMonitor(IInputPointMonitor inputPointMonitor) => _monitors.RemoveInputPointMonitor(inputPointMonitor);
 
-    public void SetInputPointFilter(IInputPointFilter inputPointFilter)
-    {
-        ThrowIf.Argument.IsNull(inputPointFilter);
-        if (_filter != null)
-            throw new InvalidOperationException($"{_document.FileName} already has an input point filter");
-        _filter = inputPointFilter;
-    }
+    public void SetInputPointFilter(IInputPointFilter inputPointFilter) => _filter.SetInputPointFilter(inputPointFilter);
 
-    public void RemoveInputPointFilter()
-    {
-        if (_filter == null)
-            throw new InvalidOperationException($"{_document.FileName} has no input point filter");
-        _filter = null;
-    }
+    public void RemoveInputPointFilter() => _filter.RemoveInputPointFilter();
 
     public EntitiesUnderCursorMonitorData GetCurrentMonitorData() => new(_underLastPoint, Marks(_underLastPoint));
 
-    private static void Add<T>(List<T> reactors, T reactor)
+    /// <summary>The document is gone: the gate's reactor classes of the document are disposed.</summary>
+    internal void Dispose()
     {
-        ThrowIf.Argument.IsNull(reactor);
-        if (reactors.Contains(reactor))
-            throw new ArgumentException($"The {typeof(T).Name} is already added", nameof(reactor));
-        reactors.Add(reactor);
-    }
-
-    private static void Remove<T>(List<T> reactors, T reactor)
-    {
-        ThrowIf.Argument.IsNull(reactor);
-        if (!reactors.Remove(reactor))
-            throw new ArgumentException($"The {typeof(T).Name} is not added", nameof(reactor));
+        _contextReactors.Dispose();
+        _monitors.Dispose();
+        _filter.Dispose();
     }
 }

@@ -2,8 +2,7 @@
 // selections of the current space's entities by their extents (in plan, X and Y), answered from the input
 // lines (a point picks the topmost entity under it, two points "x,y x,y" pick a box: window left to right,
 // crossing right to left; an empty answer ends a selection of many, a malformed one or an empty first answer
-// cancels), the current selection set and its reactors, and the entities the CAD's own picks find within a pick box.
-using System.Runtime.CompilerServices;
+// cancels), the current selection set, whose changes go to the gate's selection-set reactors, and the entities the CAD's own picks find within a pick box.
 using Prisarix.CadInterop;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.CadInterop.Reactors.SelectionSetReactor;
@@ -12,20 +11,17 @@ namespace CadHost;
 
 internal sealed class HostSelectionSetManager : ISelectionSetManager
 {
-    private static readonly ConditionalWeakTable<HostDocument, HostSelectionSetManager> Managers = new();
     private readonly CadHostApplication _host;
     private readonly HostDocument _document;
-    private readonly List<ISelectionSetReactor> _reactors = new();
+    private readonly SelectionSetReactorInternal _reactors;
     private SelectionSet _current = SelectionSet.Empty;
 
-    private HostSelectionSetManager(CadHostApplication host, HostDocument document)
+    internal HostSelectionSetManager(CadHostApplication host, HostDocument document)
     {
         _host = host;
         _document = document;
+        _reactors = new SelectionSetReactorInternal(host.Provider, host.Logger);
     }
-
-    internal static HostSelectionSetManager Of(CadHostApplication host, HostDocument document) =>
-        Managers.GetValue(document, d => new HostSelectionSetManager(host, d));
 
     /// <summary>The pick box of the CAD's own picks (context menus, object snaps), in drawing units: the stand-in has no view to measure it in pixels.</summary>
     internal const double Aperture = 1.0;
@@ -42,12 +38,8 @@ internal sealed class HostSelectionSetManager : ISelectionSetManager
         ThrowIf.Argument.IsStructNotInitialized(selectionSet.Items.IsValid, nameof(selectionSet));
         var changed = !Ids(_current).SequenceEqual(Ids(selectionSet));
         _current = selectionSet;
-        if (!changed || _reactors.Count == 0)
-            return;
-
-        using var environment = new CadEnvironment(_host.Provider.CadEnvironment, _host.Logger, true);
-        foreach (var reactor in _reactors.ToList())
-            reactor.SelectionChanged(environment, selectionSet, _document.Database.Id);
+        if (changed)
+            _reactors.SelectionChanged(selectionSet, _document.Database);
     }
 
     public bool SelectOne(string prompt, bool isCadContext, bool allowSubentities, out SelectionItem selectionItem)
@@ -117,20 +109,12 @@ internal sealed class HostSelectionSetManager : ISelectionSetManager
         return Select(isCadContext, b => Edges(fence, false).Any(b.Meets), out selectionSet);
     }
 
-    public void AddReactor(ISelectionSetReactor selectionSetReactor)
-    {
-        ThrowIf.Argument.IsNull(selectionSetReactor);
-        if (_reactors.Contains(selectionSetReactor))
-            throw new ArgumentException("The selection set reactor is already added", nameof(selectionSetReactor));
-        _reactors.Add(selectionSetReactor);
-    }
+    public void AddReactor(ISelectionSetReactor selectionSetReactor) => _reactors.AddReactor(selectionSetReactor);
 
-    public void RemoveReactor(ISelectionSetReactor selectionSetReactor)
-    {
-        ThrowIf.Argument.IsNull(selectionSetReactor);
-        if (!_reactors.Remove(selectionSetReactor))
-            throw new ArgumentException("The selection set reactor is not added", nameof(selectionSetReactor));
-    }
+    public void RemoveReactor(ISelectionSetReactor selectionSetReactor) => _reactors.RemoveReactor(selectionSetReactor);
+
+    /// <summary>The document is gone: the gate's selection-set reactor class of the document is disposed.</summary>
+    internal void Dispose() => _reactors.Dispose();
 
     private static IEnumerable<ObjectId> Ids(SelectionSet selectionSet) => selectionSet.Items.AsEnumerable().Select(i => i.Id);
 

@@ -25,7 +25,22 @@ public sealed class InteractiveInputTests
             commands.AddCadCommand(new ModalCadCommand("T", "JIG", "", ModalCadCommandType.Modal, Jig));
             commands.AddCadCommand(new ModalCadCommand("T", "WATCH", "", ModalCadCommandType.Modal, Watch));
             commands.AddCadCommand(new ModalCadCommand("T", "PICK", "", ModalCadCommandType.Modal, Pick));
+            commands.AddCadCommand(new ModalCadCommand("T", "KEPT", "", ModalCadCommandType.Modal,
+                (env, _) => env.InputManager.Print(Record.Exception(() => _kept.GetCurrentMonitorData())?.GetType().Name ?? "answered")));
+            parameters.CadEnvironment.UnhandledException += OnUnhandled;
         }
+
+        public void Uninit(UninitParameters parameters) => parameters.CadEnvironment.UnhandledException -= OnUnhandled;
+
+        private void OnUnhandled(object sender, CadUnhandledExceptionEventArgs e)
+        {
+            Unhandled.Add(((Exception)e.ExceptionObject).Message);
+            e.IsHandled = true;
+        }
+
+        public readonly List<string> Unhandled = new();
+
+        private InputPointManagerCookie _kept;
 
         private readonly Dictionary<ObjectId, string> _names = new();
 
@@ -111,8 +126,9 @@ public sealed class InteractiveInputTests
             env.InputContextReactorRegister.AddInputContextReactor(document, this);
         }
 
-        private static void Pick(CadEnvironment env, CadDocumentCookie document)
+        private void Pick(CadEnvironment env, CadDocumentCookie document)
         {
+            _kept = document.InputPointManager;
             var picked = env.InputManager.TryGetPoint(document, "Point:", out var point, out _);
             var under = document.InputPointManager.GetCurrentMonitorData().EntitiesWithGsMarks.Count;
             env.InputManager.Print($"{picked} {point.X},{point.Y} {under}");
@@ -129,8 +145,11 @@ public sealed class InteractiveInputTests
             return new InputPointFilterResult(true, snapped, false, false, "", false);
         }
 
+        /// <summary>Prints what it sees; a point left of the origin makes it throw.</summary>
         public InputPointMonitorResult MonitorInputPoint(CadEnvironment cadEnvironment, InputPointMonitorParameters parameters)
         {
+            if (parameters.RawPoint.X < 0)
+                throw new InvalidOperationException("monitor failed");
             cadEnvironment.InputManager.Print(
                 $"monitor {parameters.ComputedPoint.X},{parameters.ComputedPoint.Y} {parameters.PointComputed} {parameters.ApertureEntities.Length}");
             return new InputPointMonitorResult(false, "");
@@ -176,18 +195,25 @@ public sealed class InteractiveInputTests
     }
 
     [Fact]
-    public void InputPoints_GoThroughTheFilterAndMonitors_AroundQuiescentStates()
+    public void InputPoints_GoThroughTheFilterAndMonitors_AroundQuiescentStates_AMonitorExceptionReachesUnhandledException()
     {
-        var output = Host.Lines(Host.Run(Drawing + "WATCH\nPICK\n2.2,0.3\n", new InputPlugin()));
+        var plugin = new InputPlugin();
+        var output = Host.Lines(Host.Run(Drawing + "WATCH\nPICK\n2.2,0.3\nPICK\n-1.2,0\nKEPT\n", plugin));
 
-        Assert.Equal(new[] { "quiescent", "busy", "Point:", "filter 2.2,0.3 0", "monitor 2,0 True 1", "True 2,0 1", "quiescent" }, output[6..]);
+        Assert.Equal(new[]
+        {
+            "quiescent", "busy", "Point:", "filter 2.2,0.3 0", "monitor 2,0 True 1", "True 2,0 1", "quiescent",
+            "busy", "Point:", "filter -1.2,0 0", "True -1,0 0", "quiescent", "busy", nameof(ObjectDisposedException), "quiescent",
+        }, output[6..]);
+        Assert.Equal(new[] { "monitor failed" }, plugin.Unhandled);
     }
 
     [Fact]
     public void InputPoints_SecondFilterIsRefused()
     {
-        var output = Host.Lines(Host.Run("WATCH\nWATCH\n", new InputPlugin()));
+        var plugin = new InputPlugin();
+        Host.Run("WATCH\nWATCH\n", plugin);
 
-        Assert.Contains(output, l => l.StartsWith("Command WATCH failed:") && l.Contains("already has an input point filter"));
+        Assert.Contains("input point filter already set", Assert.Single(plugin.Unhandled));
     }
 }

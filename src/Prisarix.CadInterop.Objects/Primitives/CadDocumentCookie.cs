@@ -151,6 +151,7 @@ public sealed class CadDocumentCookie
         _disposed = true;
         _databaseCookie?.Dispose();
         _selectionSetManagerCookie?.Dispose();
+        _inputPointManagerCookie?.Dispose();
     }
 
     /// <summary>
