@@ -187,7 +187,7 @@ public sealed class CadHostApplication : IDisposable
         while (!Quitting && Console.ReadCommandLine() is { } line)
         {
             Commands.Run(line);
-            AfterCommand();
+            Idle();
         }
 
         if (!Quitting && !TryQuit())
@@ -195,9 +195,18 @@ public sealed class CadHostApplication : IDisposable
         Quit();
     }
 
-    internal void AfterCommand()
+    /// <summary>The CAD is idle, after a command and while it waits for one: what the idle work throws is printed, and the CAD goes on.</summary>
+    internal void Idle()
     {
-        OnIdleReactor.OnIdle();
+        try
+        {
+            OnIdleReactor.OnIdle();
+        }
+        catch (Exception e)
+        {
+            Output.WriteLine($"Idle failed: {e.Message}");
+        }
+
         Dispatcher.RunPending();
     }
 

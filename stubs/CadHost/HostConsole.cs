@@ -37,10 +37,10 @@ internal sealed class HostConsole : IInputManager, ICadCommandLineManagerInterna
         reader.Start();
     }
 
-    /// <summary>Reads the next command line, skipping the cancels that come while no command runs.</summary>
+    /// <summary>Reads the next command line, skipping the cancels that come while no command runs; the CAD is idle while it waits.</summary>
     internal string ReadCommandLine()
     {
-        while (NextLine() is { } line)
+        while (_host.Dispatcher.WaitForLine(_host.Idle) is { } line)
         {
             if (line != Cancel && line.Trim().Length > 0)
                 return line.Trim();

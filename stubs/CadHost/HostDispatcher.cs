@@ -86,8 +86,14 @@ internal sealed class HostDispatcher : IPrisarixDispatcher
         }
     }
 
-    /// <summary>Runs the queued callbacks until a line of input comes; <c>null</c> when the input has ended.</summary>
-    public string WaitForLine()
+    /// <summary>How often the CAD is idle while it waits for a command line with nothing else to do.</summary>
+    private static readonly TimeSpan IdleInterval = TimeSpan.FromMilliseconds(200);
+
+    /// <summary>
+    /// Runs the queued callbacks until a line of input comes; <c>null</c> when the input has ended.
+    /// With <paramref name="idle" />, it runs that at a short interval while there is nothing else to do.
+    /// </summary>
+    public string WaitForLine(Action idle = null)
     {
         while (true)
         {
@@ -102,10 +108,11 @@ internal sealed class HostDispatcher : IPrisarixDispatcher
                         return _lines.Dequeue();
                     if (_inputEnded)
                         return null;
-                    Monitor.Wait(_sync);
+                    if (!Monitor.Wait(_sync, idle == null ? Timeout.InfiniteTimeSpan : IdleInterval))
+                        break;
                 }
 
-                callback = TakeFirst();
+                callback = HasCallbackToRun() ? TakeFirst() : idle;
             }
 
             callback();

@@ -185,7 +185,7 @@ public sealed class CadContextTests
     }
 
     [Fact]
-    public void OnIdleExecutor_RunsSentAndExecutedActionsAtTheNextIdleCall()
+    public void OnIdleExecutor_RunsSentAndExecutedActionsAtTheNextIdleCall_AndWhileTheHostWaitsForACommand()
     {
         var input = new TypedInput("IDLE");
         var plugin = new ContextPlugin(input);
@@ -196,6 +196,9 @@ public sealed class CadContextTests
             {
                 plugin.OnIdle.Execute(plugin.Named("executed"), CancellationToken.None);
                 plugin.Record("returned");
+                // Past the idle after the command, the host waits for a command line: it is idle while it waits.
+                plugin.Dispatcher.Execute(plugin.Named("dispatched"), CancellationToken.None);
+                plugin.OnIdle.Execute(plugin.Named("while waiting"), CancellationToken.None);
             });
             Assert.True(SpinWait.SpinUntil(() => worker.ThreadState.HasFlag(ThreadState.WaitSleepJoin), 5000));
             plugin.Record("command ends");
@@ -203,7 +206,11 @@ public sealed class CadContextTests
 
         Host.Run(null, input, plugin);
 
-        Assert.Equal(new[] { "init", "command ends", "sent", "done sent", "executed", "done executed", "returned", "uninit" }, plugin.Log);
+        Assert.Equal(new[]
+        {
+            "init", "command ends", "sent", "done sent", "executed", "done executed", "returned",
+            "dispatched", "done dispatched", "while waiting", "done while waiting", "uninit",
+        }, plugin.Log);
     }
 
     [Fact]
@@ -241,12 +248,18 @@ public sealed class CadContextTests
         var plugin = new ContextPlugin { CatchUnhandled = true };
         plugin.Commands["HANDLED"] = _ => throw new InvalidOperationException("handled in a command");
         plugin.Commands["FATAL"] = _ => throw new InvalidOperationException("fatal in a command");
+        plugin.Commands["IDLE"] = _ => plugin.OnIdle.Send(plugin.Named("idle", () => throw new InvalidOperationException("fatal at idle")));
         plugin.Commands["AFTER"] = _ => plugin.Record("after");
 
-        var output = Host.Lines(Host.Run("HANDLED\nFATAL\nAFTER\n", plugin));
+        var output = Host.Lines(Host.Run("HANDLED\nFATAL\nIDLE\nAFTER\n", plugin));
 
-        Assert.Equal(new[] { "init", "unhandled handled in a command", "unhandled fatal in a command", "after", "uninit" }, plugin.Log);
+        Assert.Equal(new[]
+        {
+            "init", "unhandled handled in a command", "unhandled fatal in a command",
+            "idle", "cancelled idle", "unhandled fatal at idle", "after", "uninit",
+        }, plugin.Log);
         Assert.Equal("Command FATAL failed: fatal in a command", Assert.Single(output, l => l.StartsWith("Command")));
+        Assert.Contains("Idle failed: fatal at idle", output);
     }
 
     [Fact]
