@@ -2,7 +2,6 @@
 // goes to the gate's input point filter (it may change the point) and then to its monitors, the entities
 // under the last point are kept, and the gate's input context reactors hear the document leave the
 // quiescent state when a command starts and enter it again when the command is over.
-using Prisarix.CadInterop;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.CadInterop.Reactors.InputContextReactors;
 using Prisarix.CadInterop.Reactors.InputPointFiltering;

@@ -3,7 +3,6 @@
 // lines (a point picks the topmost entity under it, two points "x,y x,y" pick a box: window left to right,
 // crossing right to left; an empty answer ends a selection of many, a malformed one or an empty first answer
 // cancels), the current selection set, whose changes go to the gate's selection-set reactors, and the entities the CAD's own picks find within a pick box.
-using Prisarix.CadInterop;
 using Prisarix.CadInterop.Objects.Primitives;
 using Prisarix.CadInterop.Reactors.SelectionSetReactor;
 
