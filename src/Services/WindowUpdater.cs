@@ -20,6 +20,9 @@ internal sealed class WindowUpdater : Disposable
     [NotNull]
     private readonly System.Threading.Timer _updateTimer;
 
+    [NotNull]
+    private readonly CancellationTokenSource _updateCancellation = new();
+
     internal WindowUpdater(IntPtr windowHandler, [NotNull] IPrisarixDispatcher dispatcher)
     {
         Guard.ThrowIf.Argument.IsIntPtrZero(windowHandler);
@@ -37,12 +40,21 @@ internal sealed class WindowUpdater : Disposable
 
         Guard.ThrowIf.Precondition.Failed(_updateTimer.Dispose(timerDisposedAtFirstTime), "timerDisposedAtFirstTime");
 
+        // a callback waiting for this (dispatcher) thread stops waiting, else the wait below never ends
+        _updateCancellation.Cancel();
         timerDisposedAtFirstTime.WaitOne();
+        _updateCancellation.Dispose();
     }
 
     private void UpdateMainWindow(object? state)
     {
-        _dispatcher.Send(_updateWindowCallback, PrisarixDispatcherPriority.ApplicationIdle, CancellationToken.None);
+        try
+        {
+            _dispatcher.Send(_updateWindowCallback, PrisarixDispatcherPriority.ApplicationIdle, _updateCancellation.Token);
+        }
+        catch (OperationCanceledException)
+        {
+        }
     }
 
     [DllImport("User32.dll", CharSet = CharSet.Unicode, SetLastError = true)]

@@ -242,6 +242,7 @@ public sealed class CadHostApplication : IDisposable
         foreach (var document in Documents.GetDocuments().Cast<HostDocument>())
             document.Dispose();
         CommandExecutor.Dispose();
+        PaletteManager.Dispose();
         DatabaseProvider.Dispose();
         Provider.Dispose();
         ClientCodeObservation.SetObserver(null);

@@ -21,6 +21,7 @@ internal static class HostPrimitives
         ["End"] = "EndPoint",
         ["BlockTableRecordId"] = "BlockTableRecord",
         ["Transformation"] = "BlockTransform",
+        ["Type"] = "PolyType",
     };
 
     internal static string PropertyName(string parameter)

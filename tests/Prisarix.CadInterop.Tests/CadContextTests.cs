@@ -287,5 +287,30 @@ public sealed class CadContextTests
 
         Assert.Contains("updated True", plugin.Log);
         Assert.Equal(plugin.Window, HostUser32.LastUpdatedWindow());
+
+        // Disposed on the CAD thread while an update waits for that thread, as a synchronous send does.
+        var waiting = new WaitingDispatcher();
+        var updater = new WindowUpdater(plugin.Window, waiting);
+        Assert.True(waiting.Sending.Wait(5000));
+        Assert.True(Task.Run(updater.Dispose).Wait(5000));
+    }
+
+    /// <summary>A CAD dispatcher whose Send waits until its thread has run the callback, which it never does here.</summary>
+    private sealed class WaitingDispatcher : IPrisarixDispatcher
+    {
+        public readonly ManualResetEventSlim Sending = new();
+
+        public int ThreadId => 0;
+
+        public void Execute(Action callback) => throw new NotSupportedException();
+
+        public void Execute(Action callback, PrisarixDispatcherPriority priority, CancellationToken cancellationToken) => throw new NotSupportedException();
+
+        public void Send(Action callback, PrisarixDispatcherPriority priority, CancellationToken cancellationToken)
+        {
+            Sending.Set();
+            cancellationToken.WaitHandle.WaitOne();
+            cancellationToken.ThrowIfCancellationRequested();
+        }
     }
 }

@@ -17,7 +17,7 @@ public sealed class CustomObjectTests
         public CadPoint3D Start, End;
         public string Label;
 
-        public static bool Throws;
+        public static bool Throws, NoExtents;
 
         private static CadPoint3D Move(CadPoint3D p, CadVector3D by) => new(p.X + by.X, p.Y + by.Y, p.Z + by.Z);
 
@@ -58,7 +58,7 @@ public sealed class CustomObjectTests
         protected override CadPoint3D[] SubGetOsnapPoints(GraphicController graphicController, OsnapMode osnapMode, GsMarker gsSelectionMark, CadPoint3D pickPoint, CadPoint3D lastPoint, CadMatrix3D viewXform) =>
             osnapMode == OsnapMode.OsModeMid ? [new((Start.X + End.X) / 2, (Start.Y + End.Y) / 2, 0)] : [];
 
-        protected override DbExtents SubGetGeomExtents(GraphicController graphicController) =>
+        protected override DbExtents SubGetGeomExtents(GraphicController graphicController) => NoExtents ? throw new InvalidOperationException("arrow has no extents") :
             new(new(Math.Max(Start.X, End.X), Math.Max(Start.Y, End.Y), 0), new(Math.Min(Start.X, End.X), Math.Min(Start.Y, End.Y), 0));
 
         protected override void DxfOutFields(IDbFiler filer) => DwgOutFields(filer);
@@ -98,7 +98,7 @@ public sealed class CustomObjectTests
         protected override void CopyFrom(ICadDbObject obj) { }
     }
 
-    /// <summary>Registers the arrow and the note, makes one, and listens to the deserialization and the unhandled exceptions.</summary>
+    /// <summary>Registers the arrow and the note, makes one (and zooms to the arrow with a margin), and listens to the deserialization and the unhandled exceptions.</summary>
     public sealed class ArrowPlugin : IDbObjectDeserializationReactor
     {
         public readonly List<string> Seen = new();
@@ -140,6 +140,8 @@ public sealed class CustomObjectTests
             arrow.SetColor(new Color(0, 0, 255, ColorMode.Own));
             var extents = arrow.GetGeomExtents();
             environment.InputManager.Print($"{document.Database.ClassDxfName(_class)} {arrow.Layer()} {extents.Max.X},{extents.Max.Y}");
+            extents.AddPoint(new CadPoint3D(extents.Max.X + 1, extents.Max.Y + 1, 0));
+            environment.DocManager.ZoomTo(document, extents, 1);
             arrow.Close();
             space.Close();
             if (!environment.OpenCadObjectService.TryOpen(document.Database.GetNamedObjectsDictionaryId(), OpenMode.ForWrite, out IDbDictionary named))
@@ -213,10 +215,14 @@ public sealed class CustomObjectTests
             var unhandled = new ArrowPlugin();
             Assert.Equal("Command REGEN failed: arrow draw failed", Host.Lines(Host.Run("ARROW\nREGEN\n", unhandled))[3]);
             Assert.Equal(new[] { "Arrow: arrow draw failed" }, unhandled.Seen);
+
+            // Handled, an entity has zero extents, each time anew.
+            (Arrow.Throws, Arrow.NoExtents) = (false, true);
+            Assert.Equal(new[] { "PRXARROW 0 0,0", "PRXARROW 0 0,0" }, Host.Lines(Host.Run("ARROW\nARROW\n", new ArrowPlugin { Handle = true })).Where(l => l.StartsWith("PRX")));
         }
         finally
         {
-            Arrow.Throws = false;
+            (Arrow.Throws, Arrow.NoExtents) = (false, false);
         }
     }
 }

@@ -65,7 +65,7 @@ public sealed class DocumentsAndObjectsTests : IDisposable
                 results.Add(docs.ActiveDocument().FileName);
             results.Add(docs.ActiveDocument().DocTitle);
             env.DocumentCloser.CloseDocument(opened);
-            results.AddRange([docs.DocumentCount(), docs.ActiveDocument().FileName, docs.OpenOrCreateDatabase(Path.Combine(Folder, "new.dwg")) != null]);
+            results.AddRange([((CadHost.HostDocument)opened.Document).Closed, docs.DocumentCount(), docs.ActiveDocument().FileName, docs.OpenOrCreateDatabase(Path.Combine(Folder, "new.dwg")) != null]);
             results.Add(docs.TryNewDocument(Path.Combine(Folder, "other.dwg"), "", DatabaseVisualStyle.Gouraud) + $" {docs.DocumentCount()}");
             File.SetAttributes(path, FileAttributes.ReadOnly);
             _ = docs.TryAppContextOpenDocument(path, out var readOnly);
@@ -136,7 +136,7 @@ public sealed class DocumentsAndObjectsTests : IDisposable
             polyline.AddVertexAt(0, new CadPoint2D(0, 0));
             polyline.AddVertexAt(1, new CadPoint2D(4, 0), 1);
             polyline.SetClosed(true);
-            var path = space.NewEntry<IDb3DPolyline>().Create3DPolyline().Append();
+            var path = space.NewEntry<IDb3DPolyline>().Create3DPolyline(Poly3DType.CubicSpline, [], false).Append();
             path.NewEntry<IDb3DPolylineVertex>().Create3DPolylineVertex(new CadPoint3D(0, 0, 1)).Append().Close();
             path.NewEntry<IDb3DPolylineVertex>().Create3DPolylineVertex(new CadPoint3D(0, 1, 1)).Append().Close();
             var mesh = space.NewEntry<IDbPolyFaceMesh>().CreatePolyFaceMesh().Append();
@@ -146,7 +146,7 @@ public sealed class DocumentsAndObjectsTests : IDisposable
             var results = new List<object>
             {
                 P(reference.Position), reference.BlockTableRecord.Equals(door.ObjectId), polyline.NumVerts, polyline.GetBulgeAt(1), polyline.IsClosed(),
-                path.VertexIterator().Count(), mesh.NumVertices, mesh.NumFaces, face.GetVertexAt(2), space.NewIterator().Count(),
+                path.VertexIterator().Count(), path.PolyType, mesh.NumVertices, mesh.NumFaces, face.GetVertexAt(2), space.NewIterator().Count(),
             };
             foreach (var item in new ICadDbObject[] { door, reference, polyline, path, mesh, face, space })
                 item.Close();
@@ -211,7 +211,7 @@ public sealed class DocumentsAndObjectsTests : IDisposable
     {
         var output = Host.Lines(Host.Run("DOCS\nCHECK\n", new DrawingPlugin()));
 
-        Assert.Equal("1|Drawing1.dwg|2.5 (1, 2, 3)|2|Plan|Write|False|Drawing1.dwg|Plan|1|Drawing1.dwg|True|True 2|True /plan.dwg is read-only|in application context|False", output[0]);
+        Assert.Equal("1|Drawing1.dwg|2.5 (1, 2, 3)|2|Plan|Write|False|Drawing1.dwg|Plan|True|1|Drawing1.dwg|True|True 2|True /plan.dwg is read-only|in application context|False", output[0]);
         Assert.Equal("released True", output[1]);
     }
 
@@ -235,7 +235,7 @@ public sealed class DocumentsAndObjectsTests : IDisposable
     {
         var output = Host.Lines(Host.Run("CREATE\nNOTCLOSED\n", new DrawingPlugin()));
 
-        Assert.Equal("(5, 5, 0)|True|2|1|True|2|3|1|3|6|True|True|True|True|1", output[0]);
+        Assert.Equal("(5, 5, 0)|True|2|1|True|2|CubicSpline|3|1|3|6|True|True|True|True|1", output[0]);
         Assert.StartsWith("Command NOTCLOSED failed: Object isn't close", output[^1]);
     }
 

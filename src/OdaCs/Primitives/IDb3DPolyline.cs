@@ -8,9 +8,9 @@ public interface IDb3DPolyline :
     IDbCurve
 
 {
-    Poly2DType PolyType { get; set; }
+    Poly3DType PolyType { get; set; }
 
-    void ConvertToPolyType(Poly2DType newValue);
+    void ConvertToPolyType(Poly3DType newValue);
 
     void MakeClosed();
 
@@ -20,7 +20,7 @@ public interface IDb3DPolyline :
 
     void SplineFit();
 
-    void SplineFit(Poly2DType splineType, short splineSegments);
+    void SplineFit(Poly3DType splineType, short splineSegments);
 
     [MustUseReturnValue]
     [NotNull]

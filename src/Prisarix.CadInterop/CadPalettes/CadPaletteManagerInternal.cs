@@ -118,9 +118,9 @@ internal sealed class CadPaletteManagerInternal : Disposable, ICadPaletteManager
         {
             palette.SizeChanged -= PaletteOnSizeChanged;
             _subscriptions.Remove(paletteId);
-            
-            TryUnsubscribePaletteKeepFocusAdviser(paletteId);
         }
+
+        TryUnsubscribePaletteKeepFocusAdviser(paletteId);
 
         paletteSet.DeletePalette(palette);
         _palettes.Remove(paletteId);
@@ -247,6 +247,19 @@ internal sealed class CadPaletteManagerInternal : Disposable, ICadPaletteManager
         }
     }
 
+    protected override void FreeManagedResources()
+    {
+        foreach (PaletteId paletteId in _subscriptions.Keys)
+        {
+            _palettes[paletteId].SizeChanged -= PaletteOnSizeChanged;
+        }
+
+        foreach (Action unsubscribeAction in _focusAdvisersUnsubscribeActions.Values)
+        {
+            unsubscribeAction();
+        }
+    }
+
     protected override void FreeUnmanagedResources()
     {
         foreach (ICadPaletteSet paletteSet in _paletteSets.Values)
@@ -267,7 +280,7 @@ internal sealed class CadPaletteManagerInternal : Disposable, ICadPaletteManager
         
         using ClientCodeScope _ = ClientCodeObservation.EnterClientCode();
 
-        foreach (ICadPaletteReactor reactor in reactors)
+        foreach (ICadPaletteReactor reactor in reactors.ToArray())
         {
             try
             {

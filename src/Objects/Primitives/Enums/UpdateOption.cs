@@ -6,7 +6,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
     [System.Flags]
     public enum UpdateOption
     {
-        None = 1,
+        None = 0,
         SkipFormat = 2,
         UpdateRowHeight = 4,
         UpdateColumnWidth = 8,

@@ -311,7 +311,7 @@ public static class CadPrimitivesFactory
     [Pure, NotNull]
     public static CadDbEntryBase<IDbHatch> CreateHatch([NotNull] this CadDbEntryBase<IDbHatch> entry)
     {
-        Guard.ThrowIf.Variable.IsNull(entry);
+        Guard.ThrowIf.Argument.IsNull(entry);
         var i = entry.CadPrimitivesFactoryInternal.CreateHatch();
         entry.SetObject<IDbHatchInternal>(i);
         return entry;

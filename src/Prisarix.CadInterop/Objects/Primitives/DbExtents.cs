@@ -6,7 +6,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
     [PublicAPI]
     public sealed class DbExtents
     {
-        [NotNull] public static DbExtents Zero = new DbExtents (CadPoint3D.Zero, CadPoint3D.Zero);
+        [NotNull] public static DbExtents Zero => new DbExtents (CadPoint3D.Zero, CadPoint3D.Zero);
      
         public DbExtents(CadPoint3D max, CadPoint3D min)
         {

@@ -23,9 +23,9 @@ namespace Prisarix.CadInterop.Objects.Primitives
 
         public bool IsPerspective() => _viewport.IsPerspective();
 
-        public bool DoPerspective(out CadPoint3D point) => _viewport.DoPerspective(out point);
+        public bool DoPerspective(ref CadPoint3D point) => _viewport.DoPerspective(ref point);
 
-        public bool DoInversePerspective(out CadPoint3D point) => _viewport.DoInversePerspective(out point);
+        public bool DoInversePerspective(ref CadPoint3D point) => _viewport.DoInversePerspective(ref point);
 
         public CadPoint2D GetNumPixelsInUnitSquare(CadPoint3D point, bool usePerspective) => 
             _viewport.GetNumPixelsInUnitSquare(point, usePerspective);

@@ -96,7 +96,10 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
             ThrowIfDisposed();
 
             if (_docManagerReactors.IsEmpty)
+            {
+                document.WasClosed();
                 return;
+            }
 
             try
             {

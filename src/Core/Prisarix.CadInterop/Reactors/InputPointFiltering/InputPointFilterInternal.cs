@@ -95,7 +95,7 @@ namespace Prisarix.CadInterop.Reactors.InputPointFiltering
                     throw;
                 }
 
-                return new InputPointFilterResult(false, CadPoint3D.Zero, false, false, string.Empty, false);
+                return new InputPointFilterResult(false, CadPoint3D.Zero, true, false, string.Empty, false);
             }
         }
     }

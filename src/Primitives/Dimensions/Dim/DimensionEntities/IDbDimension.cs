@@ -74,7 +74,7 @@ namespace Prisarix.CadInterop.Objects.Primitives.Dimensions
 
         void GenerateLayout();
 
-        void FormatMeasurement([NotNull] string textContentBuffer, double measurement, [NotNull] string dimensionText);
+        void FormatMeasurement([NotNull] out string textContentBuffer, double measurement, [NotNull] string dimensionText);
 
         void RemoveTextField();
 

@@ -15,9 +15,9 @@ public interface IGiViewport
 
     bool IsPerspective();
 
-    bool DoPerspective(out CadPoint3D point);
+    bool DoPerspective(ref CadPoint3D point);
 
-    bool DoInversePerspective(out CadPoint3D point);
+    bool DoInversePerspective(ref CadPoint3D point);
 
     CadPoint2D GetNumPixelsInUnitSquare(CadPoint3D point, bool usePerspective);
 
