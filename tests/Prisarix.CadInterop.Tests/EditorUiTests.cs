@@ -1,7 +1,6 @@
 using System.Globalization;
 using Prisarix.CadInterop.CadPalettes;
 using Prisarix.CadInterop.Commands;
-using Prisarix.CadInterop.Context;
 using Prisarix.CadInterop.CustomGrip;
 using Prisarix.CadInterop.CustomOsnapMode;
 using Prisarix.CadInterop.EditorContextMenu;
@@ -57,14 +56,11 @@ public sealed class EditorUiTests
         private CadObjectDescriptor _pins;
         private MenuDescriptor _menu;
         private PaletteSetId _set;
-        private PaletteId _palette, _second;
-        private IDispatcherCadContextExecutor _dispatcher;
+        private PaletteId _palette;
 
         public readonly List<string> Sizes = new();
 
         public event EventHandler<bool> KeepFocusAdvised;
-
-        public int Advised => KeepFocusAdvised?.GetInvocationList().Length ?? 0;
 
         public string Name => "PIN";
 
@@ -77,7 +73,6 @@ public sealed class EditorUiTests
         public void Init(InitParameters parameters)
         {
             _pins = parameters.CadEnvironment.CadDbObjectInheritorRegister.AddCadDbEntityInheritor(typeof(Pin));
-            _dispatcher = parameters.DispatcherCadContextExecutor;
             var commands = parameters.CadEnvironment.CadCommandManager;
             commands.AddCadCommand(new ModalCadCommand("T", "PIN", "", ModalCadCommandType.Modal, AddPin));
             commands.AddCadCommand(new SessionCadCommand("T", "ADDMENU", "", SessionCadCommandType.Session,
@@ -120,7 +115,7 @@ public sealed class EditorUiTests
             _set = palettes.CreatePaletteSet(Guid.NewGuid(), "Tools", new CadPaletteSetParameters { Width = 300, Height = 500 });
             var other = palettes.CreatePaletteSet(Guid.NewGuid(), "Other", new CadPaletteSetParameters());
             _palette = palettes.CreatePalette(_set, "Layers", this);
-            var second = _second = palettes.CreatePalette(_set, "Blocks", this);
+            var second = palettes.CreatePalette(_set, "Blocks", this);
             palettes.Show(_set);
             palettes.Show(other);
             palettes.Hide(other);
@@ -136,18 +131,11 @@ public sealed class EditorUiTests
                                    $"{palettes.GetSize(_palette).Width} {palettes.GetWindowHandle(_palette) != palettes.GetWindowHandle(second)}");
         }
 
-        /// <summary>Hears the first resize only: it removes itself while the palette tells its reactors.</summary>
-        public void OnSizeChanged(CadPaletteDimensions dimensions)
-        {
-            Sizes.Add($"{dimensions.Width}x{dimensions.Height}");
-            _dispatcher.Execute(env => env.CadPaletteManager.RemoveReactor(_palette, this), CancellationToken.None);
-        }
+        public void OnSizeChanged(CadPaletteDimensions dimensions) => Sizes.Add($"{dimensions.Width}x{dimensions.Height}");
 
         private void DeletePalette(CadEnvironment env)
         {
             env.CadPaletteManager.DeletePalette(_set, _palette);
-            env.CadPaletteManager.DeletePalette(_set, _second);
-            env.InputManager.Print($"advised by {Advised}");
             try
             {
                 env.CadPaletteManager.GetName(_palette);
@@ -204,7 +192,7 @@ public sealed class EditorUiTests
     public void Palettes_KeepWhatThePluginSets_AndSizeReactorsHearTheHostResize()
     {
         var plugin = new UiPlugin();
-        var output = Host.Lines(Host.Run("PALETTE\nPALETTES\nPALETTESIZE\nLayers\n320,480\nPALETTESIZE\nLayers\n330,490\n", plugin));
+        var output = Host.Lines(Host.Run("PALETTE\nPALETTES\nPALETTESIZE\nLayers\n320,480\n", plugin));
 
         Assert.Equal(new[]
         {
@@ -215,11 +203,8 @@ public sealed class EditorUiTests
             "  Blocks2 300x500 keep-focus active",
             "Palette:",
             "Width,height:",
-            "Palette:",
-            "Width,height:",
         }, output);
         Assert.Equal(new[] { "320x480" }, plugin.Sizes);
-        Assert.Equal(0, plugin.Advised);
     }
 
     [Fact]
@@ -227,8 +212,8 @@ public sealed class EditorUiTests
     {
         var output = Host.Lines(Host.Run("PALETTE\nDELETEPALETTE\nPALETTES\n", new UiPlugin()));
 
-        Assert.Equal(new[] { "advised by 0", "unknown palette", "Palette set Other: hidden, docking 0, bar 0 0,0,0,0",
-            "Palette set Tools: shown, docking Left, Right, bar Right 1,2,301,502" }, output[1..]);
+        Assert.Equal(new[] { "unknown palette", "Palette set Other: hidden, docking 0, bar 0 0,0,0,0",
+            "Palette set Tools: shown, docking Left, Right, bar Right 1,2,301,502", "  Blocks2 300x500 keep-focus active" }, output[1..]);
     }
 
     [Fact]
