@@ -394,11 +394,11 @@ internal sealed class DbObjectReactorInternal :
         TData data)
     {
         using var environment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true);
-        foreach (var mouseClickReactor in _dbObjectReactors)
+        foreach (var dbObjectReactor in _dbObjectReactors)
         {
             try
             {
-                action(environment, mouseClickReactor, data);
+                action(environment, dbObjectReactor, data);
             }
             catch (Exception exception)
             {
