@@ -26,7 +26,7 @@ internal sealed class CadCommandDescription
 		if (ReferenceEquals(this, obj))
 			return true;
 
-		return obj is CadCommandDescription i && Equals(i);
+		return obj is CadCommandDescription other && Equals(other);
 	}
 
 	private bool Equals([NotNull] CadCommandDescription other) => string.Equals(Group, other.Group) && string.Equals(Name, other.Name);
