@@ -35,7 +35,7 @@ public enum GsViewPropsDef : uint
     VpVisualStyle = 134217728U,
     VpHighlightingGeom = 268435456U,
     VpDisableDisplayClipping = 536870912U,
-    VpLastPropBit = 536870912U,
+    VpLastPropBit = VpDisableDisplayClipping,
     VpAllProps = 1073741823U,
     VpForceEraseMf = 2147483648U
 }
