@@ -10,10 +10,10 @@ using JetBrains.Annotations;
 [PublicAPI]
 public sealed record McTableSectionSnapshot
 {
-    private readonly McTableSectionType eg;
-    private readonly System.Collections.Generic.IReadOnlyList<McTableRowSnapshot> eh;
-    private readonly System.Collections.Generic.IReadOnlyList<McTableCellSnapshot> ei;
-    private readonly System.Collections.Generic.IReadOnlyList<McTableCellRange> ej;
+    private readonly McTableSectionType _kind;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableRowSnapshot> _rows;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableCellSnapshot> _cells;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableCellRange> _merges;
 
     /// <summary>
     /// Инициализирует значение <see cref="McTableSectionSnapshot"/>.
@@ -24,10 +24,10 @@ public sealed record McTableSectionSnapshot
     /// <param name="Merges">Объединения ячеек раздела; координаты соответствуют раскладке раздела.</param>
     public McTableSectionSnapshot(McTableSectionType Kind, [NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableRowSnapshot> Rows, [NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableCellSnapshot> Cells, [NotNull] System.Collections.Generic.IReadOnlyList<McTableCellRange> Merges)
     {
-        eg = Kind;
-        eh = Rows;
-        ei = Cells;
-        ej = Merges;
+        _kind = Kind;
+        _rows = Rows;
+        _cells = Cells;
+        _merges = Merges;
     }
 
     private System.Type EqualityContract => typeof(McTableSectionSnapshot);
@@ -35,29 +35,29 @@ public sealed record McTableSectionSnapshot
     /// <summary>Возвращает тип раздела в секционной модели таблицы.</summary>
     public McTableSectionType Kind
     {
-        get => eg;
-        init => eg = value;
+        get => _kind;
+        init => _kind = value;
     }
 
     /// <summary>Возвращает строки раздела в порядке сверху вниз.</summary>
     public System.Collections.Generic.IReadOnlyList<McTableRowSnapshot> Rows
     {
-        get => eh;
-        init => eh = value;
+        get => _rows;
+        init => _rows = value;
     }
 
     /// <summary>Возвращает ячейки раздела в порядке строка за строкой, столбец за столбцом.</summary>
     public System.Collections.Generic.IReadOnlyList<McTableCellSnapshot> Cells
     {
-        get => ei;
-        init => ei = value;
+        get => _cells;
+        init => _cells = value;
     }
 
     /// <summary>Возвращает объединения ячеек раздела; координаты соответствуют раскладке раздела.</summary>
     public System.Collections.Generic.IReadOnlyList<McTableCellRange> Merges
     {
-        get => ej;
-        init => ej = value;
+        get => _merges;
+        init => _merges = value;
     }
 
     /// <inheritdoc />
@@ -98,21 +98,21 @@ public sealed record McTableSectionSnapshot
     /// <inheritdoc />
     public override int GetHashCode()
     {
-        return (((((System.Collections.Generic.EqualityComparer<System.Type>.Default.GetHashCode(EqualityContract) * -1521134295) + System.Collections.Generic.EqualityComparer<McTableSectionType>.Default.GetHashCode(eg)) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableRowSnapshot>>.Default.GetHashCode(eh)) * -1521134295 + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellSnapshot>>.Default.GetHashCode(ei)) * -1521134295 + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellRange>>.Default.GetHashCode(ej);
+        return (((((System.Collections.Generic.EqualityComparer<System.Type>.Default.GetHashCode(EqualityContract) * -1521134295) + System.Collections.Generic.EqualityComparer<McTableSectionType>.Default.GetHashCode(_kind)) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableRowSnapshot>>.Default.GetHashCode(_rows)) * -1521134295 + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellSnapshot>>.Default.GetHashCode(_cells)) * -1521134295 + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellRange>>.Default.GetHashCode(_merges);
     }
 
     /// <inheritdoc />
     public bool Equals(McTableSectionSnapshot? other)
     {
-        return ((object)this == other) || (!(other is null) && EqualityContract == other.EqualityContract && System.Collections.Generic.EqualityComparer<McTableSectionType>.Default.Equals(eg, other.eg) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableRowSnapshot>>.Default.Equals(eh, other.eh) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellSnapshot>>.Default.Equals(ei, other.ei) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellRange>>.Default.Equals(ej, other.ej));
+        return ((object)this == other) || (!(other is null) && EqualityContract == other.EqualityContract && System.Collections.Generic.EqualityComparer<McTableSectionType>.Default.Equals(_kind, other._kind) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableRowSnapshot>>.Default.Equals(_rows, other._rows) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellSnapshot>>.Default.Equals(_cells, other._cells) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableCellRange>>.Default.Equals(_merges, other._merges));
     }
 
     private McTableSectionSnapshot(McTableSectionSnapshot original)
     {
-        eg = original.eg;
-        eh = original.eh;
-        ei = original.ei;
-        ej = original.ej;
+        _kind = original._kind;
+        _rows = original._rows;
+        _cells = original._cells;
+        _merges = original._merges;
     }
 
     /// <summary>

@@ -5,8 +5,8 @@ using JetBrains.Annotations;
 /// <summary>Один шаг плана секций для записи.</summary>
 internal sealed record McTableSectionStep
 {
-    private readonly McTableSectionSnapshot? el;
-    private readonly int em;
+    private readonly McTableSectionSnapshot? _section;
+    private readonly int _rowCount;
 
     /// <summary>
     /// Инициализирует значение шага плана секции.
@@ -15,8 +15,8 @@ internal sealed record McTableSectionStep
     /// <param name="RowCount">Число строк секции.</param>
     public McTableSectionStep([CanBeNull] McTableSectionSnapshot? Section, int RowCount)
     {
-        el = Section;
-        em = RowCount;
+        _section = Section;
+        _rowCount = RowCount;
     }
 
     private System.Type EqualityContract
@@ -27,15 +27,15 @@ internal sealed record McTableSectionStep
     /// <summary>Возвращает раздел для записи в таблицу MC; <c>null</c> только у шага строки-заглушки пустой таблицы MC.</summary>
     public McTableSectionSnapshot? Section
     {
-        get => el;
-        init => el = value;
+        get => _section;
+        init => _section = value;
     }
 
     /// <summary>Возвращает число строк секции.</summary>
     public int RowCount
     {
-        get => em;
-        init => em = value;
+        get => _rowCount;
+        init => _rowCount = value;
     }
 
     /// <summary>
@@ -80,7 +80,7 @@ internal sealed record McTableSectionStep
     /// <returns>Хеш-код.</returns>
     public override int GetHashCode()
     {
-        return (System.Collections.Generic.EqualityComparer<System.Type>.Default.GetHashCode(EqualityContract) * -1521134295 + System.Collections.Generic.EqualityComparer<McTableSectionSnapshot?>.Default.GetHashCode(el)) * -1521134295 + System.Collections.Generic.EqualityComparer<int>.Default.GetHashCode(em);
+        return (System.Collections.Generic.EqualityComparer<System.Type>.Default.GetHashCode(EqualityContract) * -1521134295 + System.Collections.Generic.EqualityComparer<McTableSectionSnapshot?>.Default.GetHashCode(_section)) * -1521134295 + System.Collections.Generic.EqualityComparer<int>.Default.GetHashCode(_rowCount);
     }
 
     /// <summary>
@@ -90,13 +90,13 @@ internal sealed record McTableSectionStep
     /// <returns>True, если <paramref name="other"/> и этот экземпляр представляют один и тот же шаг; в противном случае false.</returns>
     public bool Equals(McTableSectionStep? other)
     {
-        return ((object)this == other) || (other is not null && EqualityContract == other.EqualityContract && System.Collections.Generic.EqualityComparer<McTableSectionSnapshot?>.Default.Equals(el, other.el) && System.Collections.Generic.EqualityComparer<int>.Default.Equals(em, other.em));
+        return ((object)this == other) || (other is not null && EqualityContract == other.EqualityContract && System.Collections.Generic.EqualityComparer<McTableSectionSnapshot?>.Default.Equals(_section, other._section) && System.Collections.Generic.EqualityComparer<int>.Default.Equals(_rowCount, other._rowCount));
     }
 
     private McTableSectionStep(McTableSectionStep original)
     {
-        el = original.el;
-        em = original.em;
+        _section = original._section;
+        _rowCount = original._rowCount;
     }
 
     /// <summary>

@@ -12,10 +12,10 @@ using JetBrains.Annotations;
 [PublicAPI]
 public sealed record McTableSnapshot
 {
-    private readonly System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> eo;
-    private readonly System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> ep;
-    private readonly McTableDefaultsSnapshot eq;
-    private readonly System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> er;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> _columns;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> _sections;
+    private readonly McTableDefaultsSnapshot _defaults;
+    private readonly System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> _textStyles;
 
     /// <summary>
     /// Инициализирует значение состояния таблицы MC.
@@ -26,10 +26,10 @@ public sealed record McTableSnapshot
     /// <param name="TextStyles">Стили текста, на которые ссылается таблица; записываются до таблицы.</param>
     public McTableSnapshot([NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> Columns, [NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> Sections, [NotNull] McTableDefaultsSnapshot Defaults, [NotNull, ItemNotNull] System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> TextStyles)
     {
-        eo = Columns;
-        ep = Sections;
-        eq = Defaults;
-        er = TextStyles;
+        _columns = Columns;
+        _sections = Sections;
+        _defaults = Defaults;
+        _textStyles = TextStyles;
     }
 
     private System.Type EqualityContract => typeof(McTableSnapshot);
@@ -37,29 +37,29 @@ public sealed record McTableSnapshot
     /// <summary>Возвращает столбцы таблицы слева направо.</summary>
     public System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot> Columns
     {
-        get => eo;
-        init => eo = value;
+        get => _columns;
+        init => _columns = value;
     }
 
     /// <summary>Возвращает секции таблицы по порядку строк сверху вниз, не пустые.</summary>
     public System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot> Sections
     {
-        get => ep;
-        init => ep = value;
+        get => _sections;
+        init => _sections = value;
     }
 
     /// <summary>Возвращает умолчания таблицы.</summary>
     public McTableDefaultsSnapshot Defaults
     {
-        get => eq;
-        init => eq = value;
+        get => _defaults;
+        init => _defaults = value;
     }
 
     /// <summary>Возвращает стили текста, на которые ссылается таблица; записываются до таблицы.</summary>
     public System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot> TextStyles
     {
-        get => er;
-        init => er = value;
+        get => _textStyles;
+        init => _textStyles = value;
     }
 
     /// <inheritdoc />
@@ -100,21 +100,21 @@ public sealed record McTableSnapshot
     /// <inheritdoc />
     public override int GetHashCode()
     {
-        return (((((System.Collections.Generic.EqualityComparer<System.Type>.Default.GetHashCode(EqualityContract) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot>>.Default.GetHashCode(eo)) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot>>.Default.GetHashCode(ep)) * -1521134295 + System.Collections.Generic.EqualityComparer<McTableDefaultsSnapshot>.Default.GetHashCode(eq)) * -1521134295 + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot>>.Default.GetHashCode(er);
+        return (((((System.Collections.Generic.EqualityComparer<System.Type>.Default.GetHashCode(EqualityContract) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot>>.Default.GetHashCode(_columns)) * -1521134295) + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot>>.Default.GetHashCode(_sections)) * -1521134295 + System.Collections.Generic.EqualityComparer<McTableDefaultsSnapshot>.Default.GetHashCode(_defaults)) * -1521134295 + System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot>>.Default.GetHashCode(_textStyles);
     }
 
     /// <inheritdoc />
     public bool Equals(McTableSnapshot? other)
     {
-        return ((object)this == other) || (!(other is null) && EqualityContract == other.EqualityContract && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot>>.Default.Equals(eo, other.eo) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot>>.Default.Equals(ep, other.ep) && System.Collections.Generic.EqualityComparer<McTableDefaultsSnapshot>.Default.Equals(eq, other.eq) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot>>.Default.Equals(er, other.er));
+        return ((object)this == other) || (!(other is null) && EqualityContract == other.EqualityContract && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableColumnSnapshot>>.Default.Equals(_columns, other._columns) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableSectionSnapshot>>.Default.Equals(_sections, other._sections) && System.Collections.Generic.EqualityComparer<McTableDefaultsSnapshot>.Default.Equals(_defaults, other._defaults) && System.Collections.Generic.EqualityComparer<System.Collections.Generic.IReadOnlyList<McTableTextStyleSnapshot>>.Default.Equals(_textStyles, other._textStyles));
     }
 
     private McTableSnapshot(McTableSnapshot original)
     {
-        eo = original.eo;
-        ep = original.ep;
-        eq = original.eq;
-        er = original.er;
+        _columns = original._columns;
+        _sections = original._sections;
+        _defaults = original._defaults;
+        _textStyles = original._textStyles;
     }
 
     /// <summary>
