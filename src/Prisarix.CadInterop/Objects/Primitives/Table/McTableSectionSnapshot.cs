@@ -83,15 +83,15 @@ public sealed record McTableSectionSnapshot
         builder.Append(", ");
         builder.Append("Rows");
         builder.Append(" = ");
-        builder.Append((object?)Rows);
+        builder.Append(Rows);
         builder.Append(", ");
         builder.Append("Cells");
         builder.Append(" = ");
-        builder.Append((object?)Cells);
+        builder.Append(Cells);
         builder.Append(", ");
         builder.Append("Merges");
         builder.Append(" = ");
-        builder.Append((object?)Merges);
+        builder.Append(Merges);
         return true;
     }
 

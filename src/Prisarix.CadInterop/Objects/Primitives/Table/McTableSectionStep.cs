@@ -66,7 +66,7 @@ internal sealed record McTableSectionStep
     {
         builder.Append("Section");
         builder.Append(" = ");
-        builder.Append((object?)Section);
+        builder.Append(Section);
         builder.Append(", ");
         builder.Append("RowCount");
         builder.Append(" = ");

@@ -81,19 +81,19 @@ public sealed record McTableSnapshot
     {
         builder.Append("Columns");
         builder.Append(" = ");
-        builder.Append((object?)Columns);
+        builder.Append(Columns);
         builder.Append(", ");
         builder.Append("Sections");
         builder.Append(" = ");
-        builder.Append((object?)Sections);
+        builder.Append(Sections);
         builder.Append(", ");
         builder.Append("Defaults");
         builder.Append(" = ");
-        builder.Append((object?)Defaults);
+        builder.Append(Defaults);
         builder.Append(", ");
         builder.Append("TextStyles");
         builder.Append(" = ");
-        builder.Append((object?)TextStyles);
+        builder.Append(TextStyles);
         return true;
     }
 
