@@ -9,12 +9,12 @@ internal static class CadContextExtensions
     {
         Guard.ThrowIf.Argument.IsNull(context);
 
-        if (context is not T contextBackEndCache)
+        if (context is not T objectContext)
         {
             throw new Exception(string.Format("{0} is not {1}", context, typeof(T)));
         }
         
-        return contextBackEndCache;
+        return objectContext;
     }
 
     [NotNull]

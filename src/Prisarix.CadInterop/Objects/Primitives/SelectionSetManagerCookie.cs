@@ -69,14 +69,14 @@ namespace Prisarix.CadInterop.Objects.Primitives
         {
             Guard.ThrowIf.Argument.IsNull(prompt, nameof(prompt));
             ThrowIfDisposed();
-            bool flag;
+            bool selected;
             SelectionItem item;
             using (ClientCodeObservation.WaitForUserInput())
             {
-                flag = _selectionSet.SelectOne(prompt, _isCadContext, false, out item);
+                selected = _selectionSet.SelectOne(prompt, _isCadContext, false, out item);
             }
 
-            if (!flag)
+            if (!selected)
             {
                 objectId = default;
                 return false;
@@ -104,14 +104,14 @@ namespace Prisarix.CadInterop.Objects.Primitives
         {
             Guard.ThrowIf.Argument.IsNull(prompt, nameof(prompt));
             ThrowIfDisposed();
-            bool                flag;
+            bool                selected;
             SelectionSet        selectionSet;
             using (ClientCodeObservation.WaitForUserInput())
             {
-                flag = _selectionSet.SelectMany(prompt, allowEmpty, _isCadContext, false, out selectionSet);
+                selected = _selectionSet.SelectMany(prompt, allowEmpty, _isCadContext, false, out selectionSet);
             }
 
-            if (!flag)
+            if (!selected)
             {
                 objectIds = SelectedObjectIdsCollection.Empty;
                 return false;

@@ -26,10 +26,10 @@ internal abstract class EntryFactoryBase<TIn, TOut> : Disposable
         ThrowIfDisposed();
         Guard.ThrowIf.Argument.IsNull(arg);
 
-        var i = Create<T>(_cadPrimitivesFactoryInternal, arg);
-        _entries.Add(i);
+        var entry = Create<T>(_cadPrimitivesFactoryInternal, arg);
+        _entries.Add(entry);
 
-        return i;
+        return entry;
     }
 
     protected override void FreeUnmanagedResources()

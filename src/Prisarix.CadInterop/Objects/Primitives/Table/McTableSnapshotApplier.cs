@@ -134,14 +134,14 @@ internal static class McTableSnapshotApplier
         }
 
         int rowPosition = 0;
-        int? headerPlaceholderRow = null;
+        int? placeholderRow = null;
         foreach (McTableSectionStep step in plan.Steps)
         {
             McTableSectionSnapshot? section = step.Section;
             if (section is null)
             {
                 // шаг-заглушка соответствует строке, которую хранит пустая таблица; она удаляется после раскладки
-                headerPlaceholderRow = rowPosition;
+                placeholderRow = rowPosition;
                 rowPosition++;
             }
             else if (section.Kind == McTableSectionType.Data)
@@ -157,7 +157,7 @@ internal static class McTableSnapshotApplier
             }
         }
 
-        if (headerPlaceholderRow is { } rowIndex)
+        if (placeholderRow is { } rowIndex)
         {
             target.DeleteRow(rowIndex, count: 1);
         }

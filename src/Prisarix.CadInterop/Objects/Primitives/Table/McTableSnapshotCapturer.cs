@@ -24,10 +24,10 @@ internal static class McTableSnapshotCapturer
         Guard.ThrowIf.Argument.IsNull(source);
 
         Color resolvedColor = ResolveEntityColor(cadEnvironment, source.Color(), source.LayerId());
-        McTableSnapshot tablesModel = CaptureTable(source, resolvedColor);
-        return tablesModel with
+        McTableSnapshot tableSnapshot = CaptureTable(source, resolvedColor);
+        return tableSnapshot with
         {
-            TextStyles = McTableTextStyleSnapshotter.Capture(cadEnvironment, database, tablesModel),
+            TextStyles = McTableTextStyleSnapshotter.Capture(cadEnvironment, database, tableSnapshot),
         };
     }
 
