@@ -11,7 +11,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
     {
         #region Fields
         [NotNull]
-        private readonly ISelectionSetManager _selectionSet;
+        private readonly ISelectionSetManager _selectionSetManager;
 
         private readonly bool _isCadContext;
 
@@ -19,10 +19,10 @@ namespace Prisarix.CadInterop.Objects.Primitives
         #endregion
 
         #region Ctors
-        internal SelectionSetManagerCookie([NotNull] ISelectionSetManager selectionSet, bool isCadContext)
+        internal SelectionSetManagerCookie([NotNull] ISelectionSetManager selectionSetManager, bool isCadContext)
         {
-            Guard.ThrowIf.Argument.IsNull(selectionSet, nameof(selectionSet));
-            _selectionSet = selectionSet;
+            Guard.ThrowIf.Argument.IsNull(selectionSetManager, nameof(selectionSetManager));
+            _selectionSetManager = selectionSetManager;
             _isCadContext = isCadContext;
         }
         #endregion
@@ -44,13 +44,13 @@ namespace Prisarix.CadInterop.Objects.Primitives
         public void GetSelectionSet(out SelectionSet selectionSet)
         {
             ThrowIfDisposed();
-            _selectionSet.GetSelectionSet(out selectionSet);
+            _selectionSetManager.GetSelectionSet(out selectionSet);
         }
 
         public void SetSelectionSet(SelectionSet selectionSet)
         {
             ThrowIfDisposed();
-            _selectionSet.SetSelectionSet(selectionSet);
+            _selectionSetManager.SetSelectionSet(selectionSet);
         }
 
         [MustUseReturnValue]
@@ -60,7 +60,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
             ThrowIfDisposed();
             using (ClientCodeObservation.WaitForUserInput())
             {
-                return _selectionSet.SelectOne(prompt, _isCadContext, true, out selectionItem);
+                return _selectionSetManager.SelectOne(prompt, _isCadContext, true, out selectionItem);
             }
         }
 
@@ -73,7 +73,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
             SelectionItem item;
             using (ClientCodeObservation.WaitForUserInput())
             {
-                selected = _selectionSet.SelectOne(prompt, _isCadContext, false, out item);
+                selected = _selectionSetManager.SelectOne(prompt, _isCadContext, false, out item);
             }
 
             if (!selected)
@@ -93,7 +93,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
             ThrowIfDisposed();
             using (ClientCodeObservation.WaitForUserInput())
             {
-                return _selectionSet.SelectMany(prompt, allowEmpty, _isCadContext, true, out selectionSet);
+                return _selectionSetManager.SelectMany(prompt, allowEmpty, _isCadContext, true, out selectionSet);
             }
         }
 
@@ -108,7 +108,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
             SelectionSet        selectionSet;
             using (ClientCodeObservation.WaitForUserInput())
             {
-                selected = _selectionSet.SelectMany(prompt, allowEmpty, _isCadContext, false, out selectionSet);
+                selected = _selectionSetManager.SelectMany(prompt, allowEmpty, _isCadContext, false, out selectionSet);
             }
 
             if (!selected)
@@ -128,7 +128,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
             ThrowIfDisposed();
             using (ClientCodeObservation.WaitForUserInput())
             {
-                return _selectionSet.InBoxSelection(prompt, allowEmpty, _isCadContext, out selectionSet);
+                return _selectionSetManager.InBoxSelection(prompt, allowEmpty, _isCadContext, out selectionSet);
             }
         }
 
@@ -136,7 +136,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
         public bool InWindowSelection(CadPoint3D min, CadPoint3D max, out SelectionSet selectionSet)
         {
             ThrowIfDisposed();
-            return _selectionSet.InWindowSelection(min, max, _isCadContext, out selectionSet);
+            return _selectionSetManager.InWindowSelection(min, max, _isCadContext, out selectionSet);
         }
 
         [MustUseReturnValue]
@@ -144,7 +144,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
         {
             Guard.ThrowIf.Argument.IsNull(polygon, nameof(polygon));
             ThrowIfDisposed();
-            return _selectionSet.InWindowPolygonSelection(polygon, _isCadContext, out selectionSet);
+            return _selectionSetManager.InWindowPolygonSelection(polygon, _isCadContext, out selectionSet);
         }
 
         [MustUseReturnValue]
@@ -152,14 +152,14 @@ namespace Prisarix.CadInterop.Objects.Primitives
         {
             Guard.ThrowIf.Argument.IsNull(fence, nameof(fence));
             ThrowIfDisposed();
-            return _selectionSet.InFenceSelection(fence, _isCadContext, out selectionSet);
+            return _selectionSetManager.InFenceSelection(fence, _isCadContext, out selectionSet);
         }
 
         [MustUseReturnValue]
         public bool CrossingSelection(CadPoint3D min, CadPoint3D max, out SelectionSet selectionSet)
         {
             ThrowIfDisposed();
-            return _selectionSet.CrossingSelection(min, max, _isCadContext, out selectionSet);
+            return _selectionSetManager.CrossingSelection(min, max, _isCadContext, out selectionSet);
         }
 
         [MustUseReturnValue]
@@ -167,21 +167,21 @@ namespace Prisarix.CadInterop.Objects.Primitives
         {
             Guard.ThrowIf.Argument.IsNull(polygon, nameof(polygon));
             ThrowIfDisposed();
-            return _selectionSet.CrossingPolygonSelection(polygon, _isCadContext, out selectionSet);
+            return _selectionSetManager.CrossingPolygonSelection(polygon, _isCadContext, out selectionSet);
         }
 
         internal void AddReactor([NotNull] ISelectionSetReactor selectionSetReactor)
         {
             Guard.ThrowIf.Argument.IsNull(selectionSetReactor, nameof(selectionSetReactor));
             ThrowIfDisposed();
-            _selectionSet.AddReactor(selectionSetReactor);
+            _selectionSetManager.AddReactor(selectionSetReactor);
         }
 
         internal void RemoveReactor([NotNull] ISelectionSetReactor selectionSetReactor)
         {
             Guard.ThrowIf.Argument.IsNull(selectionSetReactor, nameof(selectionSetReactor));
             ThrowIfDisposed();
-            _selectionSet.RemoveReactor(selectionSetReactor);
+            _selectionSetManager.RemoveReactor(selectionSetReactor);
         }
         #endregion
     }
