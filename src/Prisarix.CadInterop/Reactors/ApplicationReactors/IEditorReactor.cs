@@ -9,7 +9,7 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
         /// <summary>
         /// Will Start
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="interName">internal name команды</param>
         void CommandWillStart(CadEnvironment cadEnvironment, [NotNull] string interName);
 
@@ -17,7 +17,7 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
         /// <summary>
         /// Ended
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="interName">internal name команды</param>
         void CommandEnded(CadEnvironment cadEnvironment, [NotNull] string interName);
 
@@ -25,7 +25,7 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
         /// <summary>
         /// Canceled
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="interName">internal name команды</param>
         void CommandCanceled(CadEnvironment cadEnvironment, [NotNull] string interName);
 
@@ -33,15 +33,15 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
         /// <summary>
         /// Failed
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="interName">internal name команды</param>
         void CommandFailed(CadEnvironment cadEnvironment, [NotNull] string interName);
 
         /// <summary>
         /// Document opened
         /// </summary>
-        /// <param name="filename">РРјСЏ КР”-С„Р°Р№Р»Р°</param>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="filename">Имя КД-файла</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="database">Объект, который содержит все объекты, прочитанные из файла</param>
         void EndDwgOpen(CadEnvironment cadEnvironment, [NotNull] string filename, [NotNull] CadDatabaseCookie database);
 
@@ -49,20 +49,20 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
         /// Database destroyed
         /// </summary>
         /// <param name="database">Объект, который содержит все объекты, прочитанные из файла</param>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         void DatabaseToBeDestroyed(CadEnvironment cadEnvironment, [NotNull] CadDatabaseCookie database);
 
         /// <summary>
         /// Database was created
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="database">Объект, который содержит все объекты, прочитанные из файла</param>
         void DatabaseConstructed(CadEnvironment cadEnvironment, [NotNull] CadDatabaseCookie database);
 
         /// <summary>
         /// Сохранение завершено, запись на диск завершена
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="database">объект, который содержит все объекты, прочитанные из файла</param>
         /// <param name="actualName">полное имя фала, в который выполнялась запись</param>
         /// <param name="isAutoSave">True - если автосохранение</param>
@@ -73,22 +73,22 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
         /// <summary>
         /// Before Quit
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         void BeginQuit(CadEnvironment cadEnvironment);
 
         /// <summary>
         /// After.
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="database">Database objects</param>
         void InitialDwgFileOpenComplete(CadEnvironment cadEnvironment, [NotNull] CadDatabaseCookie database);
 
         /// <summary>
         /// Saving.
         /// </summary>
-        /// <param name="cadEnvironment">РЎРєСЂРёРїС‚РѕРІРѕРµ РѕРєСЂСѓР¶РµРЅРёРµ.</param>
+        /// <param name="cadEnvironment">Скриптовое окружение.</param>
         /// <param name="database">Database that will be saved.</param> 
-        /// <param name="intendedName">Аctual path of database</param>
+        /// <param name="intendedName">Actual path of database</param>
         /// <param name="isAutoSave">True - autosave</param>
         /// <remarks>Вызывается перед записью базы</remarks>
         void BeginSave(
