@@ -23,14 +23,14 @@ internal sealed class WindowUpdater : Disposable
     [NotNull]
     private readonly CancellationTokenSource _updateCancellation = new();
 
-    internal WindowUpdater(IntPtr windowHandler, [NotNull] IPrisarixDispatcher dispatcher)
+    internal WindowUpdater(IntPtr windowHandle, [NotNull] IPrisarixDispatcher dispatcher)
     {
-        Guard.ThrowIf.Argument.IsIntPtrZero(windowHandler);
+        Guard.ThrowIf.Argument.IsIntPtrZero(windowHandle);
         Guard.ThrowIf.Argument.IsNull(dispatcher);
 
         _dispatcher = dispatcher;
 
-        _updateWindowCallback = () => UpdateWindow(windowHandler);
+        _updateWindowCallback = () => UpdateWindow(windowHandle);
         _updateTimer = new System.Threading.Timer(UpdateMainWindow, null, UpdatePeriod, UpdatePeriod);
     }
 

@@ -217,7 +217,7 @@ namespace Prisarix.CadInterop.Reactors.ApplicationReactors
 
             try
             {
-                InvokeReactors((env, r, dbObj) => r?.DocumentActivationModified(env, dbObj), activation);
+                InvokeReactors((env, r, data) => r?.DocumentActivationModified(env, data), activation);
             }
             catch (Exception ex)
             {

@@ -104,11 +104,11 @@ namespace Prisarix.CadInterop.Reactors.InputContextReactors
         private void InvokeReactors([NotNull] CadEnvironmentAction<IInputContextReactor> action)
         {
             using var cadEnvironment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true);
-            foreach (var inputContextMonitor in _inputContextReactors)
+            foreach (var inputContextReactor in _inputContextReactors)
             {
                 try
                 {
-                    action(cadEnvironment, inputContextMonitor);
+                    action(cadEnvironment, inputContextReactor);
                 }
                 catch (Exception ex)
                 {

@@ -66,7 +66,7 @@ namespace Prisarix.CadInterop.Reactors.InputPointFiltering
             try
             {
                 using var cadEnvironment = new CadEnvironment(_environmentInternalProvider.CadEnvironment, _logger, true);
-                return ProcessInputPointMonitorCallback(inputPointFilterParameters, cadEnvironment);
+                return ProcessInputPointFilterCallback(inputPointFilterParameters, cadEnvironment);
             }
             catch (Exception ex)
             {
@@ -80,13 +80,13 @@ namespace Prisarix.CadInterop.Reactors.InputPointFiltering
         }
 
         [NotNull]
-        private InputPointFilterResult ProcessInputPointMonitorCallback([NotNull] InputPointFilterParameters inputPointMonitorParameters, CadEnvironment cadEnvironment)
+        private InputPointFilterResult ProcessInputPointFilterCallback([NotNull] InputPointFilterParameters inputPointFilterParameters, CadEnvironment cadEnvironment)
         {
             Guard.ThrowIf.Field.IsNull(_inputPointFilter, nameof(_inputPointFilter));
 
             try
             {
-                return _inputPointFilter.ProcessInputPoint(cadEnvironment, inputPointMonitorParameters);
+                return _inputPointFilter.ProcessInputPoint(cadEnvironment, inputPointFilterParameters);
             }
             catch (Exception ex)
             {
