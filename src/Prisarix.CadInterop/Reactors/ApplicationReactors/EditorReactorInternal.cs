@@ -230,7 +230,7 @@ internal sealed class EditorReactorInternal : Disposable,
                     r,
                     dbCookie,
                     data
-                ) => r?.SaveComplete(env, dbCookie, data.Item1, data.Item2),
+                ) => r?.SaveComplete(env, dbCookie, data.Name, data.IsAutoSave),
                 database,
                 (Name: actualName, IsAutoSave: isAutoSave));
         }
@@ -412,7 +412,7 @@ internal sealed class EditorReactorInternal : Disposable,
                     r,
                     dbCookie,
                     data
-                ) => r?.BeginSave(env, dbCookie, data.Item1, data.Item2),
+                ) => r?.BeginSave(env, dbCookie, data.IntendedName, data.IsAutoSave),
                 database,
                 (IntendedName: intendedName, IsAutoSave: isAutoSave));
         }
