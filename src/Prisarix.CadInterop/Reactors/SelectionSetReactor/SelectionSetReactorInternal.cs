@@ -57,7 +57,7 @@ internal sealed class SelectionSetReactorInternal : Disposable
         _selectionSetReactors = _selectionSetReactors.Clear();
     }
 
-    internal void SelectionChanged(Objects.Primitives.SelectionSet selectionSet, [NotNull] ICadDatabase database)
+    internal void SelectionChanged(SelectionSet selectionSet, [NotNull] ICadDatabase database)
     {
         ThrowIfDisposed();
 
