@@ -236,7 +236,7 @@ namespace Prisarix.CadInterop.Services
         [NotNull]
         public CadDatabaseId OpenOrCreateDatabase([NotNull] string path)
         {
-            Guard.ThrowIf.Argument.IsNull(path, "path");
+            Guard.ThrowIf.Argument.IsNull(path, nameof(path));
             return _docManager.OpenOrCreateDatabase(path);
         }
 

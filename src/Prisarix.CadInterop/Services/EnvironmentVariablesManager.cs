@@ -49,7 +49,7 @@ namespace Prisarix.CadInterop.Services
         public IReadOnlyList<string> GetSupportFileSearchPaths()
         {
             var paths = _manager.GetSupportFileSearchPaths().Split(';', System.StringSplitOptions.RemoveEmptyEntries);
-            Guard.ThrowIf.Variable.IsNull(paths, "paths");
+            Guard.ThrowIf.Variable.IsNull(paths, nameof(paths));
             return paths;
         }
 
