@@ -35,14 +35,14 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         protected CadDbEntityBase([NotNull] ICadContext context)
         {
             Guard.ThrowIf.Argument.IsNull(context);
-            var c = context.ThrowIfMismatchContext<CadContext>();
-            _deserializationNotifier = c.DeserializationNotifier;
-            _mTextCreator = c.MTextCreator;
-            _docManager = c.DocManager;
-            _partsManipulator = c.PartsManipulator;
-            _databaseProvider = c.DatabaseProvider;
-            _openCadObjectService = c.OpenCadObjectService;
-            _flattenService = c.FlattenService;
+            var cadContext = context.ThrowIfMismatchContext<CadContext>();
+            _deserializationNotifier = cadContext.DeserializationNotifier;
+            _mTextCreator = cadContext.MTextCreator;
+            _docManager = cadContext.DocManager;
+            _partsManipulator = cadContext.PartsManipulator;
+            _databaseProvider = cadContext.DatabaseProvider;
+            _openCadObjectService = cadContext.OpenCadObjectService;
+            _flattenService = cadContext.FlattenService;
         }
 
         INativeObjectWrapper INativeObjectHolder.NativeObject => DbEntityController.NativeObject;
@@ -279,7 +279,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal DrawableAttributes SubSetAttributesInternal()
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 InvalidateGraphicPartsIfNeed();
@@ -306,7 +306,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal bool SubWorldDrawInternal([NotNull] IGiWorldDraw giWorldDraw)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(giWorldDraw);
             try
             {
@@ -335,7 +335,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubSetSelectionMarkersToWorldInternal([NotNull] IGsMarkerController gsMarkerController)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(gsMarkerController);
             try
             {
@@ -359,7 +359,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubViewportDrawInternal([NotNull] IGiViewportDraw giViewportDraw, ViewProps viewProps)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(giViewportDraw);
             try
             {
@@ -384,7 +384,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubSetSelectionMarkersToViewportInternal([NotNull] IGsMarkerController gsMarkerController)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(gsMarkerController);
             try
             {
@@ -408,7 +408,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void DwgInFieldsInternal([NotNull] IDbFiler filer)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(filer);
             try
             {
@@ -433,7 +433,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void DwgOutFieldsInternal([NotNull] IDbFiler filer)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(filer);
             try
             {
@@ -457,7 +457,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void DxfInFieldsInternal([NotNull] IDbFiler filer)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(filer);
             try
             {
@@ -482,7 +482,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void DxfOutFieldsInternal([NotNull] IDbFiler filer)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(filer);
             try
             {
@@ -506,7 +506,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubEraseInternal(bool erasing)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 InvalidateGraphicPartsIfNeed();
@@ -529,7 +529,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal bool PreEraseInternal(bool erasing)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 InvalidateGraphicPartsIfNeed();
@@ -553,7 +553,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void CopyFromInternal([NotNull] ICadDbObject obj)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(obj);
             try
             {
@@ -578,7 +578,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubTransformByInternal(CadMatrix3D viewXform)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 InvalidateGraphicPartsIfNeed();
@@ -602,7 +602,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         [NotNull]
         internal CadPoint3D[] SubGetGripPointsInternal()
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 using var controller = CreateServiceController();
@@ -629,7 +629,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         [NotNull, ItemNotNull]
         internal ICustomGripData[] SubGetCustomGripPointsInternal(double viewUnitSize, int gripSize, CadVector3D viewDirection, int bitFlags)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 using var controller = CreateServiceController();
@@ -655,7 +655,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubMoveGripPointsAtInternal([NotNull, ItemNotNull] ICustomGripData[] gripAppData, CadVector3D offset, int bitFlags)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(gripAppData);
             try
             {
@@ -684,7 +684,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubMoveGripPointsAtInternal([NotNull] int[] indices, CadVector3D offset)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(indices);
             try
             {
@@ -711,7 +711,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         [CanBeNull]
         internal DbExtents SubGetGeomExtentsInternal()
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 using var controller = CreateServiceController();
@@ -738,7 +738,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         [NotNull]
         internal CadPoint3D[] SubGetOsnapPointsInternal(OsnapMode osnapMode, GsMarker gsSelectionMark, CadPoint3D pickPoint, CadPoint3D lastPoint, CadMatrix3D viewXform)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 using var controller = CreateServiceController();
@@ -771,18 +771,18 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
             out double objHeight,
             CadPlane viewPlane)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 InvalidateGraphicPartsIfNeed();
-                var r = SubGetDynamicUCSPE(out var result, viewPlane);
+                var succeeded = SubGetDynamicUCSPE(out var result, viewPlane);
                 planes = result.Planes ?? Array.Empty<CadPlane>();
                 vertices = result.Vertices ?? Array.Empty<CadPoint3D>();
                 indices = result.Indices ?? Array.Empty<int>();
                 distToEdge = result.DistToEdge;
                 objWidth = result.ObjWidth;
                 objHeight = result.ObjHeight;
-                return r;
+                return succeeded;
             }
             catch (Exception e)
             {
@@ -809,7 +809,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         [NotNull, ItemNotNull]
         internal FullSubentityPath[] SubGetSubentityPathsAtGsMarkerInternal(SubentityType type, GsMarker gsMark, CadPoint3D pickPoint, CadMatrix3D xform)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 InvalidateGraphicPartsIfNeed();
@@ -835,7 +835,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         [NotNull]
         internal GsMarker[] SubGetGsMarkersAtSubentityPathInternal([NotNull] FullSubentityPath fullSubentityPath)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(fullSubentityPath);
             try
             {
@@ -861,7 +861,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void SubTransformSubentityPathsByInternal([NotNull, ItemNotNull] FullSubentityPath[] fullSubentityPaths, CadMatrix3D xform)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(fullSubentityPaths);
             try
             {
@@ -886,7 +886,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
         [CanBeNull]
         internal DbExtents SubGetSubentityPathGeomExtentsInternal([NotNull] FullSubentityPath fullSubentityPath)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(fullSubentityPath);
             try
             {
@@ -912,7 +912,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void DragStatusInternal(EntityDragStatus entityDragStatus)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             try
             {
                 using var controller = CreateServiceController();
@@ -936,7 +936,7 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         internal void OnSetLayerInternal([NotNull] string layerName, bool doSubEntities, bool allowHiddenLayer)
         {
-            using var cs = ClientCodeObservation.EnterClientCode();
+            using var scope = ClientCodeObservation.EnterClientCode();
             Guard.ThrowIf.Argument.IsNull(layerName);
             OnSetLayer(layerName, doSubEntities, allowHiddenLayer);
         }
@@ -953,9 +953,9 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
                 return;
             }
             _isDisposed = true;
-            foreach (var mCookie in _mTextCreator.Cookies)
+            foreach (var cookie in _mTextCreator.Cookies)
             {
-                mCookie.Dispose();
+                cookie.Dispose();
             }
         }
 
