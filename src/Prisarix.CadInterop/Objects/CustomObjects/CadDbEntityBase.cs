@@ -134,9 +134,9 @@ namespace Prisarix.CadInterop.Objects.CustomObjects
 
         public void AssertReadEnabled() => DbEntityController.AssertReadEnabled();
 
-        public void AssertWriteEnabled(bool autoUndo = true, bool recordModified = true) => ((IDbObjectController)DbEntityController).AssertWriteEnabled(autoUndo, recordModified);
+        public void AssertWriteEnabled(bool autoUndo = true, bool recordModified = true) => DbEntityController.AssertWriteEnabled(autoUndo, recordModified);
 
-        public UndoRecordingCookie DisableUndoRecording() => new UndoRecordingCookie((IDbObjectController)DbEntityController);
+        public UndoRecordingCookie DisableUndoRecording() => new UndoRecordingCookie(DbEntityController);
 
         public DbHandle Handle() => DbEntityController.Handle();
 

@@ -318,7 +318,7 @@ public sealed class CadDatabaseCookie : CadDatabaseReadonlyCookie
         {
             foreach (var mapping in _idMappingCookies)
             {
-                ((BaseDisposable)mapping).Dispose();
+                mapping.Dispose();
             }
         }
     }

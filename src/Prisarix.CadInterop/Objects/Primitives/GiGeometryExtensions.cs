@@ -69,7 +69,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
                         break;
                 }
 
-                geometry.Shell((ReadOnlySpan<CadPoint3D>)span1, (ReadOnlySpan<int>)span2);
+                geometry.Shell(span1, span2);
             }
             finally
             {
@@ -118,7 +118,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
                         break;
                 }
 
-                geometry.Polyline((ReadOnlySpan<CadPoint3D>)span, normal);
+                geometry.Polyline(span, normal);
             }
             finally
             {
@@ -242,7 +242,7 @@ namespace Prisarix.CadInterop.Objects.Primitives
                         break;
                 }
 
-                geometry.Polygon((ReadOnlySpan<CadPoint3D>)span);
+                geometry.Polygon(span);
             }
             finally
             {
