@@ -18,8 +18,8 @@ public static class CadPrimitivesFactory
         where T : CadDbObjectBase
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateObject<T>();
-        entry.SetObject(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateObject<T>();
+        entry.SetObject(created);
         return entry;
     }
 
@@ -28,8 +28,8 @@ public static class CadPrimitivesFactory
         where T : CadDbEntityBase
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateEntity<T>();
-        entry.SetObject(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateEntity<T>();
+        entry.SetObject(created);
         return entry;
     }
 
@@ -40,8 +40,8 @@ public static class CadPrimitivesFactory
         double radius)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateCircle(center, normal, radius);
-        entry.SetObject<IDbCircleInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateCircle(center, normal, radius);
+        entry.SetObject<IDbCircleInternal>(created);
         return entry;
     }
 
@@ -55,8 +55,8 @@ public static class CadPrimitivesFactory
         double endAngle)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateEllipse(center, unitNormal, majorAxis, radiusRatio, startAngle, endAngle);
-        entry.SetObject<IDbEllipseInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateEllipse(center, unitNormal, majorAxis, radiusRatio, startAngle, endAngle);
+        entry.SetObject<IDbEllipseInternal>(created);
         return entry;
     }
 
@@ -69,8 +69,8 @@ public static class CadPrimitivesFactory
         double endAngle)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateArc(center, normal, radius, startAngle, endAngle);
-        entry.SetObject<IDbArcInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateArc(center, normal, radius, startAngle, endAngle);
+        entry.SetObject<IDbArcInternal>(created);
         return entry;
     }
 
@@ -82,8 +82,8 @@ public static class CadPrimitivesFactory
         double endAngle)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateArc(center, radius, startAngle, endAngle);
-        entry.SetObject<IDbArcInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateArc(center, radius, startAngle, endAngle);
+        entry.SetObject<IDbArcInternal>(created);
         return entry;
     }
 
@@ -93,8 +93,8 @@ public static class CadPrimitivesFactory
         CadPoint3D end)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateLine(start, end);
-        entry.SetObject<IDbLineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateLine(start, end);
+        entry.SetObject<IDbLineInternal>(created);
         return entry;
     }
 
@@ -114,8 +114,8 @@ public static class CadPrimitivesFactory
         Guard.ThrowIf.Argument.IsNull(controlPoints);
         Guard.ThrowIf.Argument.IsNull(knots);
         Guard.ThrowIf.Argument.IsNull(weights);
-        var i = entry.CadPrimitivesFactoryInternal.CreateSpline(degree, rational, closed, periodic, controlPoints, knots, weights, controlPtTol, knotTol);
-        entry.SetObject<IDbSplineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateSpline(degree, rational, closed, periodic, controlPoints, knots, weights, controlPtTol, knotTol);
+        entry.SetObject<IDbSplineInternal>(created);
         return entry;
     }
 
@@ -132,8 +132,8 @@ public static class CadPrimitivesFactory
         Guard.ThrowIf.Argument.IsNull(fitPoints);
         Guard.ThrowIf.Argument.IsNull(startTangent);
         Guard.ThrowIf.Argument.IsNull(endTangent);
-        var i = entry.CadPrimitivesFactoryInternal.CreateSpline(fitPoints, startTangent, endTangent, knotParam, degree, fitTolerance);
-        entry.SetObject<IDbSplineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateSpline(fitPoints, startTangent, endTangent, knotParam, degree, fitTolerance);
+        entry.SetObject<IDbSplineInternal>(created);
         return entry;
     }
 
@@ -141,8 +141,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbPolyline> CreatePolyline([NotNull] this CadDbEntryBase<IDbPolyline> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreatePolyline();
-        entry.SetObject<IDbPolylineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreatePolyline();
+        entry.SetObject<IDbPolylineInternal>(created);
         return entry;
     }
 
@@ -161,8 +161,8 @@ public static class CadPrimitivesFactory
         Guard.ThrowIf.Argument.IsNull(vertices);
         Guard.ThrowIf.Argument.IsNull(bulges);
         Guard.ThrowIf.Argument.IsNull(vertexIdentifiers);
-        var i = entry.CadPrimitivesFactoryInternal.Create2DPolyline(type, vertices, elevation, closed, defStartWidth, defEndWidth, bulges, vertexIdentifiers);
-        entry.SetObject<IDb2DPolylineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.Create2DPolyline(type, vertices, elevation, closed, defStartWidth, defEndWidth, bulges, vertexIdentifiers);
+        entry.SetObject<IDb2DPolylineInternal>(created);
         return entry;
     }
 
@@ -170,8 +170,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDb2DPolyline> Create2DPolyline([NotNull] this CadDbEntryBase<IDb2DPolyline> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.Create2DPolyline();
-        entry.SetObject<IDb2DPolylineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.Create2DPolyline();
+        entry.SetObject<IDb2DPolylineInternal>(created);
         return entry;
     }
 
@@ -183,8 +183,8 @@ public static class CadPrimitivesFactory
     {
         Guard.ThrowIf.Argument.IsNull(entry);
         Guard.ThrowIf.Argument.IsNull(vertices);
-        var i = entry.CadPrimitivesFactoryInternal.Create3DPolyline(type, vertices, closed);
-        entry.SetObject<IDb3DPolylineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.Create3DPolyline(type, vertices, closed);
+        entry.SetObject<IDb3DPolylineInternal>(created);
         return entry;
     }
 
@@ -192,8 +192,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDb3DPolyline> Create3DPolyline([NotNull] this CadDbEntryBase<IDb3DPolyline> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.Create3DPolyline();
-        entry.SetObject<IDb3DPolylineInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.Create3DPolyline();
+        entry.SetObject<IDb3DPolylineInternal>(created);
         return entry;
     }
 
@@ -201,8 +201,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDb3DSolid> Create3DSolid([NotNull] this CadDbEntryBase<IDb3DSolid> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.Create3DSolid();
-        entry.SetObject<IDb3DSolidInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.Create3DSolid();
+        entry.SetObject<IDb3DSolidInternal>(created);
         return entry;
     }
 
@@ -216,8 +216,8 @@ public static class CadPrimitivesFactory
         CadVector3D normal)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateText(position, text, style, height, rotation, normal);
-        entry.SetObject<IDbTextInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateText(position, text, style, height, rotation, normal);
+        entry.SetObject<IDbTextInternal>(created);
         return entry;
     }
 
@@ -225,8 +225,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbPolyFaceMesh> CreatePolyFaceMesh([NotNull] this CadDbEntryBase<IDbPolyFaceMesh> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreatePolyFaceMesh();
-        entry.SetObject<IDbPolyFaceMeshInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreatePolyFaceMesh();
+        entry.SetObject<IDbPolyFaceMeshInternal>(created);
         return entry;
     }
 
@@ -234,8 +234,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbSubDMesh> CreateSubDMesh([NotNull] this CadDbEntryBase<IDbSubDMesh> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateSubDMesh();
-        entry.SetObject<IDbSubDMeshInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateSubDMesh();
+        entry.SetObject<IDbSubDMeshInternal>(created);
         return entry;
     }
 
@@ -247,8 +247,8 @@ public static class CadPrimitivesFactory
         Guard.ThrowIf.Argument.IsNull(indices);
         Guard.ThrowIf.Argument.IsNull(vertices);
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateSubDMesh(vertices, indices);
-        entry.SetObject<IDbSubDMeshInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateSubDMesh(vertices, indices);
+        entry.SetObject<IDbSubDMeshInternal>(created);
         return entry;
     }
 
@@ -256,8 +256,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbFace> CreateFace([NotNull] this CadDbEntryBase<IDbFace> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateFace();
-        entry.SetObject<IDbFaceInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateFace();
+        entry.SetObject<IDbFaceInternal>(created);
         return entry;
     }
 
@@ -265,8 +265,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbAttribute> CreateAttribute([NotNull] this CadDbEntryBase<IDbAttribute> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateAttribute();
-        entry.SetObject<IDbAttributeInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateAttribute();
+        entry.SetObject<IDbAttributeInternal>(created);
         return entry;
     }
 
@@ -274,8 +274,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbBlockTable> CreateBlockTable([NotNull] this CadDbEntryBase<IDbBlockTable> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateBlockTable();
-        entry.SetObject<IDbBlockTableInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateBlockTable();
+        entry.SetObject<IDbBlockTableInternal>(created);
         return entry;
     }
 
@@ -285,8 +285,8 @@ public static class CadPrimitivesFactory
     {
         Guard.ThrowIf.Argument.IsNull(entry);
         Guard.ThrowIf.Argument.IsNull(name);
-        var i = entry.CadPrimitivesFactoryInternal.CreateBlockTableRecord(name);
-        entry.SetObject<IDbBlockTableRecordInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateBlockTableRecord(name);
+        entry.SetObject<IDbBlockTableRecordInternal>(created);
         return entry;
     }
 
@@ -294,8 +294,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbLineTypeTable> CreateLineTypeTable([NotNull] this CadDbEntryBase<IDbLineTypeTable> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateLineTypeTable();
-        entry.SetObject<IDbLineTypeTableInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateLineTypeTable();
+        entry.SetObject<IDbLineTypeTableInternal>(created);
         return entry;
     }
 
@@ -303,8 +303,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbDictionary> CreateDictionary([NotNull] this CadDbEntryBase<IDbDictionary> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateDictionary();
-        entry.SetObject<IDbDictionaryInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateDictionary();
+        entry.SetObject<IDbDictionaryInternal>(created);
         return entry;
     }
 
@@ -312,8 +312,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbHatch> CreateHatch([NotNull] this CadDbEntryBase<IDbHatch> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateHatch();
-        entry.SetObject<IDbHatchInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateHatch();
+        entry.SetObject<IDbHatchInternal>(created);
         return entry;
     }
 
@@ -322,8 +322,8 @@ public static class CadPrimitivesFactory
         CadPoint3D point)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreatePoint(point);
-        entry.SetObject<IDbPointInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreatePoint(point);
+        entry.SetObject<IDbPointInternal>(created);
         return entry;
     }
 
@@ -333,8 +333,8 @@ public static class CadPrimitivesFactory
         CadMatrix3D transformation)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateBlockReference(blockTableRecordId, transformation);
-        entry.SetObject<IDbBlockReferenceInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateBlockReference(blockTableRecordId, transformation);
+        entry.SetObject<IDbBlockReferenceInternal>(created);
         return entry;
     }
 
@@ -342,8 +342,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbPolygonMesh> CreatePolygonMesh([NotNull] this CadDbEntryBase<IDbPolygonMesh> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreatePolygonMesh();
-        entry.SetObject<IDbPolygonMeshInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreatePolygonMesh();
+        entry.SetObject<IDbPolygonMeshInternal>(created);
         return entry;
     }
 
@@ -351,8 +351,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbRegion> CreateRegion([NotNull] this CadDbEntryBase<IDbRegion> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateRegion();
-        entry.SetObject<IDbRegionInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateRegion();
+        entry.SetObject<IDbRegionInternal>(created);
         return entry;
     }
 
@@ -360,8 +360,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbMText> CreateMText([NotNull] this CadDbEntryBase<IDbMText> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateMText();
-        entry.SetObject<IDbMTextInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateMText();
+        entry.SetObject<IDbMTextInternal>(created);
         return entry;
     }
 
@@ -371,12 +371,12 @@ public static class CadPrimitivesFactory
     {
         Guard.ThrowIf.Argument.IsNull(textData);
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.TryCreateMText(textData);
-        if (i is null)
+        var created = entry.CadPrimitivesFactoryInternal.TryCreateMText(textData);
+        if (created is null)
         {
             return null;
         }
-        entry.SetObject<IDbMTextInternal>(i);
+        entry.SetObject<IDbMTextInternal>(created);
         return entry;
     }
 
@@ -385,17 +385,17 @@ public static class CadPrimitivesFactory
         ObjectId targetBlockTableRecordId)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.AddMcTableTo(targetBlockTableRecordId);
-        entry.SetObject<IMcTableInternal>(i);
-        return i;
+        var created = entry.CadPrimitivesFactoryInternal.AddMcTableTo(targetBlockTableRecordId);
+        entry.SetObject<IMcTableInternal>(created);
+        return created;
     }
 
     [Pure, NotNull]
     public static CadDbEntryBase<IDbPlotSettings> CreatePlotSettings([NotNull] this CadDbEntryBase<IDbPlotSettings> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreatePlotSettings();
-        entry.SetObject<IDbPlotSettingsInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreatePlotSettings();
+        entry.SetObject<IDbPlotSettingsInternal>(created);
         return entry;
     }
 
@@ -403,8 +403,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbAttributeDefinition> CreateAttributeDefinition([NotNull] this CadDbEntryBase<IDbAttributeDefinition> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateAttributeDefinition();
-        entry.SetObject<IDbAttributeDefinitionInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateAttributeDefinition();
+        entry.SetObject<IDbAttributeDefinitionInternal>(created);
         return entry;
     }
 
@@ -412,8 +412,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbDimStyleTable> CreateDimStyleTable([NotNull] this CadDbEntryBase<IDbDimStyleTable> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateDimStyleTable();
-        entry.SetObject<IDbDimStyleTableInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateDimStyleTable();
+        entry.SetObject<IDbDimStyleTableInternal>(created);
         return entry;
     }
 
@@ -421,8 +421,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbLayerTable> CreateLayerTable([NotNull] this CadDbEntryBase<IDbLayerTable> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateLayerTable();
-        entry.SetObject<IDbLayerTableInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateLayerTable();
+        entry.SetObject<IDbLayerTableInternal>(created);
         return entry;
     }
 
@@ -430,8 +430,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbTextStyleTable> CreateTextStyleTable([NotNull] this CadDbEntryBase<IDbTextStyleTable> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateTextStyleTable();
-        entry.SetObject<IDbTextStyleTableInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateTextStyleTable();
+        entry.SetObject<IDbTextStyleTableInternal>(created);
         return entry;
     }
 
@@ -439,8 +439,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbLayout> CreateLayout([NotNull] this CadDbEntryBase<IDbLayout> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateLayout();
-        entry.SetObject<IDbLayoutInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateLayout();
+        entry.SetObject<IDbLayoutInternal>(created);
         return entry;
     }
 
@@ -448,8 +448,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbOrdinateDimension> CreateOrdinateDimension([NotNull] this CadDbEntryBase<IDbOrdinateDimension> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateOrdinateDimension();
-        entry.SetObject<IDbOrdinateDimensionInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateOrdinateDimension();
+        entry.SetObject<IDbOrdinateDimensionInternal>(created);
         return entry;
     }
 
@@ -457,8 +457,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbRotatedDimension> CreateRotatedDimension([NotNull] this CadDbEntryBase<IDbRotatedDimension> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateRotatedDimension();
-        entry.SetObject<IDbRotatedDimensionInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateRotatedDimension();
+        entry.SetObject<IDbRotatedDimensionInternal>(created);
         return entry;
     }
 
@@ -468,8 +468,8 @@ public static class CadPrimitivesFactory
     {
         Guard.ThrowIf.Argument.IsNull(entry);
         Guard.ThrowIf.Argument.IsNull(name);
-        var i = entry.CadPrimitivesFactoryInternal.CreateLayerTableRecord(name);
-        entry.SetObject<IDbLayerTableRecordInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateLayerTableRecord(name);
+        entry.SetObject<IDbLayerTableRecordInternal>(created);
         return entry;
     }
 
@@ -479,8 +479,8 @@ public static class CadPrimitivesFactory
     {
         Guard.ThrowIf.Argument.IsNull(entry);
         Guard.ThrowIf.Argument.IsNull(name);
-        var i = entry.CadPrimitivesFactoryInternal.CreateTextStyleTableRecord(name);
-        entry.SetObject<IDbTextStyleTableRecordInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateTextStyleTableRecord(name);
+        entry.SetObject<IDbTextStyleTableRecordInternal>(created);
         return entry;
     }
 
@@ -489,8 +489,8 @@ public static class CadPrimitivesFactory
         CadPoint3D position)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.Create3DPolylineVertex(position);
-        entry.SetObject<IDb3DPolylineVertexInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.Create3DPolylineVertex(position);
+        entry.SetObject<IDb3DPolylineVertexInternal>(created);
         return entry;
     }
      
@@ -498,8 +498,8 @@ public static class CadPrimitivesFactory
     public static CadDbEntryBase<IDbSurface> CreateSurface([NotNull] this CadDbEntryBase<IDbSurface> entry)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateSurface();
-        entry.SetObject<IDbSurfaceInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateSurface();
+        entry.SetObject<IDbSurfaceInternal>(created);
         return entry;
     }
 
@@ -508,8 +508,8 @@ public static class CadPrimitivesFactory
         CadPoint3D position)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreatePolyFaceMeshVertex(position);
-        entry.SetObject<IDbPolyFaceMeshVertexInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreatePolyFaceMeshVertex(position);
+        entry.SetObject<IDbPolyFaceMeshVertexInternal>(created);
         return entry;
     }
 
@@ -520,8 +520,8 @@ public static class CadPrimitivesFactory
         short thirdVertex)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreateFaceRecord(firstVertex, secondVertex, thirdVertex);
-        entry.SetObject<IDbFaceRecordInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreateFaceRecord(firstVertex, secondVertex, thirdVertex);
+        entry.SetObject<IDbFaceRecordInternal>(created);
         return entry;
     }
 
@@ -530,8 +530,8 @@ public static class CadPrimitivesFactory
         CadPoint3D position)
     {
         Guard.ThrowIf.Argument.IsNull(entry);
-        var i = entry.CadPrimitivesFactoryInternal.CreatePolygonMeshVertex(position);
-        entry.SetObject<IDbPolygonMeshVertexInternal>(i);
+        var created = entry.CadPrimitivesFactoryInternal.CreatePolygonMeshVertex(position);
+        entry.SetObject<IDbPolygonMeshVertexInternal>(created);
         return entry;
     }
 }

@@ -39,37 +39,37 @@ namespace Prisarix.CadInterop.Objects.Primitives
             
             try
             {
-                Span<CadPoint3D> span1;
+                Span<CadPoint3D> verticesSpan;
                 switch (vertices)
                 {
                     case CadPoint3D[] verticesArray:
-                        span1 = verticesArray.AsSpan();
+                        verticesSpan = verticesArray.AsSpan();
                         break;
                     case List<CadPoint3D> verticesList: 
-                        span1 = CollectionsMarshal.AsSpan(verticesList); 
+                        verticesSpan = CollectionsMarshal.AsSpan(verticesList); 
                         break;
                     default:
                         vHandler = new ArrayHandler<CadPoint3D>(vertices);
-                        span1 = vHandler.AsSpan();
+                        verticesSpan = vHandler.AsSpan();
                         break;
                 }
 
-                Span<int> span2;
+                Span<int> indicesSpan;
                 switch (indices)
                 {   
                     case int[] indicesArray: 
-                        span2 = indicesArray.AsSpan(); 
+                        indicesSpan = indicesArray.AsSpan(); 
                         break;
                     case List<int> indicesList:
-                        span2 = CollectionsMarshal.AsSpan(indicesList); 
+                        indicesSpan = CollectionsMarshal.AsSpan(indicesList); 
                         break;
                     default:
                         iHandler = new ArrayHandler<int>(indices);
-                        span2 = iHandler.AsSpan();
+                        indicesSpan = iHandler.AsSpan();
                         break;
                 }
 
-                geometry.Shell(span1, span2);
+                geometry.Shell(verticesSpan, indicesSpan);
             }
             finally
             {
