@@ -1,4 +1,4 @@
-using Raster = JetBrains.Annotations;
+using JetBrains.Annotations;
 
 
 
@@ -8,17 +8,17 @@ namespace Prisarix.CadInterop.Objects.Primitives.Table;
 /// <summary>
 ///   A copy of the document-level defaults a table is created with.
 /// </summary>
-[Raster::PublicAPI]
+[PublicAPI]
 
 public sealed record McTableDefaultsSnapshot( bool UpToDown
                                             , McTableHorizontalAlignment HorizontalAlignment
                                             , McTableVerticalAlignment VerticalAlignment
                                             , McTableHorizontalFit HorizontalFit
                                             , McTableVerticalFit VerticalFit
-                                            , [Raster::NotNull] string TextStyle
+                                            , [NotNull] string TextStyle
                                             , double TextHeight
                                             , Color TextColor
                                             , McTablePageMode PageMode
                                             , int PageLength
                                             , double PageHeight
-                                            , [Raster::NotNull] string DecimalSeparators );
+                                            , [NotNull] string DecimalSeparators );

@@ -1,4 +1,4 @@
-using Raster = JetBrains.Annotations;
+using JetBrains.Annotations;
 
 using Guard;
 
@@ -10,7 +10,7 @@ namespace Prisarix.CadInterop.Objects.Primitives.Table;
 /// <summary>
 ///   Adds the queries over the service rows to <see cref="IMcTable" />.
 /// </summary>
-[Raster::PublicAPI]
+[PublicAPI]
 
 public static class McTableExtensions
 {

@@ -1,4 +1,4 @@
-using Raster = JetBrains.Annotations;
+using JetBrains.Annotations;
 
 
 using Guard;
@@ -11,7 +11,7 @@ namespace Prisarix.CadInterop.Objects.Primitives.Table;
 ///   Pairs a section of the snapshot with the span of the table's rows its contents is rebuilt into.
 /// </summary>
 
-internal sealed record McTablePlacedSection( [Raster::NotNull] McTableSectionSnapshot Section
+internal sealed record McTablePlacedSection( [NotNull] McTableSectionSnapshot Section
                                            , int FirstSectionRow
                                            , int RowCount
                                            , int FirstRowAbs )

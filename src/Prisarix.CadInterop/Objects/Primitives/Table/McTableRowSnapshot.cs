@@ -1,4 +1,4 @@
-using Raster = JetBrains.Annotations;
+using JetBrains.Annotations;
 
 
 
@@ -8,6 +8,6 @@ namespace Prisarix.CadInterop.Objects.Primitives.Table;
 /// <summary>
 ///   A copy of the parameters of a row.
 /// </summary>
-[Raster::PublicAPI]
+[PublicAPI]
 
 public sealed record McTableRowSnapshot( double Height );

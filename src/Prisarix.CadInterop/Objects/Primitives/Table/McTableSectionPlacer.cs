@@ -1,4 +1,4 @@
-using Raster = JetBrains.Annotations;
+using JetBrains.Annotations;
 
 using System.Text;
 
@@ -32,10 +32,10 @@ internal static class McTableSectionPlacer
     /// </returns>
     /// <exception cref="System.InvalidOperationException"> When the sections of the snapshot do not match the runs of the rows of the table. </exception>
 
-    [Raster::NotNull]
-    [Raster::ItemNotNull]
-    internal static IReadOnlyList<McTablePlacedSection> Place( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionStep> steps
-                                                             , [Raster::NotNull] IReadOnlyList<McTableSectionType> rowKinds )
+    [NotNull]
+    [ItemNotNull]
+    internal static IReadOnlyList<McTablePlacedSection> Place( [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionStep> steps
+                                                             , [NotNull] IReadOnlyList<McTableSectionType> rowKinds )
     {
         ThrowIf.Argument.IsNull( steps );
         ThrowIf.Argument.IsNull( rowKinds );
@@ -72,8 +72,8 @@ internal static class McTableSectionPlacer
     ///   The runs, from the top row of the table to the bottom one, empty when there are no rows.
     /// </returns>
 
-    [Raster::NotNull]
-    private static IReadOnlyList<Run> RunsOf( [Raster::NotNull] IReadOnlyList<McTableSectionType> rowKinds )
+    [NotNull]
+    private static IReadOnlyList<Run> RunsOf( [NotNull] IReadOnlyList<McTableSectionType> rowKinds )
     {
         List<Run> runs = new List<Run>();
         int firstRow = 0;
@@ -122,8 +122,8 @@ internal static class McTableSectionPlacer
     ///   The section together with the span of the rows of the new table its contents is rebuilt into.
     /// </returns>
 
-    [Raster::NotNull]
-    private static McTablePlacedSection PlaceInRun( [Raster::NotNull] McTableSectionSnapshot section, Run run )
+    [NotNull]
+    private static McTablePlacedSection PlaceInRun( [NotNull] McTableSectionSnapshot section, Run run )
     {
         int rowCount = section.Rows.Count;
         int placedRows = Math.Min( rowCount, run.RowCount );
@@ -147,8 +147,8 @@ internal static class McTableSectionPlacer
     ///   The exception.
     /// </returns>
 
-    [Raster::NotNull]
-    private static InvalidOperationException MismatchException( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionStep> steps, [Raster::NotNull] IReadOnlyList<Run> runs )
+    [NotNull]
+    private static InvalidOperationException MismatchException( [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionStep> steps, [NotNull] IReadOnlyList<Run> runs )
     {
         StringBuilder sections = new StringBuilder();
 

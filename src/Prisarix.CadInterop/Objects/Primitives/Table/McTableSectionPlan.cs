@@ -1,4 +1,4 @@
-using Raster = JetBrains.Annotations;
+using JetBrains.Annotations;
 
 
 using Guard;
@@ -12,7 +12,7 @@ namespace Prisarix.CadInterop.Objects.Primitives.Table;
 /// </summary>
 
 internal sealed record McTableSectionPlan( int InitialDataRowCount
-                                         , [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionStep> Steps );
+                                         , [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionStep> Steps );
 
 
 /// <summary>
@@ -41,8 +41,8 @@ internal static class McTableSectionPlanner
     /// <exception cref="System.ArgumentException"> When a section has no rows or a section is adjacent to a section of the same kind. </exception>
     /// <exception cref="System.InvalidOperationException"> When a section of one row cannot be rebuilt. </exception>
 
-    [Raster::NotNull]
-    internal static McTableSectionPlan Plan( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
+    [NotNull]
+    internal static McTableSectionPlan Plan( [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
     {
         ThrowIf.Argument.IsNull( sections );
 
@@ -65,7 +65,7 @@ internal static class McTableSectionPlanner
     /// <param name="sections"> The sections. </param>
     /// <exception cref="System.ArgumentException"> When a section has no rows. </exception>
 
-    private static void ThrowIfAnySectionIsEmpty( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
+    private static void ThrowIfAnySectionIsEmpty( [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
     {
         for ( int index = 0; index < sections.Count; index++ )
 
@@ -81,7 +81,7 @@ internal static class McTableSectionPlanner
     /// <param name="sections"> The sections. </param>
     /// <exception cref="System.ArgumentException"> When two adjacent sections are of one kind. </exception>
 
-    private static void ThrowIfAdjacentSectionsAreOfSameKind( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
+    private static void ThrowIfAdjacentSectionsAreOfSameKind( [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
     {
         for ( int index = 1; index < sections.Count; index++ )
         {
@@ -102,8 +102,8 @@ internal static class McTableSectionPlanner
     ///   The plan.
     /// </returns>
 
-    [Raster::NotNull]
-    private static McTableSectionPlan PlanAroundDataRows( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
+    [NotNull]
+    private static McTableSectionPlan PlanAroundDataRows( [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
     {
         int dataRowCount = CountDataRows( sections );
         bool hasPlaceholder = dataRowCount == 0;
@@ -142,7 +142,7 @@ internal static class McTableSectionPlanner
     ///   The number of the data rows.
     /// </returns>
 
-    private static int CountDataRows( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
+    private static int CountDataRows( [NotNull] [ItemNotNull] IReadOnlyList<McTableSectionSnapshot> sections )
     {
         int dataRowCount = 0;
 
@@ -165,8 +165,8 @@ internal static class McTableSectionPlanner
     /// </returns>
     /// <exception cref="System.InvalidOperationException"> When the section cannot be rebuilt. </exception>
 
-    [Raster::NotNull]
-    private static McTableSectionStep PlanStep( [Raster::NotNull] McTableSectionSnapshot section )
+    [NotNull]
+    private static McTableSectionStep PlanStep( [NotNull] McTableSectionSnapshot section )
     {
         McTableSectionType kind = section.Kind;
         int rowCount = section.Rows.Count;
@@ -204,7 +204,7 @@ internal static class McTableSectionPlanner
     ///     <see langword="true" /> when the row is a service row; otherwise <see langword="false" />.
     /// </returns>
 
-    private static bool HasServiceRow( [Raster::NotNull] McTableSectionSnapshot section, int boundaryRow )
+    private static bool HasServiceRow( [NotNull] McTableSectionSnapshot section, int boundaryRow )
     {
         // A section of one row has no service row, and a zero-height row that holds text is not one.
 
@@ -221,7 +221,7 @@ internal static class McTableSectionPlanner
     ///     <see langword="true" /> when the text in the row is non-empty; otherwise <see langword="false" />.
     /// </returns>
 
-    private static bool HasTextInRow( [Raster::NotNull] [Raster::ItemNotNull] IReadOnlyList<McTableCellSnapshot> cells, int row )
+    private static bool HasTextInRow( [NotNull] [ItemNotNull] IReadOnlyList<McTableCellSnapshot> cells, int row )
     {
         foreach ( McTableCellSnapshot cell in cells )
 
