@@ -2,7 +2,7 @@ using JetBrains.Annotations;
 namespace Prisarix.CadInterop.Objects.Primitives.Table;
 
 /// <summary>
-/// Immutable column snapshot exposed by <see cref="MTable" />.
+/// Immutable column snapshot exposed by <see cref="McTableSnapshot" />.
 /// </summary>
 /// <param name="Width"> Column width. </param>
 /// <param name="Hidden"> Hidden flag. </param>
