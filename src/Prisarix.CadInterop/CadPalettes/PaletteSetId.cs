@@ -33,7 +33,7 @@ public sealed class PaletteSetId : IEquatable<PaletteSetId>
             return true;
         }
 
-        return obj is PaletteSetId paletteId && Equals(paletteId);
+        return obj is PaletteSetId paletteSetId && Equals(paletteSetId);
     }
 
     public override int GetHashCode() => _id.GetHashCode();

@@ -7,20 +7,20 @@ namespace Prisarix.CadInterop.Services;
 public ref struct MouseClickReactorRegistrator
 {
     [NotNull]
-    private readonly IMouseClickReactorRegistrator _clickReactorInternal;
+    private readonly IMouseClickReactorRegistrator _mouseClickReactorRegistrator;
 
-    internal MouseClickReactorRegistrator([NotNull] IMouseClickReactorRegistrator clickReactorInternal)
+    internal MouseClickReactorRegistrator([NotNull] IMouseClickReactorRegistrator mouseClickReactorRegistrator)
     {
-        _clickReactorInternal = clickReactorInternal;
+        _mouseClickReactorRegistrator = mouseClickReactorRegistrator;
     }
 
     public void Register([NotNull] IMouseClickReactor mouseClickReactor)
     {
         Guard.ThrowIf.Argument.IsNull(mouseClickReactor);
-        _clickReactorInternal.InitializeReactor(mouseClickReactor);
+        _mouseClickReactorRegistrator.InitializeReactor(mouseClickReactor);
     }
 
-    public void Deregister() => _clickReactorInternal.ResetReactor();
+    public void Deregister() => _mouseClickReactorRegistrator.ResetReactor();
 
     internal void Dispose()
     {
