@@ -180,22 +180,22 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
         Guard.ThrowIf.Argument.IsNull(prompt);
 
         var result = new CadPoint3D(double.NaN, double.NaN, double.NaN);
-        var previouslyResult = result;
+        var previousResult = result;
         var monitorDataResult = default(MonitorData);
 
-        DragResult returnVal;
+        DragResult dragResult;
 
         using (var unused = ClientCodeObservation.WaitForUserInput())
         {
-            returnVal = JigController.Drag(prompt, cursorType, inputControls,
+            dragResult = JigController.Drag(prompt, cursorType, inputControls,
                 DecorateSamplerWithTryCatch(() =>
                 {
                     var status = JigController.AcquirePoint(out result, out monitorDataResult, document);
-                    if (status == DragStatus.Normal && previouslyResult.Equals(result)) return DragStatus.NoChange;
+                    if (status == DragStatus.Normal && previousResult.Equals(result)) return DragStatus.NoChange;
                     using (var unused1 = ClientCodeObservation.EnterClientCode())
                         sampler(Entity, result, monitorDataResult);
 
-                    previouslyResult = result;
+                    previousResult = result;
                     return status;
                 }));
         }
@@ -203,7 +203,7 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
         point = result;
         monitorData = monitorDataResult;
 
-        return returnVal;
+        return dragResult;
     }
 
     /// <inheritdoc />
@@ -220,22 +220,22 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
         Guard.ThrowIf.Argument.IsNull(prompt);
 
         var result = new CadPoint3D(double.NaN, double.NaN, double.NaN);
-        var previouslyResult = result;
+        var previousResult = result;
         var monitorDataResult = default(MonitorData);
 
-        DragResult returnVal;
+        DragResult dragResult;
 
         using (var unused = ClientCodeObservation.WaitForUserInput())
         {
-            returnVal = JigController.Drag(prompt, cursorType, inputControls,
+            dragResult = JigController.Drag(prompt, cursorType, inputControls,
                 DecorateSamplerWithTryCatch(() =>
                 {
                     var status = JigController.AcquirePoint(out result, out monitorDataResult, basePoint, document);
-                    if (status == DragStatus.Normal && previouslyResult.Equals(result)) return DragStatus.NoChange;
+                    if (status == DragStatus.Normal && previousResult.Equals(result)) return DragStatus.NoChange;
                     using (var unused1 = ClientCodeObservation.EnterClientCode())
                         sampler(Entity, result, monitorDataResult);
 
-                    previouslyResult = result;
+                    previousResult = result;
                     return status;
                 }));
         }
@@ -243,7 +243,7 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
         point = result;
         monitorData = monitorDataResult;
 
-        return returnVal;
+        return dragResult;
     }
 
     /// <inheritdoc />
@@ -262,27 +262,27 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
         [NotNull] AcquireFunc acquireFunc)
     {
         var result = double.NaN;
-        var previouslyResult = result;
+        var previousResult = result;
 
-        DragResult returnVal;
+        DragResult dragResult;
 
         using (var unused = ClientCodeObservation.WaitForUserInput())
         {
-            returnVal = JigController.Drag(prompt, cursorType, inputControls,
+            dragResult = JigController.Drag(prompt, cursorType, inputControls,
                 DecorateSamplerWithTryCatch(() =>
                 {
                     var status = acquireFunc(out result, basePoint);
-                    if (status == DragStatus.Normal && previouslyResult.Equals(result)) return DragStatus.NoChange;
+                    if (status == DragStatus.Normal && previousResult.Equals(result)) return DragStatus.NoChange;
                     using (var unused1 = ClientCodeObservation.EnterClientCode()) sampler(Entity, result);
 
-                    previouslyResult = result;
+                    previousResult = result;
                     return status;
                 }));
         }
 
         value = result;
 
-        return returnVal;
+        return dragResult;
     }
 
     [NotNull]
