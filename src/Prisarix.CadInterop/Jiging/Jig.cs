@@ -185,14 +185,14 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
 
         DragResult dragResult;
 
-        using (var unused = ClientCodeObservation.WaitForUserInput())
+        using (ClientCodeObservation.WaitForUserInput())
         {
             dragResult = JigController.Drag(prompt, cursorType, inputControls,
                 DecorateSamplerWithTryCatch(() =>
                 {
                     var status = JigController.AcquirePoint(out result, out monitorDataResult, document);
                     if (status == DragStatus.Normal && previousResult.Equals(result)) return DragStatus.NoChange;
-                    using (var unused1 = ClientCodeObservation.EnterClientCode())
+                    using (ClientCodeObservation.EnterClientCode())
                         sampler(Entity, result, monitorDataResult);
 
                     previousResult = result;
@@ -225,14 +225,14 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
 
         DragResult dragResult;
 
-        using (var unused = ClientCodeObservation.WaitForUserInput())
+        using (ClientCodeObservation.WaitForUserInput())
         {
             dragResult = JigController.Drag(prompt, cursorType, inputControls,
                 DecorateSamplerWithTryCatch(() =>
                 {
                     var status = JigController.AcquirePoint(out result, out monitorDataResult, basePoint, document);
                     if (status == DragStatus.Normal && previousResult.Equals(result)) return DragStatus.NoChange;
-                    using (var unused1 = ClientCodeObservation.EnterClientCode())
+                    using (ClientCodeObservation.EnterClientCode())
                         sampler(Entity, result, monitorDataResult);
 
                     previousResult = result;
@@ -266,14 +266,14 @@ public sealed class Jig<T> : Disposable, IJig<T> where T : class, ICadDbEntity
 
         DragResult dragResult;
 
-        using (var unused = ClientCodeObservation.WaitForUserInput())
+        using (ClientCodeObservation.WaitForUserInput())
         {
             dragResult = JigController.Drag(prompt, cursorType, inputControls,
                 DecorateSamplerWithTryCatch(() =>
                 {
                     var status = acquireFunc(out result, basePoint);
                     if (status == DragStatus.Normal && previousResult.Equals(result)) return DragStatus.NoChange;
-                    using (var unused1 = ClientCodeObservation.EnterClientCode()) sampler(Entity, result);
+                    using (ClientCodeObservation.EnterClientCode()) sampler(Entity, result);
 
                     previousResult = result;
                     return status;
