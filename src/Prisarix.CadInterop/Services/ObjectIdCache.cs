@@ -7,51 +7,51 @@ namespace Prisarix.CadInterop.Services;
 internal sealed class ObjectIdCache
 {
     [NotNull]
-    private readonly Dictionary<CadDatabaseId, List<ObjectId>> _objectIdCache = new();
+    private readonly Dictionary<CadDatabaseId, List<ObjectId>> _objectIdsByDatabaseId = new();
 
     [NotNull]
-    private readonly Dictionary<ObjectId, CadDatabaseId> _objectIds = new();
+    private readonly Dictionary<ObjectId, CadDatabaseId> _databaseIdByObjectId = new();
 
     [ContractAnnotation("=> false; => true, databaseId:notnull")]
     [MustUseReturnValue]
     internal bool TryGetValue(ObjectId objectId, [NotNull] out CadDatabaseId databaseId)
     {
-        return _objectIds.TryGetValue(objectId, out databaseId);
+        return _databaseIdByObjectId.TryGetValue(objectId, out databaseId);
     }
 
     internal void Add([NotNull] CadDatabaseId databaseId, ObjectId objectId)
     {
         Guard.ThrowIf.Argument.IsNull(databaseId);
 
-        if (_objectIds.ContainsKey(objectId))
+        if (_databaseIdByObjectId.ContainsKey(objectId))
         {
             return;
         }
 
-        if (!_objectIdCache.TryGetValue(databaseId, out var objectIdList))
+        if (!_objectIdsByDatabaseId.TryGetValue(databaseId, out var objectIdList))
         {
             objectIdList = new List<ObjectId>();
-            _objectIdCache.Add(databaseId, objectIdList);
+            _objectIdsByDatabaseId.Add(databaseId, objectIdList);
         }
 
         objectIdList.Add(objectId);
-        _objectIds.Add(objectId, databaseId);
+        _databaseIdByObjectId.Add(objectId, databaseId);
     }
 
     internal void Remove([NotNull] CadDatabaseId databaseId)
     {
         Guard.ThrowIf.Argument.IsNull(databaseId);
 
-        if (!_objectIdCache.TryGetValue(databaseId, out var objectIdList))
+        if (!_objectIdsByDatabaseId.TryGetValue(databaseId, out var objectIdList))
         {
             return;
         }
 
         foreach (ObjectId objectId in objectIdList)
         {
-            _objectIds.Remove(objectId);
+            _databaseIdByObjectId.Remove(objectId);
         }
 
-        _objectIdCache.Remove(databaseId);
+        _objectIdsByDatabaseId.Remove(databaseId);
     }
 }
