@@ -20,9 +20,9 @@ internal sealed class CadInteropObjectPool<T>
     [NotNull]
     public T Get()
     {
-        if (_pool.TryPop(out T o))
+        if (_pool.TryPop(out T pooledObject))
         {
-            return o;
+            return pooledObject;
         }
 
         return new T();

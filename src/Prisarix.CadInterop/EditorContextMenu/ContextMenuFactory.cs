@@ -28,9 +28,9 @@ public readonly ref struct ContextMenuFactory
     [NotNull]
     public IContextMenu Create()
     {
-        var cMenu = _contextMenuFactory.Create();
-        _menus.Add(cMenu);
-        return cMenu;
+        var menu = _contextMenuFactory.Create();
+        _menus.Add(menu);
+        return menu;
     }
 
     internal void Dispose()

@@ -74,13 +74,13 @@ internal sealed class CadDatabaseProviderInternal : Disposable, ICadDatabaseProv
         Argument.IsNull(database);
         ThrowIfDisposed();
 
-        ObjectId bTableId = database.GetDbBlockTableId();
+        ObjectId blockTableId = database.GetDbBlockTableId();
         Postcondition.Failed(
             _openService.TryOpen(
-                bTableId,
+                blockTableId,
                 OpenMode.ForRead,
                 out IDbBlockTable? blockTable)
-            , $"Existing database (id: {bTableId}) expected to be opened");
+            , $"Existing database (id: {blockTableId}) expected to be opened");
         try
         {
             ObjectId spaceId = blockTable.SpaceRecordId();
