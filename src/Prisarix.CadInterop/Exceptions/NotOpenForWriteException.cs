@@ -4,7 +4,7 @@ using JetBrains.Annotations;
 namespace Prisarix.CadInterop.Exceptions;
 
 /// <summary>
-/// Thrown when an object is in <see cref="CadOpenMode.KForRead" /> mode and attempting to
+/// Thrown when an object is in <see cref="OpenMode.ForRead" /> mode and attempting to
 /// write to that object
 /// </summary>
 [Serializable]

@@ -4,8 +4,8 @@ using JetBrains.Annotations;
 namespace Prisarix.CadInterop.Exceptions;
 
 /// <summary>
-/// Thrown when trying to upgrade an object or record from <see cref="CadOpenMode.KForRead"/>
-/// to <see cref="CadOpenMode.KForWrite" />.
+/// Thrown when trying to upgrade an object or record from <see cref="OpenMode.ForRead"/>
+/// to <see cref="OpenMode.ForWrite" />.
 /// </summary>
 [Serializable]
 [PublicAPI]

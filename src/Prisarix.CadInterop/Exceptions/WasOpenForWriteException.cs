@@ -4,9 +4,9 @@ using JetBrains.Annotations;
 namespace Prisarix.CadInterop.Exceptions;
 
 /// <summary>
-/// Thrown when trying to downgrade an object or record from <see cref="CadOpenMode.KForWrite"/>
-/// to <see cref="CadOpenMode.KForRead" />. Use <see cref="CadDbEntityBase.HandOverTo"/> or
-/// <see cref="CadDbEntityBase.Swap"/>
+/// Thrown when trying to downgrade an object or record from <see cref="OpenMode.ForWrite"/>
+/// to <see cref="OpenMode.ForRead" />. Use <see cref="CadDbEntityBase.HandOverTo"/> or
+/// <see cref="CadDbEntityBase.SwapIdWith"/>
 /// instead.
 /// </summary>
 [Serializable]
